@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public interface ISampleAppUIView
+{
+	void LoadView();
+	void UnLoadView();
+	
+	void UpdateUI(bool tf);
+}

@@ -1,0 +1,13 @@
+/*
+ * Declares an iOS counterpart type whose constructor performs no work.
+ */
+namespace Notif
+{
+	public class NotifcationIOS
+	{
+		public NotifcationIOS()
+		{
+
+		}
+	}
+}

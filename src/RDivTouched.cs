@@ -1,0 +1,41 @@
+using UnityEngine;
+
+
+
+public class RDivTouched : MonoBehaviour {
+
+	public int num = 0;
+
+	//--------------------------------------------------
+	void OnEnable(){
+		EasyTouch.On_TouchStart += On_TouchStart;
+		EasyTouch.On_TouchDown += On_TouchDown;
+		EasyTouch.On_TouchUp += On_TouchUp;
+	}
+	//--------------------------------------------------
+	void OnDisable(){
+		UnsubscribeEvent();
+	}
+	//--------------------------------------------------
+	void OnDestroy(){
+		UnsubscribeEvent();
+	}
+	//--------------------------------------------------
+	void UnsubscribeEvent(){
+		EasyTouch.On_TouchStart -= On_TouchStart;
+		EasyTouch.On_TouchDown -= On_TouchDown;
+		EasyTouch.On_TouchUp -= On_TouchUp;
+	}
+	//--------------------------------------------------
+	public void On_TouchStart(Gesture gesture){
+	}
+	//--------------------------------------------------
+	public void On_TouchDown(Gesture gesture){
+	}
+	//--------------------------------------------------
+	public void On_TouchUp(Gesture gesture){
+		if(gesture.pickObject == gameObject){
+			GameObject.FindObjectOfType<DownloadToSaveOnGallery>().DownloadAndSaveAudioOnGallery(4,num);
+		}
+	}
+}

@@ -1,0 +1,27 @@
+using UnityEngine;
+using System.IO;
+
+
+
+public class main_tmp:MonoBehaviour {
+	//--------------------------------------------------
+	void Start () {
+		read_jason();
+	}
+	//--------------------------------------------------
+	public void read_jason(){
+		
+		string s;
+		StreamReader sr = new StreamReader( Application.dataPath + "/jsn.txt");
+		string tt = sr.ReadToEnd();
+		s = tt;
+		MonoBehaviour.print(s);
+
+
+
+	}
+	//--------------------------------------------------
+	void Update(){
+	}
+	//--------------------------------------------------
+}

@@ -1,0 +1,57 @@
+using UnityEngine;
+
+
+
+public class play_pause_button_touch : MonoBehaviour {
+
+	public AudioSource ad;
+	public Texture2D play_texture;
+	public Texture2D pause_texture;
+	public GameObject play_pause_gameObject;
+	public GameObject hand_gameObject;
+	public bool play_flag;
+
+
+	//--------------------------------------------------
+	void OnEnable(){
+		EasyTouch.On_TouchStart += On_TouchStart;
+		EasyTouch.On_TouchDown += On_TouchDown;
+		EasyTouch.On_TouchUp += On_TouchUp;
+	}
+	//--------------------------------------------------
+	void OnDisable(){
+		UnsubscribeEvent();
+	}
+	//--------------------------------------------------
+	void OnDestroy(){
+		UnsubscribeEvent();
+	}
+	//--------------------------------------------------
+	void UnsubscribeEvent(){
+		EasyTouch.On_TouchStart -= On_TouchStart;
+		EasyTouch.On_TouchDown -= On_TouchDown;
+		EasyTouch.On_TouchUp -= On_TouchUp;
+	}
+	//--------------------------------------------------
+	public void On_TouchStart(Gesture gesture){
+	}
+	//--------------------------------------------------
+	public void On_TouchDown(Gesture gesture){
+	}
+	//--------------------------------------------------
+	public void On_TouchUp(Gesture gesture){
+		if(gesture.pickObject == gameObject){
+			if(!play_flag){
+				ad.Play();
+				play_pause_gameObject.GetComponent<Renderer>().material.mainTexture = pause_texture;
+				play_flag = true;
+			}
+			else{
+				ad.Pause();
+				play_pause_gameObject.GetComponent<Renderer>().material.mainTexture = play_texture;
+				play_flag = false;
+			}
+		}
+	}
+
+}
