@@ -1,0 +1,3 @@
+{"active":1,"layer_size":2,"width":200,"height":300,"sheet_width":20,"mask_active":0,
+"layer_0":{"type":"img","width":100,"height":60,"x_0":50,"y_0":40,"x_1":50,"y_1":40,"x_2":50,"y_2":40,"rotation":0,"twn_1":1,"twn_2":0,"movein":0,"moveout":0,"fadein":1,"fadeout":0,"delayin":0,"durationin":500,"delayout":0,"durationout":500,"link_type":0,"link_scale":1,"zoom":12,"img_transparent":0,"img_type":0,"z_rotation":0,"motion_loop":0,"easingin":"easeOutQuad","easingout":"easeInQuad","link_url":"","x_points":"0","y_points":"0","point_icons":"","point_titles":"","img_url":"pic1","img_1":"","img_2":"","img_3":"","img_4":"","img_5":"","img_6":""},
+"layer_1":{"type":"chart"}}

@@ -1,0 +1,1 @@
+{"layer_size":1,"layer_1":{"persian_name":"الگو","version":"1","id":"1660"}}

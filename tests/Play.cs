@@ -1,0 +1,21 @@
+// Runs the Player as a user would: options and timed input lines in, the log and dumps out.
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class Run
+{
+	public string Out, Data;
+	public Run(string input, params string[] args)
+	{
+		Data = Directory.CreateTempSubdirectory("player-").FullName;
+		string file = Path.Combine(Data, "input.txt");
+		File.WriteAllText(file, input.Replace("; ", "\n"));
+		StringWriter w = new StringWriter();
+		Program.Run(args.Concat(new[] { "--data", Data, "--input", file }).ToArray(), w);
+		Out = w.ToString();
+	}
+	public string File_(string path) { return Path.Combine(Data, path); }
+	public Run Has(params string[] parts) { foreach (string p in parts) Assert.Contains(p, Out); return this; }
+	public Run Lacks(params string[] parts) { foreach (string p in parts) Assert.DoesNotContain(p, Out); return this; }
+}

@@ -1,0 +1,19 @@
+using Xunit;
+
+public class SplashTests
+{
+	[Fact]
+	public void GrantedCopiesOfflineContentAndLoadsMain()
+	{
+		Run r = new Run("1 dump; 2.5 dump; 5 tap 540 1040", "--seconds", "7");
+		r.Has("DrawTexture (0,0,1080,1920) backpxl", "splash", "bg4", "next_btn", "permision_text", "LoadLevel main_test_1");
+		Assert.Equal(4, Directory.GetFiles(r.File_("persistent/CacheJasonContent")).Length);
+	}
+
+	[Fact]
+	public void RefusedShowsSettingsPageWhoseExitQuits()
+	{
+		Run r = new Run("5 tap 540 1040; 6 dump; 7 tap 370 1040", "--seconds", "9", "--set", "permissions=refused");
+		r.Has("no_permision_text", "perSet_btn", "Quit").Lacks("LoadLevel main_test_1");
+	}
+}
