@@ -12,6 +12,7 @@ public static class Program
 	// Options: --scene NAME, --script CLASS, --input FILE, --seconds N, --server HOST:PORT, --data DIR, --platform NAME, --screen WxH, --set KEY=VALUE.
 	public static void Run(string[] args, TextWriter output)
 	{
+		Assembly.Load("Assembly-CSharp");
 		Engine.Reset();
 		Engine.Output = output;
 		string scene = null, script = null, inputFile = null;

@@ -65,8 +65,17 @@ public static class Scenes
 		Cam();
 		Type t = Engine.FindType(cls);
 		if (t == null) { Debug.LogError("no script " + cls); return; }
-		if (cls == "creat_circle") GameObject.CreatePrimitive(PrimitiveType.Sphere).name = "Circle";
-		Obj(cls, null, t);
+		GameObject g = new GameObject(cls);
+		// What each test scene held beside its script.
+		switch (cls)
+		{
+			case "creat_circle": GameObject.CreatePrimitive(PrimitiveType.Cylinder).name = "Circle"; break;
+			case "mesh_normal_update": g.AddComponent<MeshFilter>().mesh = new Mesh { vertices = new[] { Vector3.zero, Vector3.up, Vector3.right } }; break;
+			case "set_depth_of_cameras": g.AddComponent<Camera>(); break;
+		}
+		Component c = g.AddComponent(t);
+		Fill(c);
+		if (c is creat_circle) { ((creat_circle)c).scaleSpeed = 1; ((creat_circle)c).rotSpeed = 90; }
 	}
 
 	static void Splash()

@@ -76,7 +76,11 @@ namespace UnityEngine
 		}
 	}
 
-	public class Font : Object { }
+	public class Font : Object
+	{
+		Material m;
+		public Material material { get { return m ?? (m = new Material(Shader.Find("GUI/Text Shader")) { name = name }); } set { m = value; } }
+	}
 	public class Sprite : Object
 	{
 		public Texture2D texture;

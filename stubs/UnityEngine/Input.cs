@@ -118,6 +118,7 @@ namespace UnityEngine
 		public Rect rect = new Rect(0, 0, 1, 1);
 		public static Camera main { get { return Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.tag == "MainCamera"); } }
 		public static Camera[] allCameras { get { return Object.FindObjectsOfType<Camera>().Where(c => c.enabled).ToArray(); } }
+		internal override string Describe() { return depth == 0 ? null : "depth " + depth; }
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
 		float HalfH(float dist) { return orthographic ? orthographicSize : dist * (float)Math.Tan(fieldOfView * Math.PI / 360); }
 		public Vector3 WorldToScreenPoint(Vector3 p)
