@@ -20,7 +20,7 @@ public static class Scenes
 		Engine.AddScene("main_test_1", MainTest);
 	}
 
-	// An object with components; their empty inspector slots get placeholders named after the field.
+	// An object with components; their empty inspector slots get the scene object named after the field, or a placeholder of that name.
 	public static GameObject Obj(string name, Transform parent, params Type[] components)
 	{
 		GameObject g = new GameObject(name);
@@ -47,7 +47,7 @@ public static class Scenes
 			else if (t == typeof(Font)) v = new Font { name = f.Name };
 			else if (t == typeof(GUISkin)) v = new GUISkin { name = f.Name };
 			else if (t == typeof(AudioClip)) v = new AudioClip { name = f.Name, frequency = 8000, samples = 8000 };
-			else if (t == typeof(GameObject)) v = new GameObject(f.Name);
+			else if (t == typeof(GameObject)) v = GameObject.Find(f.Name) ?? new GameObject(f.Name);
 			else if (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && t != c.GetType()) v = new GameObject(f.Name).AddComponent(t);
 			if (v != null) f.SetValue(c, v);
 		}
@@ -66,7 +66,20 @@ public static class Scenes
 		Type t = Engine.FindType(cls);
 		if (t == null) { Debug.LogError("no script " + cls); return; }
 		if (cls == "creat_circle") GameObject.CreatePrimitive(PrimitiveType.Sphere).name = "Circle";
+		if (cls == "web_Drawing") foreach (string n in new[] { "pct_cube", "Target" }) GameObject.CreatePrimitive(PrimitiveType.Cube).name = n;
+		if (cls == "NativeBridge") Obj("ES2Init", null, typeof(ES2Init));
+		if (cls == "UniqueGameLogic") Unique();
 		Obj(cls, null, t);
+	}
+
+	// The manager's lists: prefabs (under an inactive holder, as assets are outside the scene) and scene objects.
+	static void Unique()
+	{
+		GameObject lib = new GameObject("Prefabs");
+		UniqueObjectManager.Prefabs = new[] { PrimitiveType.Cube, PrimitiveType.Sphere }.Select(p => { GameObject g = GameObject.CreatePrimitive(p); g.transform.parent = lib.transform; return g; }).ToArray();
+		lib.SetActive(false);
+		UniqueObjectManager.SceneObjects = new[] { PrimitiveType.Capsule, PrimitiveType.Cylinder }.Select(GameObject.CreatePrimitive).ToArray();
+		UniqueObjectManager.CreatedObjects.Clear();
 	}
 
 	static void Splash()

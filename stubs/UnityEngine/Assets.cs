@@ -82,7 +82,11 @@ namespace UnityEngine
 		public Texture2D texture;
 		public Rect rect;
 		public Vector2 pivot;
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, rect = rect, pivot = pivot, name = texture == null ? "" : texture.name }; }
+		float ppu;
+		public Rect textureRect { get { return rect; } }
+		// In world units: the rect's size over the pixels per unit, centred so that the pivot (0..1) sits at the origin.
+		public Bounds bounds { get { Vector3 s = new Vector3(rect.width, rect.height, 0) / ppu; return new Bounds(Vector3.Scale(new Vector3(0.5f - pivot.x, 0.5f - pivot.y, 0), s), s); } }
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100) { return new Sprite { texture = texture, rect = rect, pivot = pivot, ppu = pixelsPerUnit, name = texture == null ? "" : texture.name }; }
 	}
 
 	public class AudioClip : Object

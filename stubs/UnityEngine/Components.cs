@@ -85,6 +85,7 @@ namespace UnityEngine
 	}
 	public class BoxCollider : Collider { }
 	public class SphereCollider : Collider { public float radius = 0.5f; }
+	public class CapsuleCollider : Collider { }
 	public class MeshCollider : Collider
 	{
 		public Mesh sharedMesh;

@@ -97,6 +97,7 @@ namespace UnityEngine
 		public static void DrawTexture(Rect r, Texture image, ScaleMode mode) { DrawTexture(r, image); }
 		public static void DrawTexture(Rect r, Texture image, ScaleMode mode, bool alphaBlend) { DrawTexture(r, image); }
 		public static void DrawTexture(Rect r, Texture image, ScaleMode mode, bool alphaBlend, float aspect) { DrawTexture(r, image); }
+		public static void Box(Rect r, string text, GUIStyle style) { Record("Box", r, "\"" + text + "\" " + Name(style.normal.background)); }
 		public static void Label(Rect r, string text) { Record("Label", r, "\"" + text + "\""); }
 		public static void Label(Rect r, string text, GUIStyle style) { Label(r, text); }
 		public static void Label(Rect r, Texture image) { Record("Label", r, Name(image)); }

@@ -26,11 +26,11 @@ namespace UnityEngine
 		static Queue<Touch?> frames = new Queue<Touch?>();
 		static Touch? now;
 		static Dictionary<KeyCode, float> held = new Dictionary<KeyCode, float>();
-		static HashSet<KeyCode> down = new HashSet<KeyCode>();
+		static HashSet<KeyCode> down = new HashSet<KeyCode>(), next = new HashSet<KeyCode>();
 		internal static string typed;
 		public static Vector3 mousePosition;
 		public static Gyroscope gyro = new Gyroscope();
-		internal static void Reset() { frames.Clear(); now = null; held.Clear(); down.Clear(); typed = null; mousePosition = Vector3.zero; }
+		internal static void Reset() { frames.Clear(); now = null; held.Clear(); down.Clear(); next.Clear(); typed = null; mousePosition = Vector3.zero; }
 		// Screen points come in GUI coordinates (top-left); touches and the mouse use Unity's (bottom-left).
 		static Touch At(Vector2 gui, TouchPhase phase, Vector2 delta, bool tap = false)
 		{
@@ -44,10 +44,10 @@ namespace UnityEngine
 			for (int i = 1; i <= n; i++) frames.Enqueue(At(a + (b - a) * ((float)i / n), TouchPhase.Moved, (b - a) / n));
 			frames.Enqueue(At(b, TouchPhase.Ended, Vector2.zero));
 		}
-		internal static void Key(KeyCode k, float seconds) { down.Add(k); held[k] = Engine.time + Math.Max(seconds, Engine.step / 2); }
+		internal static void Key(KeyCode k, float seconds) { next.Add(k); held[k] = Engine.time + Math.Max(seconds, Engine.step / 2); }
 		internal static void Begin(int frame)
 		{
-			down.Clear();
+			down.Clear(); down.UnionWith(next); next.Clear();
 			foreach (KeyCode k in held.Keys.ToArray()) if (held[k] < Engine.time) held.Remove(k);
 			now = frames.Count > 0 ? frames.Dequeue() : null;
 			if (now != null)

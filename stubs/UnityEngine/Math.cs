@@ -156,6 +156,9 @@ namespace UnityEngine
 		public override string ToString() { return string.Format("RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
 	}
 
+	public struct Color32 { }
+	public struct BoneWeight { }
+
 	public struct Rect
 	{
 		public float x, y, width, height;

@@ -48,6 +48,7 @@ namespace UnityEngine
 		public string text { get { return Encoding.UTF8.GetString(bytes); } }
 		public int size { get { return bytes.Length; } }
 		public Texture2D texture { get { return Texture2D.From(bytes, Path.GetFileNameWithoutExtension(new Uri(url).AbsolutePath)) ?? new Texture2D(8, 8) { name = "?" }; } }
+		public void LoadImageIntoTexture(Texture2D t) { t.LoadImage(bytes); }
 		public AudioClip audioClip { get { return AudioClip.FromWav(bytes, Path.GetFileNameWithoutExtension(new Uri(url).AbsolutePath)); } }
 		public AudioClip GetAudioClip(bool threeD) { return audioClip; }
 		public AudioClip GetAudioClip(bool threeD, bool stream) { return audioClip; }
