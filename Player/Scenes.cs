@@ -20,7 +20,7 @@ public static class Scenes
 		Engine.AddScene("main_test_1", MainTest);
 	}
 
-	// An object with components; their empty inspector slots get placeholders named after the field.
+	// An object with components; their empty inspector slots get the scene object named after the field, or a placeholder of that name.
 	public static GameObject Obj(string name, Transform parent, params Type[] components)
 	{
 		GameObject g = new GameObject(name);
@@ -47,7 +47,7 @@ public static class Scenes
 			else if (t == typeof(Font)) v = new Font { name = f.Name };
 			else if (t == typeof(GUISkin)) v = new GUISkin { name = f.Name };
 			else if (t == typeof(AudioClip)) v = new AudioClip { name = f.Name, frequency = 8000, samples = 8000 };
-			else if (t == typeof(GameObject)) v = new GameObject(f.Name);
+			else if (t == typeof(GameObject)) v = GameObject.Find(f.Name) ?? new GameObject(f.Name);
 			else if (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && t != c.GetType()) v = new GameObject(f.Name).AddComponent(t);
 			if (v != null) f.SetValue(c, v);
 		}
@@ -65,8 +65,34 @@ public static class Scenes
 		Cam();
 		Type t = Engine.FindType(cls);
 		if (t == null) { Debug.LogError("no script " + cls); return; }
-		if (cls == "creat_circle") GameObject.CreatePrimitive(PrimitiveType.Sphere).name = "Circle";
-		Obj(cls, null, t);
+		GameObject g = new GameObject(cls);
+		// What each test scene held beside its script.
+		switch (cls)
+		{
+			case "creat_circle": GameObject.CreatePrimitive(PrimitiveType.Sphere).name = "Circle"; break;
+			case "touchTest": case "printTouchedName": g.AddComponent<BoxCollider>(); break;
+			case "movingfinishedtest": g.name = "mmm"; break;
+			case "OnTouchScript1": Slides(g); break;
+		}
+		Component c = g.AddComponent(t);
+		Fill(c);
+		if (c is CFX_Touch x) x.SlideArray = Tex(5);
+		if (c is SlideShowTest s) s.texTmp = Tex(3).ToList();
+		if (c is SlideShowTest1 s1) s1.texTmp = Tex(3).ToList();
+		if (c is CFX_Demo_RotateCamera r) r.target2.transform.position = new Vector3(0, 10, -20);
+	}
+	static Texture2D[] Tex(int n) { return Enumerable.Range(0, n).Select(i => new Texture2D(4, 4) { name = "slide" + i }).ToArray(); }
+
+	// A slideshow's three pictures side by side and, on the script's object, the touch area over them.
+	static void Slides(GameObject g)
+	{
+		string[] n = { "prev", "current", "next" };
+		for (int i = 0; i < 3; i++)
+		{
+			Transform q = GameObject.CreatePrimitive(PrimitiveType.Quad).transform;
+			q.name = "SlideShow_0_" + n[i]; q.position = new Vector3(40 * i - 40, 0, 98); q.localScale = new Vector3(40, 20, 1);
+		}
+		g.AddComponent<BoxCollider>(); g.transform.position = new Vector3(0, 0, 97.9f); g.transform.localScale = new Vector3(41, 20, 0.01f);
 	}
 
 	static void Splash()

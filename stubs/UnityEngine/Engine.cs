@@ -31,7 +31,7 @@ namespace UnityEngine
 		public static TextWriter Output = Console.Out;
 		public static Dictionary<string, string> Settings = new Dictionary<string, string>();
 		public static Dictionary<string, Action<string[]>> Commands = new Dictionary<string, Action<string[]>>();
-		// Called once a frame after the input of the frame is set; plugins that read touches hang on here.
+		// Called once a frame after the input of the frame is set; plugins that read touches hang on here once (a reset keeps them).
 		public static event Action InputHook;
 		static List<Tuple<float, string[]>> input = new List<Tuple<float, string[]>>();
 
@@ -51,7 +51,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject g in objects.ToArray()) if (g.transform.parent == null) g.DoDestroy();
 			objects.Clear(); destroyQueue.Clear(); awoken.Clear(); started.Clear(); coroutines.Clear(); timers.Clear();
-			scenes.Clear(); input.Clear(); Commands.Clear(); pendingOps.Clear(); InputHook = null;
+			scenes.Clear(); input.Clear(); Commands.Clear(); pendingOps.Clear();
 			pendingLevel = null; pending = null; quit = false; time = 0; frame = 0; loadedLevelName = ""; loadedLevel = 0;
 			Random.rnd = new System.Random(1);
 			Input.Reset(); GUI.Reset(); PlayerPrefs.cache = null;
