@@ -75,10 +75,17 @@ public static class Scenes
 			case "web_Drawing": foreach (string n in new[] { "pct_cube", "Target" }) GameObject.CreatePrimitive(PrimitiveType.Cube).name = n; break;
 			case "NativeBridge": Obj("ES2Init", null, typeof(ES2Init)); break;
 			case "UniqueGameLogic": Unique(); break;
+			case "touchTest": case "printTouchedName": g.AddComponent<BoxCollider>(); break;
+			case "movingfinishedtest": g.name = "mmm"; break;
+			case "OnTouchScript1": Slides(g); break;
 		}
 		Component c = g.AddComponent(t);
 		Fill(c);
 		if (c is creat_circle) { ((creat_circle)c).scaleSpeed = 1; ((creat_circle)c).rotSpeed = 90; }
+		if (c is CFX_Touch x) x.SlideArray = Tex(5);
+		if (c is SlideShowTest s) s.texTmp = Tex(3).ToList();
+		if (c is SlideShowTest1 s1) s1.texTmp = Tex(3).ToList();
+		if (c is CFX_Demo_RotateCamera r) r.target2.transform.position = new Vector3(0, 10, -20);
 	}
 
 	// The manager's lists: prefabs (under an inactive holder, as assets are outside the scene) and scene objects.
@@ -89,6 +96,19 @@ public static class Scenes
 		lib.SetActive(false);
 		UniqueObjectManager.SceneObjects = new[] { PrimitiveType.Capsule, PrimitiveType.Cylinder }.Select(GameObject.CreatePrimitive).ToArray();
 		UniqueObjectManager.CreatedObjects.Clear();
+	}
+	static Texture2D[] Tex(int n) { return Enumerable.Range(0, n).Select(i => new Texture2D(4, 4) { name = "slide" + i }).ToArray(); }
+
+	// A slideshow's three pictures side by side and, on the script's object, the touch area over them.
+	static void Slides(GameObject g)
+	{
+		string[] n = { "prev", "current", "next" };
+		for (int i = 0; i < 3; i++)
+		{
+			Transform q = GameObject.CreatePrimitive(PrimitiveType.Quad).transform;
+			q.name = "SlideShow_0_" + n[i]; q.position = new Vector3(40 * i - 40, 0, 98); q.localScale = new Vector3(40, 20, 1);
+		}
+		g.AddComponent<BoxCollider>(); g.transform.position = new Vector3(0, 0, 97.9f); g.transform.localScale = new Vector3(41, 20, 0.01f);
 	}
 
 	static void Splash()

@@ -4,7 +4,7 @@ using Xunit;
 
 public class WebSaveTests
 {
-	[Fact(Skip = "web_Drawing joins the build with the iTween stand-in (another branch)")]
+	[Fact]
 	public async Task WebDrawingButtonsFetchFromServerAndBuildPrimitives()
 	{
 		var app = Server.Build(new[] { "--urls", "http://127.0.0.1:0", "--data", Directory.CreateTempSubdirectory("server-").FullName });
