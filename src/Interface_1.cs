@@ -208,7 +208,7 @@ public class Interface_1 : MonoBehaviour {
 		int number;
 		string ids = PlayerPrefs.GetString("notife_ids");
 		if(www.error == null && int.TryParse(www.text.Trim(), out number))
-			unread_number = Mathf.Max(0, number - (ids == string.Empty ? 0 : ids.Split(',').Length));
+			unread_number = System.Math.Max(0, number - (ids == string.Empty ? 0 : ids.Split(',').Length));
 	}
 
 	public void AddNotifeID(int id){

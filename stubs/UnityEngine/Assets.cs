@@ -46,6 +46,7 @@ namespace UnityEngine
 		}
 		public byte[] EncodeToPNG() { return data; }
 		public void Apply() { }
+		public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
 	}
 
 	public class Shader : Object

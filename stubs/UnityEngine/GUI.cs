@@ -118,6 +118,7 @@ namespace UnityEngine
 		public static string TextField(Rect r, string text) { return Field("TextField", r, text); }
 		public static string TextField(Rect r, string text, GUIStyle style) { return TextField(r, text); }
 		public static string TextField(Rect r, string text, int max) { return TextField(r, text); }
+		public static string TextField(Rect r, string text, int max, GUIStyle style) { return TextField(r, text); }
 		public static float VerticalScrollbar(Rect r, float value, float size, float top, float bottom)
 		{
 			Rect s = Record("VerticalScrollbar", r, value.ToString("F1", CultureInfo.InvariantCulture));
