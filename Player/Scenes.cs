@@ -78,6 +78,8 @@ public static class Scenes
 			case "touchTest": case "printTouchedName": g.AddComponent<BoxCollider>(); break;
 			case "movingfinishedtest": g.name = "mmm"; break;
 			case "OnTouchScript1": Slides(g); break;
+			case "MainScene": Push(g); break;
+			case "TestMain": Push(Obj("Notification", g.transform)); break;
 		}
 		Component c = g.AddComponent(t);
 		Fill(c);
@@ -109,6 +111,14 @@ public static class Scenes
 			q.name = "SlideShow_0_" + n[i]; q.position = new Vector3(40 * i - 40, 0, 98); q.localScale = new Vector3(40, 20, 1);
 		}
 		g.AddComponent<BoxCollider>(); g.transform.position = new Vector3(0, 0, 97.9f); g.transform.localScale = new Vector3(41, 20, 0.01f);
+	}
+
+	// The push manager with its sender, whose inspector held the server address (a sender the manager adds itself has none). MainScene goes after them: its Start registers through the instance the manager's Start sets.
+	public static GameObject Push(GameObject g)
+	{
+		Add<SimpleCellHttp>(g, h => h.phpFilesLocation = "http://" + Engine.Setting("server"));
+		Add<NotificationMgr>(g);
+		return g;
 	}
 
 	static void Splash()
