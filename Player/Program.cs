@@ -13,6 +13,7 @@ public static class Program
 	public static void Run(string[] args, TextWriter output)
 	{
 		Engine.Reset();
+		Vuforia.TrackableBehaviour.AddCommands();
 		Engine.Output = output;
 		string scene = null, script = null, inputFile = null;
 		float seconds = 10;

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using Vuforia;
 
 public static class Scenes
 {
@@ -20,7 +21,7 @@ public static class Scenes
 		Engine.AddScene("main_test_1", MainTest);
 	}
 
-	// An object with components; their empty inspector slots get placeholders named after the field.
+	// An object with components; their empty inspector slots get the scene object named after the field, or a placeholder of that name.
 	public static GameObject Obj(string name, Transform parent, params Type[] components)
 	{
 		GameObject g = new GameObject(name);
@@ -47,7 +48,7 @@ public static class Scenes
 			else if (t == typeof(Font)) v = new Font { name = f.Name };
 			else if (t == typeof(GUISkin)) v = new GUISkin { name = f.Name };
 			else if (t == typeof(AudioClip)) v = new AudioClip { name = f.Name, frequency = 8000, samples = 8000 };
-			else if (t == typeof(GameObject)) v = new GameObject(f.Name);
+			else if (t == typeof(GameObject)) v = GameObject.Find(f.Name) ?? new GameObject(f.Name);
 			else if (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && t != c.GetType()) v = new GameObject(f.Name).AddComponent(t);
 			if (v != null) f.SetValue(c, v);
 		}
@@ -66,7 +67,23 @@ public static class Scenes
 		Type t = Engine.FindType(cls);
 		if (t == null) { Debug.LogError("no script " + cls); return; }
 		if (cls == "creat_circle") GameObject.CreatePrimitive(PrimitiveType.Sphere).name = "Circle";
+		ArScene(cls);
 		Obj(cls, null, t);
+	}
+
+	// What the AR scripts' test scenes held: the app's PersistentObject, the AR camera's cameras, and a page target "page" with the videos on it.
+	static void ArScene(string cls)
+	{
+		if (cls == "FENNERENInitilizing" || cls == "DynamicTargetsAndGui") Obj("PersistentObject", null, Engine.FindType("PersistentScript1"));
+		if (cls == "CameraContainer") { Obj("BackgroundCamera(Clone)", Camera.main.transform, typeof(Camera)); Obj("TextureBufferCamera", null, typeof(Camera)); }
+		if (!cls.StartsWith("video_vofuria_test") && !cls.StartsWith("FENNERENVideo")) return;
+		GameObject page = Obj("ImageTarget", null, typeof(ImageTargetBehaviour));
+		page.GetComponent<ImageTargetBehaviour>().TrackableName = "page";
+		if (cls == "video_vofuria_test1") Obj("Video2", page.transform, typeof(VideoPlaybackBehaviour));
+		if (!cls.StartsWith("FENNERENVideo")) return;
+		VideoPlaybackBehaviour v = Obj("new_video_prefab", page.transform, typeof(MeshFilter), typeof(MeshRenderer), typeof(BoxCollider), typeof(VideoPlaybackBehaviour)).GetComponent<VideoPlaybackBehaviour>();
+		v.m_path = Path.Combine(Application.streamingAssetsPath, "video.mp4");
+		v.m_autoPlay = true;
 	}
 
 	static void Splash()

@@ -49,9 +49,13 @@ namespace UnityEngine
 		}
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 		public static Object FindObjectOfType(Type t) { return FindObjectsOfType(t).FirstOrDefault(); }
+		// The array is of the asked type, so callers may cast it to T[].
 		public static Object[] FindObjectsOfType(Type t)
 		{
-			return Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).Where(c => t.IsInstanceOfType(c) && c).Cast<Object>().ToArray();
+			Object[] found = Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).Where(c => t.IsInstanceOfType(c) && c).ToArray();
+			Object[] r = (Object[])Array.CreateInstance(t, found.Length);
+			found.CopyTo(r, 0);
+			return r;
 		}
 		public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
 	}

@@ -1,2 +1,2 @@
-// Stand-in for the Unity UI namespace: src/ names it in usings only.
-namespace UnityEngine.UI { }
+// Stand-in for the Unity UI namespace: src/ names it in usings only (a namespace reaches another assembly only through a type in it).
+namespace UnityEngine.UI { class Namespace { } }
