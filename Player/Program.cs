@@ -14,6 +14,7 @@ public static class Program
 	{
 		Assembly.Load("Assembly-CSharp");
 		Engine.Reset();
+		Vuforia.TrackableBehaviour.AddCommands();
 		Engine.Output = output;
 		string scene = null, script = null, inputFile = null;
 		float seconds = 10;
