@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using Vuforia;
 
 public static class Scenes
 {
@@ -65,6 +66,7 @@ public static class Scenes
 		Cam();
 		Type t = Engine.FindType(cls);
 		if (t == null) { Debug.LogError("no script " + cls); return; }
+		ArScene(cls);
 		GameObject g = new GameObject(cls);
 		// What each test scene held beside its script.
 		switch (cls)
@@ -119,6 +121,21 @@ public static class Scenes
 		Add<SimpleCellHttp>(g, h => h.phpFilesLocation = "http://" + Engine.Setting("server"));
 		Add<NotificationMgr>(g);
 		return g;
+	}
+
+	// What the AR scripts' test scenes held: the app's PersistentObject, the AR camera's cameras, and a page target "page" with the videos on it.
+	static void ArScene(string cls)
+	{
+		if (cls == "FENNERENInitilizing" || cls == "DynamicTargetsAndGui") Obj("PersistentObject", null, Engine.FindType("PersistentScript1"));
+		if (cls == "CameraContainer") { Obj("BackgroundCamera(Clone)", Camera.main.transform, typeof(Camera)); Obj("TextureBufferCamera", null, typeof(Camera)); }
+		if (!cls.StartsWith("video_vofuria_test") && !cls.StartsWith("FENNERENVideo")) return;
+		GameObject page = Obj("ImageTarget", null, typeof(ImageTargetBehaviour));
+		page.GetComponent<ImageTargetBehaviour>().TrackableName = "page";
+		if (cls == "video_vofuria_test1") Obj("Video2", page.transform, typeof(VideoPlaybackBehaviour));
+		if (!cls.StartsWith("FENNERENVideo")) return;
+		VideoPlaybackBehaviour v = Obj("new_video_prefab", page.transform, typeof(MeshFilter), typeof(MeshRenderer), typeof(BoxCollider), typeof(VideoPlaybackBehaviour)).GetComponent<VideoPlaybackBehaviour>();
+		v.m_path = Path.Combine(Application.streamingAssetsPath, "video.mp4");
+		v.m_autoPlay = true;
 	}
 
 	static void Splash()
