@@ -26,6 +26,10 @@ public static class Scenes
 	{
 		GameObject g = new GameObject(name);
 		if (parent != null) g.transform.SetParent(parent, false);
+		return With(g, components);
+	}
+	static GameObject With(GameObject g, params Type[] components)
+	{
 		foreach (Type t in components) Fill(g.AddComponent(t));
 		return g;
 	}
@@ -47,6 +51,7 @@ public static class Scenes
 			else if (t == typeof(Material)) v = new Material(Shader.Find("Diffuse")) { name = f.Name };
 			else if (t == typeof(Font)) v = new Font { name = f.Name };
 			else if (t == typeof(GUISkin)) v = new GUISkin { name = f.Name };
+			else if (t == typeof(GUIStyle)) v = new GUIStyle();
 			else if (t == typeof(AudioClip)) v = new AudioClip { name = f.Name, frequency = 8000, samples = 8000 };
 			else if (t == typeof(GameObject)) v = GameObject.Find(f.Name) ?? new GameObject(f.Name);
 			else if (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && t != c.GetType()) v = new GameObject(f.Name).AddComponent(t);
@@ -101,7 +106,7 @@ public static class Scenes
 		UniqueObjectManager.SceneObjects = new[] { PrimitiveType.Capsule, PrimitiveType.Cylinder }.Select(GameObject.CreatePrimitive).ToArray();
 		UniqueObjectManager.CreatedObjects.Clear();
 	}
-	static Texture2D[] Tex(int n) { return Enumerable.Range(0, n).Select(i => new Texture2D(4, 4) { name = "slide" + i }).ToArray(); }
+	static Texture2D[] Tex(int n, string name = "slide") { return Enumerable.Range(0, n).Select(i => new Texture2D(4, 4) { name = name + i }).ToArray(); }
 
 	// A slideshow's three pictures side by side and, on the script's object, the touch area over them.
 	static void Slides(GameObject g)
@@ -144,8 +149,21 @@ public static class Scenes
 		Add<GoNextScene>(new GameObject("GoNextScene"), s => s.offline_file_number_b = 4);
 	}
 
+	// The app's state, the AR camera with the overlays and the dataset loading, the menu's UI object with its pages, and the app's services.
 	static void MainTest()
 	{
-		Cam();
+		Add<PersistentScript1>(new GameObject("PersistentObject") { tag = "permenentGMO" }, s => { s.domain = Engine.Setting("server"); s.serverAccessKey = "demokey"; s.magazineIDNumbers = new[] { 166 }; s.currntVersion = "1.0"; s.mediaFolderName = "Magazine"; s.mediaNameForSaving = "magazine"; });
+		Camera cam = Cam("Main_Camera");
+		Obj("BackgroundCamera(Clone)", cam.transform, typeof(Camera));
+		Obj("TextureBufferCamera", null, typeof(Camera));
+		Add<ProgressBar>(cam.gameObject, b => b.numbers_texture = Tex(101, "number"));
+		With(cam.gameObject, typeof(LoadDataSet), typeof(ArchiveController), typeof(isFirstRunPopUp));
+		Add<CameraContainer>(new GameObject("CameraContainer"), c => c._cam[3] = cam);
+		new GameObject("ContentManager").AddComponent<ContentManager>();
+		Obj("Interface_1", null, typeof(Interface_1), typeof(Html_test), typeof(Html_Notife));
+		Obj("Html_test2", null, typeof(Html_test2));
+		Obj("ES2Init", null, typeof(ES2Init));
+		Obj("Services", null, typeof(NativeBridge), typeof(DynamicTargetsAndGui));
+		With(Push(new GameObject("NotificationMgr")), typeof(MainScene));
 	}
 }

@@ -50,7 +50,7 @@ public class Interface_1 : MonoBehaviour {
 
 	void OnGUI () {
 		if(!is_first_run && ps1._gui_state == "interface_1" && !archive_is_open && !contactus_is_open){
-			archive_touched = false;
+			archive_touched = false; // the archive is closed again
 			GUI.enabled = !weHavePopUp;
 			GUI.DrawTexture(ResizeGUI(new Rect(0, 0, 2560, 230), "ct"), top_bar);
 			GUI.Label(ResizeGUI(new Rect(0, 0, 1700, 230), "ct"), PersianRenderer.RenderStr(top_text), title_style);

@@ -8,7 +8,8 @@ public class Run
 	public string Out, Data;
 	public Run(string input, params string[] args)
 	{
-		Data = Directory.CreateTempSubdirectory("player-").FullName;
+		int d = Array.IndexOf(args, "--data");
+		Data = d >= 0 ? args[d + 1] : Directory.CreateTempSubdirectory("player-").FullName;
 		string file = Path.Combine(Data, "input.txt");
 		File.WriteAllText(file, input.Replace("; ", "\n"));
 		StringWriter w = new StringWriter();

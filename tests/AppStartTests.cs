@@ -1,0 +1,100 @@
+using Microsoft.AspNetCore.Builder;
+using Xunit;
+
+public class ServerFixture : IDisposable
+{
+	public WebApplication App = Server.Build(new[] { "--urls", "http://127.0.0.1:0", "--data", Directory.CreateTempSubdirectory("server-").FullName });
+	public string Host;
+	public ServerFixture() { App.StartAsync().Wait(); Host = new Uri(App.Urls.First()).Authority; }
+	public void Dispose() { App.StopAsync().Wait(); }
+}
+
+// The main scene from the start to a tracked page, against the server stand-in ("127.0.0.1:1" is a server that is down).
+public class AppStartTests : IClassFixture<ServerFixture>
+{
+	const string Ok = "0.5 tap 169 1023";
+	static string Www = Scenes.Root("stubs") + "/server/www/asset/";
+	string host;
+	public AppStartTests(ServerFixture s) { host = s.Host; }
+	Run Main(string input, float seconds, string server = null, string data = null)
+	{
+		List<string> a = new List<string> { "--scene", "main_test_1", "--seconds", seconds.ToString(System.Globalization.CultureInfo.InvariantCulture), "--server", server ?? host };
+		if (data != null) a.AddRange(new[] { "--data", data });
+		return new Run(input, a.ToArray());
+	}
+	static string Last(Run r) { return r.Out.Substring(r.Out.LastIndexOf("== dump")); }
+
+	[Fact]
+	public void RunsAreCountedAndTheHelpShowsOnTheFirstThree()
+	{
+		string data = Main(Ok, 1).Data, counter = Path.Combine(data, "persistent/checkTripleRun.txt");
+		Assert.Equal("1", File.ReadAllText(counter).Trim());
+		foreach ((string n, bool help) in new[] { ("2", true), ("3", true), ("3", false) })
+		{
+			Run r = Main("", 0.5f, "127.0.0.1:1", data);
+			Assert.Equal(n, File.ReadAllText(counter).Trim());
+			Assert.Equal(help, r.Out.Contains("focus_help"));
+		}
+	}
+
+	[Fact]
+	public void FirstRunIntroOkWritesSettingsAndStartsTheList()
+	{
+		main1.Max_Cache_Size = 0;
+		Run r = Main("0.3 dump; " + Ok, 1);
+		r.Has("intro", "## here 222 :0");
+		Assert.Equal(new[] { "300", "false" }, File.ReadAllLines(r.File_("persistent/ARCLoudData.txt")));
+		Assert.Equal(307200, main1.Max_Cache_Size);
+		Assert.DoesNotContain("intro", Last(r));
+	}
+
+	[Fact]
+	public void DatasetListOnlineIsCachedThenUsedOfflineAndMissingShowsNoCache()
+	{
+		Run online = Main(Ok, 2);
+		Assert.Equal(File.ReadAllText(Www + "json_data/demokey__166__0__ative_archive.php"), File.ReadAllText(online.File_("persistent/DSJ0.DSJ")));
+		Assert.Equal(File.ReadAllText(Www + "json_data/demokey__166__1.php"), File.ReadAllText(online.File_("persistent/PDSJ0.PDSJ")));
+		Run offline = Main("", 2, "127.0.0.1:1", online.Data);
+		Assert.Contains("offlineMode", Last(offline));
+		Assert.Contains("no_internet_icon", Last(offline));
+		Assert.Contains("Trackable_page2a", Last(offline));
+		Assert.Contains("noInternetNoCache", Last(Main(Ok, 1.5f, "127.0.0.1:1")));
+	}
+
+	[Fact]
+	public void DatasetsDownloadWithTheProgressBarIntoTheCache()
+	{
+		Run r = Main(Ok + "; 0.67 dump", 1);
+		r.Has("downloading_text", ") number3", ") number2");
+		foreach (string f in new[] { "1660", "1661", "1662" })
+			Assert.Equal(File.ReadAllBytes(Www + "dataset/" + f + ".dat"), File.ReadAllBytes(Directory.GetFiles(r.File_("persistent/CacheJasonContent"), f + "_*.dat").Single()));
+		Assert.Contains("externalPath[2]: " + r.File_("persistent/CacheJasonContent/1662_2.xml"), r.Out);
+	}
+
+	[Fact]
+	public void DatasetsActivateAsNamedTargetsWithTitleAndTheUpdatePopupEveryThirdTime()
+	{
+		Run r = Main(Ok + "; 2 dump; 2.5 tap 540 960; 3 tap 1030 48; 3.5 tap 870 145; 4 web load_dataset dataset_number=0", 6);
+		string first = r.Out.Substring(r.Out.IndexOf("== dump"));
+		foreach (string t in new[] { "logo", "cover1", "page1a", "cover2", "page2a", "page2b" })
+			Assert.Contains("Trackable_" + t + " pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): ImageTargetBehaviour [" + t + " NOT_FOUND], TrackableEventHandler", first);
+		Assert.Contains("Label (181,0,717,97) \"" + PersianRenderer.RenderStr("شماره دوم") + "\"", first);
+		Assert.Contains("new_update_available", first);
+		Assert.Equal(2, r.Out.Split("new update available").Length - 1);
+		Assert.DoesNotContain("new_update_available", Last(r));
+		Assert.Single(Last(r).Split('\n'), l => l.StartsWith("PersistentObject"));
+	}
+
+	[Fact]
+	public void FoundShowsTheTouchCubeLostHidesThePageAndFoundAgainRebuildsItFromMemory()
+	{
+		Run r = Main(Ok + "; 2 tap 540 960; 2.5 found page2a; 2.6 dump; 3 touch tracker_touch_cube; 5 lost page2a; 5.5 dump; 6 found page2a", 8);
+		r.Has("[page2a TRACKED], TrackableEventHandler\n  tracker_touch_cube pos(0.0, 0.0, 0.0) scale(200.0, 0.0, 300.0): MeshFilter [mesh Cube], MeshRenderer, BoxCollider, TrackerTouchedInFirst");
+		string lost = r.Out.Substring(r.Out.IndexOf("dump at 5.50"));
+		Assert.Contains("[page2a NOT_FOUND], TrackableEventHandler\n  parent_cube pos(-100.0, 0.0, 150.0) scale(1.0, 1.0, 1.0): MeshFilter [mesh Cube], MeshRenderer [off", lost);
+		Assert.Single(r.Out.Split("\n"), l => l.Contains("tracker_name: page2a"));
+		Assert.Equal(2, r.Out.Split("] creat_elements").Length - 1);
+		Assert.DoesNotContain("tracker_touch_cube", Last(r));
+		Assert.Contains("pct_0", Last(r));
+	}
+}
