@@ -154,8 +154,7 @@ public static class Scenes
 	{
 		Add<PersistentScript1>(new GameObject("PersistentObject") { tag = "permenentGMO" }, s => { s.domain = Engine.Setting("server"); s.serverAccessKey = "demokey"; s.magazineIDNumbers = new[] { 166 }; s.currntVersion = "1.0"; s.mediaFolderName = "Magazine"; s.mediaNameForSaving = "magazine"; });
 		Camera cam = Cam("Main_Camera");
-		Obj("BackgroundCamera(Clone)", cam.transform, typeof(Camera));
-		Obj("TextureBufferCamera", null, typeof(Camera));
+		ArScene("CameraContainer");
 		Add<ProgressBar>(cam.gameObject, b => b.numbers_texture = Tex(101, "number"));
 		With(cam.gameObject, typeof(LoadDataSet), typeof(ArchiveController), typeof(isFirstRunPopUp));
 		Add<CameraContainer>(new GameObject("CameraContainer"), c => c._cam[3] = cam);

@@ -1,26 +1,24 @@
 using Microsoft.AspNetCore.Builder;
 using Xunit;
 
-public class ServerFixture : IDisposable
+public class AppServer : IDisposable
 {
 	public WebApplication App = Server.Build(new[] { "--urls", "http://127.0.0.1:0", "--data", Directory.CreateTempSubdirectory("server-").FullName });
 	public string Host;
-	public ServerFixture() { App.StartAsync().Wait(); Host = new Uri(App.Urls.First()).Authority; }
+	public AppServer() { App.StartAsync().Wait(); Host = new Uri(App.Urls.First()).Authority; }
 	public void Dispose() { App.StopAsync().Wait(); }
 }
 
-// The main scene from the start to a tracked page, against the server stand-in ("127.0.0.1:1" is a server that is down).
-public class AppStartTests : IClassFixture<ServerFixture>
+// The main scene from the start to a tracked page, against the server stand-in (Down: a server that is down).
+public class AppStartTests : IClassFixture<AppServer>
 {
-	const string Ok = "0.5 tap 169 1023";
+	const string Ok = "0.5 tap 169 1023", Down = "127.0.0.1:1";
 	static string Www = Scenes.Root("stubs") + "/server/www/asset/";
 	string host;
-	public AppStartTests(ServerFixture s) { host = s.Host; }
-	Run Main(string input, float seconds, string server = null, string data = null)
+	public AppStartTests(AppServer s) { host = s.Host; }
+	Run Main(string input, float seconds, params string[] more)
 	{
-		List<string> a = new List<string> { "--scene", "main_test_1", "--seconds", seconds.ToString(System.Globalization.CultureInfo.InvariantCulture), "--server", server ?? host };
-		if (data != null) a.AddRange(new[] { "--data", data });
-		return new Run(input, a.ToArray());
+		return new Run(input, new[] { "--scene", "main_test_1", "--seconds", seconds.ToString(System.Globalization.CultureInfo.InvariantCulture), "--server", host }.Concat(more).ToArray());
 	}
 	static string Last(Run r) { return r.Out.Substring(r.Out.LastIndexOf("== dump")); }
 
@@ -31,7 +29,7 @@ public class AppStartTests : IClassFixture<ServerFixture>
 		Assert.Equal("1", File.ReadAllText(counter).Trim());
 		foreach ((string n, bool help) in new[] { ("2", true), ("3", true), ("3", false) })
 		{
-			Run r = Main("", 0.5f, "127.0.0.1:1", data);
+			Run r = Main("", 0.5f, "--server", Down, "--data", data);
 			Assert.Equal(n, File.ReadAllText(counter).Trim());
 			Assert.Equal(help, r.Out.Contains("focus_help"));
 		}
@@ -54,11 +52,11 @@ public class AppStartTests : IClassFixture<ServerFixture>
 		Run online = Main(Ok, 2);
 		Assert.Equal(File.ReadAllText(Www + "json_data/demokey__166__0__ative_archive.php"), File.ReadAllText(online.File_("persistent/DSJ0.DSJ")));
 		Assert.Equal(File.ReadAllText(Www + "json_data/demokey__166__1.php"), File.ReadAllText(online.File_("persistent/PDSJ0.PDSJ")));
-		Run offline = Main("", 2, "127.0.0.1:1", online.Data);
+		Run offline = Main("", 2, "--server", Down, "--data", online.Data);
 		Assert.Contains("offlineMode", Last(offline));
 		Assert.Contains("no_internet_icon", Last(offline));
 		Assert.Contains("Trackable_page2a", Last(offline));
-		Assert.Contains("noInternetNoCache", Last(Main(Ok, 1.5f, "127.0.0.1:1")));
+		Assert.Contains("noInternetNoCache", Last(Main(Ok, 1.5f, "--server", Down)));
 	}
 
 	[Fact]
@@ -74,12 +72,13 @@ public class AppStartTests : IClassFixture<ServerFixture>
 	[Fact]
 	public void DatasetsActivateAsNamedTargetsWithTitleAndTheUpdatePopupEveryThirdTime()
 	{
-		Run r = Main(Ok + "; 2 dump; 2.5 tap 540 960; 3 tap 1030 48; 3.5 tap 870 145; 4 web load_dataset dataset_number=0", 6);
+		Run r = Main(Ok + "; 2 dump; 2.2 web close; 2.5 tap 540 960; 3 tap 1030 48; 3.5 tap 870 145; 4 web load_dataset dataset_number=0", 6, "--set", "startFromNotification=true");
 		string first = r.Out.Substring(r.Out.IndexOf("== dump"));
 		foreach (string t in new[] { "logo", "cover1", "page1a", "cover2", "page2a", "page2b" })
 			Assert.Contains("Trackable_" + t + " pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): ImageTargetBehaviour [" + t + " NOT_FOUND], TrackableEventHandler", first);
 		Assert.Contains("Label (181,0,717,97) \"" + PersianRenderer.RenderStr("شماره دوم") + "\"", first);
 		Assert.Contains("new_update_available", first);
+		Assert.Contains("UniWebView js get_content(\"[{", r.Out);
 		Assert.Equal(2, r.Out.Split("new update available").Length - 1);
 		Assert.DoesNotContain("new_update_available", Last(r));
 		Assert.Single(Last(r).Split('\n'), l => l.StartsWith("PersistentObject"));
