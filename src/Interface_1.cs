@@ -133,8 +133,7 @@ public class Interface_1 : MonoBehaviour {
 		string[] exist = new string[archive_layer_size];
 		currentDataSetIndex = -1;
 		for(int i = 0; i < archive_layer_size; i++){
-			string f = Path.Combine(Application.persistentDataPath, "CacheJasonContent/" + archiveLayer[i][2] + "_" + archiveLayer[i][1]);
-			archiveDataSetExist[i] = File.Exists(f + ".xml") && File.Exists(f + ".dat");
+			archiveDataSetExist[i] = InCache(archiveLayer[i]);
 			names[i] = archiveLayer[i][0];
 			exist[i] = archiveDataSetExist[i] ? "1" : "0";
 			if(ps1.DataSetID.Count > 0 && ps1.DataSetID[ps1.DataSetID.Count - 1] == archiveLayer[i][2])
@@ -158,12 +157,10 @@ public class Interface_1 : MonoBehaviour {
 		if(ps1.layer_size2 > 0) sets.Add(ps1.layer2[0]);
 		if(ps1.layer_size > 1) sets.Add(ps1.layer[1]);
 		if(ps1.layer_size > 0) sets.Add(ps1.layer[0]);
-		string cache = Path.Combine(Application.persistentDataPath, "CacheJasonContent");
-		int downloadNumber = sets.FindAll(s => !File.Exists(Path.Combine(cache, s[2] + "_" + s[1] + ".xml")) || !File.Exists(Path.Combine(cache, s[2] + "_" + s[1] + ".dat"))).Count;
+		int downloadNumber = sets.FindAll(s => !InCache(s)).Count;
 		int current = 0;
 		foreach(List<string> s in sets){
-			string f = Path.Combine(cache, s[2] + "_" + s[1]);
-			if(!File.Exists(f + ".xml") || !File.Exists(f + ".dat")){
+			if(!InCache(s)){
 				WWW xml = new WWW("http://" + ps1.domain + "/asset/dataset/" + s[2] + ".xml?rand=" + Random.Range(1, 10000));
 				WWW dat = new WWW("http://" + ps1.domain + "/asset/dataset/" + s[2] + ".dat?rand=" + Random.Range(1, 10000));
 				progress.ShowStandardMultiDownloadProgressBar(dat, downloadNumber, ++current, "data_set_download_id");
@@ -177,8 +174,8 @@ public class Interface_1 : MonoBehaviour {
 					progress.ShowErrore2("data_set_download_id");
 					yield break;
 				}
-				File.WriteAllBytes(f + ".xml", xml.bytes);
-				File.WriteAllBytes(f + ".dat", dat.bytes);
+				File.WriteAllBytes(CacheFile(s) + ".xml", xml.bytes);
+				File.WriteAllBytes(CacheFile(s) + ".dat", dat.bytes);
 			}
 			ps1.DataSetID.Add(s[2]);
 			ps1.DataSetVersion.Add(s[1]);
@@ -192,8 +189,21 @@ public class Interface_1 : MonoBehaviour {
 		}
 	}
 
+	// A dataset row [persian_name, version, id] is cached as CacheJasonContent/<id>_<version>.xml and .dat.
+	static string CacheFile(List<string> row){
+		return Path.Combine(Application.persistentDataPath, "CacheJasonContent/" + row[2] + "_" + row[1]);
+	}
+
+	static bool InCache(List<string> row){
+		return File.Exists(CacheFile(row) + ".xml") && File.Exists(CacheFile(row) + ".dat");
+	}
+
+	WWW NotifeRequest(string page){
+		return new WWW("http://" + ps1.domain + "/notife/" + page + "?udid=" + SystemInfo.deviceUniqueIdentifier + "&rand=" + Random.Range(1, 10000));
+	}
+
 	public IEnumerator GetNotifePanelData(){
-		www_notife_data = new WWW("http://" + ps1.domain + "/notife/list.php?udid=" + SystemInfo.deviceUniqueIdentifier + "&rand=" + Random.Range(1, 10000));
+		www_notife_data = NotifeRequest("list.php");
 		yield return www_notife_data;
 		Html_Notife notife = GetComponent<Html_Notife>();
 		notife.isOflline = www_notife_data.error != null;
@@ -203,7 +213,7 @@ public class Interface_1 : MonoBehaviour {
 
 	// unread.php counts the magazine's notifications; the ones read here are kept in PlayerPrefs.
 	public IEnumerator GetUnreadNotifeNumber(){
-		WWW www = new WWW("http://" + ps1.domain + "/notife/unread.php?udid=" + SystemInfo.deviceUniqueIdentifier + "&rand=" + Random.Range(1, 10000));
+		WWW www = NotifeRequest("unread.php");
 		yield return www;
 		int number;
 		string ids = PlayerPrefs.GetString("notife_ids");
