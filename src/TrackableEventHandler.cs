@@ -22,10 +22,10 @@ public class TrackableEventHandler : MonoBehaviour, ITrackableEventHandler
 	void OnTrackingFound () {
 		tracker_is_in_lost = false;
 		ShowContent(true);
-		string name = mTrackableBehaviour.TrackableName;
+		string tracker = mTrackableBehaviour.TrackableName;
 		// a page built before comes back from memory (its json is kept by main1), with no new touch
-		GameObject container = GameObject.Find("Main1_Container_" + name);
-		if (container && GameObject.Find("PersistentObject").GetComponent<PersistentScript1>().jsonInRamDic.ContainsKey(name)) {
+		GameObject container = GameObject.Find("Main1_Container_" + tracker);
+		if (container && GameObject.Find("PersistentObject").GetComponent<PersistentScript1>().jsonInRamDic.ContainsKey(tracker)) {
 			container.GetComponent<main1>().Befor_creat_elements_And_creat_elements(false);
 			return;
 		}
@@ -38,7 +38,7 @@ public class TrackableEventHandler : MonoBehaviour, ITrackableEventHandler
 		cube.transform.localRotation = Quaternion.identity;
 		cube.transform.localScale = new Vector3(size.x, 0.01f, size.y);
 		TrackerTouchedInFirst touch = cube.AddComponent<TrackerTouchedInFirst>();
-		touch.tracker_name = name;
+		touch.tracker_name = tracker;
 		touch.trackable_gmo = gameObject;
 	}
 
