@@ -47,10 +47,10 @@ public class GyroCam : MonoBehaviour
 
 	void FaalSazOff ()
 	{
-		if (is_faal_saz_off_on = true) {
+		if (is_faal_saz_off_on == true) {
 			is_faal_saz_on = false;
 		}
-		if (is_faal_saz_off_on = false) {
+		if (is_faal_saz_off_on == false) {
 			is_faal_saz_on = true;
 		}
 	}
@@ -171,7 +171,7 @@ public class GyroCam : MonoBehaviour
 			GUI.DrawTexture (ResizeGUI (new Rect (194, 92, 555, 66), "tl"), faal_sazi);	
 		}
 
-		if (help_show = !help_show) {
+		if (help_show) {
 			GUI.DrawTexture (ResizeGUI (new Rect (0, 377, 801, 327), "cr"), move_help);
 			GUI.DrawTexture (ResizeGUI (new Rect (0, -378, 801, 328), "cr"), zoom_help);
 		}

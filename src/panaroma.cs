@@ -41,10 +41,10 @@ public class panaroma : MonoBehaviour
 
 	void FaalSazOff ()
 	{
-		if (is_faal_saz_off_on = true) {
+		if (is_faal_saz_off_on == true) {
 			is_faal_saz_on = false;
 		}
-		if (is_faal_saz_off_on = false) {
+		if (is_faal_saz_off_on == false) {
 			is_faal_saz_on = true;
 		}
 	}
@@ -85,7 +85,7 @@ public class panaroma : MonoBehaviour
 			GUI.DrawTexture (ResizeGUI (new Rect (172, 92, 376, 45), "tl"), faal_sazi);	
 		}
 		
-		if (help_show = !help_show) {
+		if (help_show) {
 			GUI.DrawTexture (ResizeGUI (new Rect (0, 860, 729, 300), "tr"), move_help);	
 			GUI.DrawTexture (ResizeGUI (new Rect (0, 1205, 729, 300), "tr"), zoom_help);
 		}
