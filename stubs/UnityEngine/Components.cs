@@ -67,6 +67,7 @@ namespace UnityEngine
 	{
 		public bool enabled = true, isTrigger;
 		public Vector3 center, size = Vector3.one;
+		internal override string Describe() { return enabled ? null : "off"; }
 		// The world bounds: the box (or the mesh's) moved, turned and scaled by the transform.
 		public virtual Bounds bounds
 		{

@@ -242,6 +242,7 @@ namespace UnityEngine
 				case "drag": Input.Drag(new Vector2(F(a[0]), F(a[1])), new Vector2(F(a[2]), F(a[3]))); break;
 				case "key": Input.Key((KeyCode)Enum.Parse(typeof(KeyCode), a[0], true), a.Length > 1 ? F(a[1]) : 0); break;
 				case "type": Input.typed = string.Join(" ", a); break;
+				case "gyro": Settings["gyro"] = string.Join(" ", a); break;
 				case "dump": Dump(); break;
 				case "quit": quit = true; break;
 				default:

@@ -61,7 +61,7 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in scripts.OrderBy(s => depths.ContainsKey(s) ? depths[s] : 0).ToArray())
 			{
 				if (b.destroyed) continue;
-				matrix = Matrix4x4.identity; depth = 0; color = Color.white; enabled = true; groups.Clear(); layout.Clear();
+				matrix = Matrix4x4.identity; depth = 0; color = Color.white; enabled = true; changed = false; groups.Clear(); layout.Clear();
 				Engine.Call(b, "OnGUI");
 				depths[b] = depth;
 			}
@@ -123,7 +123,7 @@ namespace UnityEngine
 		{
 			Rect s = Record("VerticalScrollbar", r, value.ToString("F1", CultureInfo.InvariantCulture));
 			Vector2? tap = Input.GuiTap;
-			if (!used && tap != null && s.Contains(tap.Value)) { used = true; return top + (bottom - top) * (tap.Value.y - s.y) / s.height; }
+			if (!used && tap != null && s.Contains(tap.Value)) { used = changed = true; return top + (bottom - top) * (tap.Value.y - s.y) / s.height; }
 			return value;
 		}
 		public static void BeginGroup(Rect r) { Vector2 o = groups.Count > 0 ? groups.Peek() : Vector2.zero; groups.Push(new Vector2(o.x + r.x, o.y + r.y)); }

@@ -118,7 +118,12 @@ namespace UnityEngine
 		public Rect rect = new Rect(0, 0, 1, 1);
 		public static Camera main { get { return Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.tag == "MainCamera"); } }
 		public static Camera[] allCameras { get { return Object.FindObjectsOfType<Camera>().Where(c => c.enabled).ToArray(); } }
-		internal override string Describe() { return depth == 0 ? null : "depth " + depth; }
+		internal override string Describe()
+		{
+			Vector3 e = transform.eulerAngles;
+			string d = (depth == 0 ? "" : "depth " + depth + " ") + (e == Vector3.zero ? "" : "rot" + e);
+			return d == "" ? null : d.Trim();
+		}
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
 		float HalfH(float dist) { return orthographic ? orthographicSize : dist * (float)Math.Tan(fieldOfView * Math.PI / 360); }
 		public Vector3 WorldToScreenPoint(Vector3 p)
@@ -142,7 +147,7 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		// Rays hit the world bounds of active, enabled colliders; the nearest wins.
+		// Rays hit the world bounds of active, enabled colliders; the nearest wins (of equal ones, a child's over its parent's).
 		public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance = float.MaxValue)
 		{
 			hit = new RaycastHit { distance = float.MaxValue };
@@ -158,7 +163,7 @@ namespace UnityEngine
 					lo = Math.Max(lo, Math.Min(t1, t2)); hi = Math.Min(hi, Math.Max(t1, t2));
 					miss = lo > hi;
 				}
-				if (!miss && lo < hit.distance) hit = new RaycastHit { collider = c, distance = lo, point = ray.GetPoint(lo) };
+				if (!miss && (lo < hit.distance || lo == hit.distance && c.transform.IsChildOf(hit.collider.transform))) hit = new RaycastHit { collider = c, distance = lo, point = ray.GetPoint(lo) };
 			}
 			return hit.collider != null;
 		}

@@ -104,7 +104,7 @@ namespace UnityEngine
 			}
 			set { this = Euler(value); }
 		}
-		static float Wrap(float a) { a %= 360; if (a < 0) a += 360; return Math.Abs(a - 360) < 1e-3f ? 0 : (float)Math.Round(a, 3); }
+		static float Wrap(float a) { a %= 360; if (a <= 0) a += 360; return Math.Abs(a - 360) < 1e-3f ? 0 : (float)Math.Round(a, 3); }
 		public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
 		public static Quaternion LookRotation(Vector3 forward, Vector3 up)
 		{
