@@ -19,6 +19,9 @@ public static class Scenes
 	{
 		Engine.AddScene("splash", Splash);
 		Engine.AddScene("main_test_1", MainTest);
+		Engine.AddScene("panorama", Panorama);
+		Engine.AddScene("rotate", Rotate);
+		Engine.AddScene("Map", Map);
 	}
 
 	// An object with components; their empty inspector slots get the scene object named after the field, or a placeholder of that name.
@@ -165,5 +168,48 @@ public static class Scenes
 		Obj("ES2Init", null, typeof(ES2Init));
 		Obj("Services", null, typeof(NativeBridge), typeof(DynamicTargetsAndGui));
 		With(Push(new GameObject("NotificationMgr")), typeof(MainScene));
+	}
+
+	// The panorama: the sky, the camera on its pivot (the faces' loading with its progress bar, the gyro look with its overlay), and the Dive rig (two eye cameras, its exit button), which the gyro camera switches off.
+	static void Panorama()
+	{
+		Material sky = new Material(Shader.Find("Skybox/6 Sided")) { name = "pano_skybox" };
+		Obj("Sky", null, typeof(MeshFilter), typeof(MeshRenderer)).GetComponent<MeshRenderer>().sharedMaterial = sky;
+		GameObject pivot = Obj("Panoramic Cam Pivot", null), cam = Cam("Main Camera", pivot.transform).gameObject, dive = Obj("Dive_Camera", null, typeof(MyDiveGUI));
+		Obj("Camera_left", dive.transform, typeof(Camera)); Obj("Camera_right", dive.transform, typeof(Camera));
+		Add<ProgressBar>(cam, b => b.numbers_texture = Tex(101, "number"));
+		Add<PanoramaSetData>(cam, p => p.mat = sky);
+		GyroCam g = cam.AddComponent<GyroCam>();
+		g.Panoramic_Cam_Pivot = pivot; g.Main_Camera = cam;
+		Fill(g);
+	}
+
+	// The 3D viewer: its camera and the holder the page's model is copied into.
+	static void Rotate()
+	{
+		Cam();
+		Obj("Rotate3dModelMaker", null, typeof(Rotate3dModelMaker));
+	}
+
+	// The map of the link's points under a camera looking down: a marker a point (its icon, its title), at Mercator pixels of the link's zoom around their middle.
+	static void Map()
+	{
+		PersistentScript1 ps = UnityEngine.Object.FindObjectOfType<PersistentScript1>();
+		Camera cam = Cam();
+		cam.transform.position = new Vector3(0, 300, 0); cam.transform.rotation = Quaternion.Euler(90, 0, 0);
+		Add<UnitySlippyMap.Map>(new GameObject("[Map]"));
+		Vector3[] at = Enumerable.Range(0, ps.point_number).Select(i => Merc(ps.x_point[i], ps.y_point[i], ps.zoom)).ToArray();
+		for (int i = 0; i < at.Length; i++)
+		{
+			GameObject m = GameObject.CreatePrimitive(PrimitiveType.Cube);
+			m.name = "marker_" + i; m.transform.position = at[i] - at.Aggregate((a, b) => a + b) / at.Length; m.transform.localScale = new Vector3(20, 1, 20);
+			m.GetComponent<Renderer>().sharedMaterial = new Material(Shader.Find("Unlit/Transparent")) { mainTexture = new Texture2D(4, 4) { name = ps.point_icon[i] } };
+			Add<MapIconTouched>(m, t => t.text = ps.point_title[i]);
+		}
+	}
+	static Vector3 Merc(float lon, float lat, float zoom)
+	{
+		double s = 256 * Math.Pow(2, zoom), r = lat * Math.PI / 180;
+		return new Vector3((float)(lon / 360 * s), 0, (float)(Math.Log(Math.Tan(r) + 1 / Math.Cos(r)) / (2 * Math.PI) * s));
 	}
 }
