@@ -1,21 +1,21 @@
 using Microsoft.AspNetCore.Builder;
 using Xunit;
 
-public class AppServer : IDisposable
+public class ServerFixture : IDisposable
 {
 	public WebApplication App = Server.Build(new[] { "--urls", "http://127.0.0.1:0", "--data", Directory.CreateTempSubdirectory("server-").FullName });
 	public string Host;
-	public AppServer() { App.StartAsync().Wait(); Host = new Uri(App.Urls.First()).Authority; }
+	public ServerFixture() { App.StartAsync().Wait(); Host = new Uri(App.Urls.First()).Authority; }
 	public void Dispose() { App.StopAsync().Wait(); }
 }
 
 // The main scene from the start to a tracked page, against the server stand-in (Down: a server that is down).
-public class AppStartTests : IClassFixture<AppServer>
+public class AppStartTests : IClassFixture<ServerFixture>
 {
 	const string Ok = "0.5 tap 169 1023", Down = "127.0.0.1:1";
 	static string Www = Scenes.Root("stubs") + "/server/www/asset/";
 	string host;
-	public AppStartTests(AppServer s) { host = s.Host; }
+	public AppStartTests(ServerFixture s) { host = s.Host; }
 	Run Main(string input, float seconds, params string[] more)
 	{
 		return new Run(input, new[] { "--scene", "main_test_1", "--seconds", seconds.ToString(System.Globalization.CultureInfo.InvariantCulture), "--server", host }.Concat(more).ToArray());
