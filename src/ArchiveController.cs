@@ -756,15 +756,15 @@ public class ArchiveController : MonoBehaviour {
 						    && intr_1.archiveDataSetExist[currentimgNumber])
 						{
 							
-							GUI.DrawTexture(ResizeGUI(new Rect(xx3, yy3, 997, 250), "cc"), item_back);
+							GUI.DrawTexture(ResizeGUI(new Rect(xx3, yy3 - j * 588, 997, 250), "cc"), item_back);
 							
-							GUI.DrawTexture(ResizeGUI(new Rect(xx4, yy4, 82, 82), "cc"), tik_green);
+							GUI.DrawTexture(ResizeGUI(new Rect(xx4, yy4 - j * 588, 82, 82), "cc"), tik_green);
 							
 							if (currentimgNumber < archiveImage.Length)
 							{
 								if (archiveImage[currentimgNumber] != null)
 								{
-									GUI.DrawTexture(ResizeGUI(new Rect(xx5, yy5, 255, 235), "cc"), archiveImage[currentimgNumber]);
+									GUI.DrawTexture(ResizeGUI(new Rect(xx5, yy5 - j * 588, 255, 235), "cc"), archiveImage[currentimgNumber]);
 								}
 							}
 							

@@ -142,7 +142,7 @@ else if (audioSavedSuccesfully) {
 		element = _element;
 		instantNum = _instantNum;
 
-		m1 = GameObject.Find("Main1_Container_"+FindObjectOfType<PersistentScript1>().current_name_tracker2222222222).GetComponent<main1>();
+		m1 = GameObject.Find("Main1_Container_"+FindObjectOfType<PersistentScript1>().current_name_tracker).GetComponent<main1>();
 
 		string name = ps1.mediaNameForSaving + "_" + m1.w_s_obj[element][instantNum][1] + ".mp4";
 		name = name.Replace("/", "_");
@@ -183,7 +183,7 @@ else if (audioSavedSuccesfully) {
 		name = name.Replace("/", "_");
 		name = name.Replace(":", "_");
 		
-		m1 = GameObject.Find("Main1_Container_"+FindObjectOfType<PersistentScript1>().current_name_tracker2222222222).GetComponent<main1>();
+		m1 = GameObject.Find("Main1_Container_"+FindObjectOfType<PersistentScript1>().current_name_tracker).GetComponent<main1>();
 		WWW www_audio = new WWW("http://" + ps1.domain + "/asset/" + ps1.serverAccessKey + "/" + m1.w_s_obj[element][instantNum][0] +".mp3");
 		
 		PB.gameObject.GetComponent<UnityEngine.Camera>().depth = 10f;
@@ -251,7 +251,7 @@ else if (audioSavedSuccesfully) {
 
 
 	IEnumerator ImpDownloadAndSaveSlidShowOnGallery() {
-		m1 = GameObject.Find("Main1_Container_"+FindObjectOfType<PersistentScript1>().current_name_tracker2222222222).GetComponent<main1>();
+		m1 = GameObject.Find("Main1_Container_"+FindObjectOfType<PersistentScript1>().current_name_tracker).GetComponent<main1>();
 		for (int i = 0 ; i < SlidShowSize; i++) {
 
 			string name = ps1.mediaNameForSaving + "_" + System.DateTime.Now.ToString() + "_" + UnityEngine.Random.Range(1,100).ToString();

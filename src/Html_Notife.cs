@@ -181,7 +181,7 @@ public class Html_Notife : MonoBehaviour
         {
             if (Application.platform == RuntimePlatform.Android)
             {
-                DownloadScheduler.showAlert("برای مشاهده این صفحه ، نیاز به اینترنت دارید", "خطا");
+                DownloadScheduler.showAlert("خطا", "برای مشاهده این صفحه ، نیاز به اینترنت دارید");
             }
             else if (Application.platform == RuntimePlatform.IPhonePlayer)
             {
