@@ -152,16 +152,17 @@ public static class Scenes
 	// The app's state, the AR camera with the overlays and the dataset loading, the menu's UI object with its pages, and the app's services.
 	static void MainTest()
 	{
-		Add<PersistentScript1>(new GameObject("PersistentObject") { tag = "permenentGMO" }, s => { s.domain = Engine.Setting("server"); s.serverAccessKey = "demokey"; s.magazineIDNumbers = new[] { 166 }; s.currntVersion = "1.0"; s.mediaFolderName = "Magazine"; s.mediaNameForSaving = "magazine"; });
+		Add<PersistentScript1>(new GameObject("PersistentObject") { tag = "permenentGMO" }, s => { s.domain = Engine.Setting("server"); s.serverAccessKey = "demokey"; s.magazineIDNumbers = new[] { 166 }; s.currntVersion = "1.0"; s.mediaFolderName = "Magazine"; s.mediaNameForSaving = "magazine"; s.archiveIsImage = Engine.Setting("archiveIsImage") == "true"; });
 		Camera cam = Cam("Main_Camera");
 		Obj("BackgroundCamera(Clone)", cam.transform, typeof(Camera));
 		Obj("TextureBufferCamera", null, typeof(Camera));
 		Add<ProgressBar>(cam.gameObject, b => b.numbers_texture = Tex(101, "number"));
 		With(cam.gameObject, typeof(LoadDataSet), typeof(ArchiveController), typeof(isFirstRunPopUp));
+		cam.GetComponent<ArchiveController>().archiveImage = Tex(3, "cover");
 		Add<CameraContainer>(new GameObject("CameraContainer"), c => c._cam[3] = cam);
 		new GameObject("ContentManager").AddComponent<ContentManager>();
-		Obj("Interface_1", null, typeof(Interface_1), typeof(Html_test), typeof(Html_Notife));
-		Obj("Html_test2", null, typeof(Html_test2));
+		Obj("Interface_1", null, typeof(Interface_1), typeof(Html_test), typeof(Html_Notife), typeof(DownloadToSaveOnGallery));
+		Add<Html_test2>(new GameObject("Html_test2"), h => h.preLoadImgArray = Tex(52, "preloader"));
 		Obj("ES2Init", null, typeof(ES2Init));
 		Obj("Services", null, typeof(NativeBridge), typeof(DynamicTargetsAndGui));
 		With(Push(new GameObject("NotificationMgr")), typeof(MainScene));

@@ -81,6 +81,7 @@ public class Interface_1 : MonoBehaviour {
 				GUI.DrawTexture(ResizeGUI(new Rect(0, 460, 1000, 230), "rt"), contactus_item);
 				if(GUI.Button(ResizeGUI(new Rect(0, 460, 1000, 230), "rt"), string.Empty)){
 					menu_is_close = true;
+					GetComponent<Html_test>().show_html = false;
 					contactus_is_open = true;
 				}
 			}
@@ -142,6 +143,7 @@ public class Interface_1 : MonoBehaviour {
 		}
 		if(Application.platform == RuntimePlatform.Android){
 			GetComponent<Html_test>().SetArchiveData(string.Join(",", names), string.Empty, string.Join(",", exist));
+			GetComponent<Html_test>().show_html = false;
 			archive_is_open = true;
 		}else{
 			FindObjectOfType<ArchiveController>().title = names;

@@ -54,6 +54,7 @@ public class UniWebView : MonoBehaviour
 	System.Collections.IEnumerator Loading(WWW www)
 	{
 		yield return www;
+		yield return null; // the page is laid out a frame after its bytes came
 		Engine.Log("UniWebView loaded " + url + (www.error == null ? "" : ": " + www.error));
 		if (OnLoadComplete != null) OnLoadComplete(this, www.error == null, www.error);
 	}

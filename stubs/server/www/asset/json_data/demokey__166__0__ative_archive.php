@@ -1,1 +1,1 @@
-{"layer_size":2,"layer_1":{"persian_name":"شماره دوم","version":"2","id":"1662"},"layer_2":{"persian_name":"شماره اول","version":"1","id":"1661"}}
+{"layer_size":3,"layer_1":{"persian_name":"شماره دوم","version":"2","id":"1662"},"layer_2":{"persian_name":"شماره اول","version":"1","id":"1661"},"layer_3":{"persian_name":"شماره ویژه","version":"1","id":"1663"}}
