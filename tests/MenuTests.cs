@@ -66,7 +66,7 @@ public class MenuTests : IClassFixture<ServerFixture>
 	public void SavesAskFirstThenDownloadIntoTheMediaFoldersAndShowTheOverlayForThreeSeconds()
 	{
 		Run r = Main(Start + "3 found page2b; 3.2 touch tracker_touch_cube; 5 touch SlideShow_0_saveButton; 5.2 dump; 5.3 tap 380 1050; 5.5 touch SlideShow_0_saveButton; 5.8 " + Save + "8.9 dump; 9 dump; 9.1 tap 529 503; 9.3 " + Save
-			+ "9.5 lost page2b; 9.6 found stamp; 9.7 touch tracker_touch_cube; 11.5 tap 1060 1900; 11.8 " + Save + "12 lost stamp; 12.1 found logo; 12.2 touch tracker_touch_cube; 14 touch Video_Save_Button0_saveButton", 14.1f);
+			+ "9.5 lost page2b; 9.6 found stamp; 9.7 touch tracker_touch_cube; 11.4 lost stamp; 11.5 tap 1060 1900; 11.8 " + Save + "12.1 found logo; 12.2 touch tracker_touch_cube; 14 touch Video_Save_Button0_saveButton", 14.1f);
 		string m = r.File_("persistent/Magazine/");
 		Assert.Contains("savePermisionTex", At(r, "5.20"));
 		Assert.Contains("savedSuccesfullyTex", At(r, "8.90"));
