@@ -58,6 +58,7 @@ namespace UnityEngine
 	{
 		Dictionary<string, object> props = new Dictionary<string, object>();
 		public Shader shader;
+		internal Renderer owner;
 		public int renderQueue = 2000;
 		public Vector2 mainTextureScale = Vector2.one, mainTextureOffset;
 		public Material(Shader shader) { this.shader = shader; name = shader == null ? "" : shader.name; }
