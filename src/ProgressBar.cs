@@ -456,7 +456,7 @@ public class ProgressBar : MonoBehaviour {
 				break;
 
 			case "has_error_3_during_load" :
-				GUI.DrawTexture(ResizeGUI(new Rect(0,0,1131,598),"cc")	 , error_2_during_download_text);
+				GUI.DrawTexture(ResizeGUI(new Rect(0,0,1131,598),"cc")	 , error_3_during_load_text);
 				if (cancel_id == "main1_id")
 				{
 					if (GUI.Button (ResizeGUI(new Rect(x_OK, y_OK, 1400, 1000),"cc") ,string.Empty, style1))

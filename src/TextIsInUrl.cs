@@ -18,7 +18,7 @@ public class TextIsInUrl : MonoBehaviour {
 
 	public void ReadURL(Txt _txt){
 		txt = _txt;
-		id = id;
+		id = (int)_txt.f[41];
 		StartCoroutine (IEReadURL ());
 	}
 

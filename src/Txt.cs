@@ -220,6 +220,7 @@ public class Txt
         if (f[27] > -0.5 && f[27] < 0.5)
         {
             myBackGroundTextObject.GetComponent<Renderer>().material.color = (new Color(f[28], f[29], f[30], 0));
+            myBackGroundTextObject.GetComponent<Renderer>().enabled = false;
         }
 
         myBackGroundTextObject.transform.parent = MAIN_PARENT.transform;
@@ -324,6 +325,7 @@ public class Txt
         if (f[27] > -0.5 && f[27] < 0.5)
         {
             myBackGroundTextObject.GetComponent<Renderer>().material.color = (new Color(f[28], f[29], f[30], 0));
+            myBackGroundTextObject.GetComponent<Renderer>().enabled = false;
         }
 
         myBackGroundTextObject.transform.parent = MAIN_PARENT.transform;
