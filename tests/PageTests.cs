@@ -46,13 +46,12 @@ public class PageTests : IClassFixture<ServerFixture>
 	{
 		Run r = Page("cover2", 2.5f, "4.7 dump; 5.2 dump; 5.7 dump", 5.7f);
 		Assert.Equal(new Vector3(340, 0, 330), GameObject.Find("pct_1").transform.localEulerAngles);
-		string[] pct = { "pct_0 pos(50.0, -40.0, 0.0) scale(100.0, 60.0, 1.0)", "pct_0 pos(71.8, -40.0, 0.0)", "pct_0 pos(50.0, -40.0, 0.0)" };
-		string[] alpha = { "0.716) _MainTex=pic1(Clone)", "1.000) _MainTex=pic1(Clone)", "0.716) _MainTex=pic1(Clone)" };
+		string[] at = { "4.70", "5.20", "5.70" }, x = { "50.0", "71.8", "50.0" }, alpha = { "0.716", "1.000", "0.716" };
 		for (int i = 0; i < 3; i++)
 		{
-			string l = Line(Dump(r, new[] { "4.70", "5.20", "5.70" }[i]), "pct_0");
-			Assert.StartsWith(pct[i], l.Trim());
-			Assert.Contains(alpha[i], l);
+			string l = Line(Dump(r, at[i]), "pct_0");
+			Assert.Contains("pct_0 pos(" + x[i] + ", -40.0, 0.0) scale(100.0, 60.0, 1.0)", l);
+			Assert.Contains(alpha[i] + ") _MainTex=pic1(Clone)", l);
 		}
 		Assert.StartsWith("pct_1 pos(50.0, -120.0, 0.0) scale(100.0, 60.0, 1.0)", Line(Last(r), "pct_1").Trim());
 	}
@@ -70,5 +69,68 @@ public class PageTests : IClassFixture<ServerFixture>
 		Assert.Contains("MeshRenderer [off", Line(page, "Back_Ground_txt_0"));
 		Assert.Contains(Line(page, "txt_1").Split('"')[1], new[] { "Ï»H#¸T¶", "³»j#¸T¶" });
 		Assert.Contains("TextMesh [\"³¼w#¸T¶\"", Line(page, "txt_2"));
+	}
+
+	[Fact]
+	public void MaskPutsFourCubesAroundAHoleOverThePage()
+	{
+		string d = Last(Page("logo", 2.5f, "", 7.5f));
+		Assert.Contains("mask_parent_0 pos(100.0, -150.0, -4.0)", d);
+		foreach (string c in new[] { "mask_0_0 pos(-400.0, 0.0, 0.0) scale(600.0, 600.0, -8.0)", "mask_1_0 pos(0.0, -600.0, 0.0) scale(400.0, 900.0, -8.0)", "mask_2_0 pos(400.0, 0.0, 0.0) scale(600.0, 600.0, -8.0)", "mask_3_0 pos(0.0, 600.0, 0.0) scale(400.0, 900.0, -8.0)" })
+			Assert.Contains(c, d);
+	}
+
+	[Fact]
+	public void ColouredLayerIsARoundedPanelWithACollider()
+	{
+		Run r = Page("badge", 2.5f, "4.3 dump", 5);
+		Assert.Contains("colored_layer_0 pos(50.0, -40.0, 0.0) scale(1.0, 1.0, 1.0): MeshFilter [mesh ], BoxCollider, MeshRenderer [Unlit/Transparent _Color=RGBA(1.000, 0.500, 0.000, 0.556)]", Dump(r, "4.30"));
+		Assert.Contains("_Color=RGBA(1.000, 0.500, 0.000, 1.000)]", Line(Last(r), "colored_layer_0"));
+		Mesh m = GameObject.Find("colored_layer_0").GetComponent<MeshFilter>().mesh;
+		Assert.Equal(new Vector3(100, 60, 0), m.bounds.size);
+		Assert.DoesNotContain(new Vector3(50, 30, 0), m.vertices);
+	}
+
+	[Fact]
+	public void ProgressBarCountsDownloadsItsCancelDropsThePageAndItsErrorsCloseOnOk()
+	{
+		Run a = Page("cover2", 2.5f, "3.1 dump; 3.2 tap 540 1850; 3.3 dump", 3.3f);
+		Assert.Matches(@"\) downloading_text\n.*\n.*\) number8\n(.*\n){2}.*\) number1\n.*\n.*\) cancel", Dump(a, "3.10"));
+		string cancelled = Dump(a, "3.30");
+		Assert.Contains("Camera [depth -10]", cancelled);
+		Assert.DoesNotContain("Main1_Container", cancelled);
+		Assert.DoesNotContain("back_pixel", cancelled);
+		Run b = Page("cover2", 1.5f, "2.5 dump; 3 tap 540 960; 3.1 dump; 3.2 lost cover2; 3.3 found page2a; 3.8 touch tracker_touch_cube; 4 dump; 4.2 tap 540 960", 4.3f, a.Data, "127.0.0.1:1");
+		Assert.Contains(") error_2_during_download_text", Dump(b, "2.50"));
+		Assert.Contains(") error_1_no_internet_text", Dump(b, "4.00"));
+		foreach (string d in new[] { Dump(b, "3.10"), Last(b) })
+		{
+			Assert.Contains("Camera [depth -10]", d);
+			Assert.DoesNotContain("back_pixel", d);
+		}
+	}
+
+	[Fact]
+	public void UnknownLayerShowsAPopupATapClosesAndAnInactivePageShowsNothing()
+	{
+		Run r = Page("cover1", 2.5f, "4.5 dump; 5 tap 540 960; 5.1 lost cover1; 5.2 found page1a; 5.7 touch tracker_touch_cube", 7);
+		Assert.Contains(") unknownElementDetected", Dump(r, "4.50"));
+		Assert.Contains("pct_0", Dump(r, "4.50"));
+		Assert.DoesNotContain("unknownElementDetected", Last(r));
+		Assert.Contains("[page1a TRACKED], TrackableEventHandler\nTrackable_cover2", Last(r));
+		Assert.Contains("Main1_Container_page1a", Last(r));
+	}
+
+	[Fact]
+	public void CacheOverItsLimitLosesItsOldestFilesFirst()
+	{
+		string data = Directory.CreateTempSubdirectory("player-").FullName, cache = Directory.CreateDirectory(data + "/persistent/CacheJasonContent").FullName + "/";
+		foreach ((string f, int mb) in new[] { ("old1", 30), ("old2", 30), ("new", 250) })
+		{
+			using (FileStream s = File.Create(cache + f)) s.SetLength(mb << 20);
+			Thread.Sleep(20);
+		}
+		Run r = new Run("0.5 tap 169 1023; 2 tap 540 960; 2.5 found cover2; 3 touch tracker_touch_cube", "--scene", "main_test_1", "--seconds", "3.5", "--server", host, "--data", data);
+		Assert.Equal(new[] { "new", "pic1.641" }, new[] { "old1", "old2", "new", "pic1.641" }.Where(f => File.Exists(cache + f)));
 	}
 }
