@@ -1,0 +1,136 @@
+using System.Globalization;
+using UnityEngine;
+using Xunit;
+
+// A tracked page from the main scene against the server stand-in: its load and cache, its layers, the progress bar and the errors.
+public class PageTests : IClassFixture<ServerFixture>
+{
+	static string Www = Scenes.Root("stubs") + "/server/www/asset/";
+	string host;
+	public PageTests(ServerFixture s) { host = s.Host; }
+	// Touches page p at t (after the intro on a first run); a run with data starts where that one ended.
+	Run Page(string p, float t, string input, float seconds, string data = null, string server = null)
+	{
+		List<string> a = new List<string> { "--scene", "main_test_1", "--seconds", seconds.ToString(CultureInfo.InvariantCulture), "--server", server ?? host };
+		if (data != null) a.AddRange(new[] { "--data", data });
+		string touch = string.Format(CultureInfo.InvariantCulture, "{0} found {1}; {2} touch tracker_touch_cube; ", t, p, t + 0.5f);
+		return new Run((data == null ? "0.5 tap 169 1023; 2 tap 540 960; " : "") + touch + input, a.ToArray());
+	}
+	static string Dump(Run r, string at) { string d = r.Out.Substring(r.Out.IndexOf("== dump at " + at)); int e = d.IndexOf("\n["); return e < 0 ? d : d.Substring(0, e); }
+	static string Last(Run r) { return r.Out.Substring(r.Out.LastIndexOf("== dump")); }
+	static string Line(string dump, string name) { return dump.Split('\n').First(l => l.TrimStart().StartsWith(name + " ")); }
+
+	[Fact]
+	public void PageIsCachedByItsMd5AndLoadsAgainFromTheCacheOnlineAndOffline()
+	{
+		Run a = Page("cover2", 2.5f, "", 5);
+		string cache = a.File_("persistent/CacheJasonContent/");
+		Assert.Equal(File.ReadAllText(Www + "json/cover2.php"), File.ReadAllText(cache + "6CF1314700035CB3BDBACAB851C4EFB5.641"));
+		Assert.Equal(File.ReadAllBytes(Www + "demokey/pano6.641"), File.ReadAllBytes(cache + "pano6.641"));
+		StringWriter log = new StringWriter();
+		TextWriter was = Console.Out;
+		Console.SetOut(log);
+		Run b;
+		try { b = Page("cover2", 1.5f, "2.13 dump", 4, a.Data); } finally { Console.SetOut(was); }
+		Assert.Contains("/asset/json/cover2.php", log.ToString());
+		Assert.DoesNotContain("/asset/demokey/", log.ToString());
+		Assert.Contains(") loading_text", Dump(b, "2.13"));
+		Run c = Page("cover2", 1.5f, "", 4, a.Data, "127.0.0.1:1");
+		foreach (Run r in new[] { a, b, c })
+			Assert.Contains("_MainTex=pic2(Clone)", Line(Last(r), "pct_1"));
+		c.Has("------------------------15");
+	}
+
+	[Fact]
+	public void ImageIsPlacedTurnedAndFadesInAndItsMotionLoopMovesOutAndRestarts()
+	{
+		Run r = Page("cover2", 2.5f, "4.7 dump; 5.2 dump; 5.7 dump", 5.7f);
+		Assert.Equal(new Vector3(340, 0, 330), GameObject.Find("pct_1").transform.localEulerAngles);
+		string[] at = { "4.70", "5.20", "5.70" }, x = { "50.0", "71.8", "50.0" }, alpha = { "0.716", "1.000", "0.716" };
+		for (int i = 0; i < 3; i++)
+		{
+			string l = Line(Dump(r, at[i]), "pct_0");
+			Assert.Contains("pct_0 pos(" + x[i] + ", -40.0, 0.0) scale(100.0, 60.0, 1.0)", l);
+			Assert.Contains(alpha[i] + ") _MainTex=pic1(Clone)", l);
+		}
+		Assert.StartsWith("pct_1 pos(50.0, -120.0, 0.0) scale(100.0, 60.0, 1.0)", Line(Last(r), "pct_1").Trim());
+	}
+
+	[Fact]
+	public void TextsShowPersianAndEnglishFontsColoursBackgroundsAndPicksFromTheirUrls()
+	{
+		Run r = Page("cover2", 2.5f, "4.7 dump; 4.8 lost cover2; 4.9 found page2a; 5.4 touch tracker_touch_cube", 7.5f);
+		string cover = Dump(r, "4.70"), page = Last(r);
+		Assert.Contains("TextMesh [\"»j#½nIµ{#¾±\\¶\" font F_nazanin", Line(cover, "txt_0"));
+		Assert.Contains("_Color=RGBA(0.000, 0.000, 0.000, 0.716)", Line(cover, "txt_0"));
+		Assert.EndsWith("BoxCollider, MeshRenderer [Unlit/Transparent _Color=RGBA(1.000, 1.000, 1.000, 0.716)]", Line(cover, "Back_Ground_txt_0"));
+		Assert.Contains("TextMesh [\"Hello reader\" font tahomabd_0", Line(page, "txt_0"));
+		Assert.Contains("_Color=RGBA(0.200, 0.000, 0.000, 1.000)", Line(page, "txt_0"));
+		Assert.Contains("MeshRenderer [off", Line(page, "Back_Ground_txt_0"));
+		Assert.Contains(Line(page, "txt_1").Split('"')[1], new[] { "Ï»H#¸T¶", "³»j#¸T¶" });
+		Assert.Contains("TextMesh [\"³¼w#¸T¶\"", Line(page, "txt_2"));
+	}
+
+	[Fact]
+	public void MaskPutsFourCubesAroundAHoleOverThePage()
+	{
+		string d = Last(Page("logo", 2.5f, "", 7.5f));
+		Assert.Contains("mask_parent_0 pos(100.0, -150.0, -4.0)", d);
+		foreach (string c in new[] { "mask_0_0 pos(-400.0, 0.0, 0.0) scale(600.0, 600.0, -8.0)", "mask_1_0 pos(0.0, -600.0, 0.0) scale(400.0, 900.0, -8.0)", "mask_2_0 pos(400.0, 0.0, 0.0) scale(600.0, 600.0, -8.0)", "mask_3_0 pos(0.0, 600.0, 0.0) scale(400.0, 900.0, -8.0)" })
+			Assert.Contains(c, d);
+	}
+
+	[Fact]
+	public void ColouredLayerIsARoundedPanelWithACollider()
+	{
+		Run r = Page("badge", 2.5f, "4.3 dump", 5);
+		Assert.Contains("colored_layer_0 pos(50.0, -40.0, 0.0) scale(1.0, 1.0, 1.0): MeshFilter [mesh ], BoxCollider, MeshRenderer [Unlit/Transparent _Color=RGBA(1.000, 0.500, 0.000, 0.556)]", Dump(r, "4.30"));
+		Assert.Contains("_Color=RGBA(1.000, 0.500, 0.000, 1.000)]", Line(Last(r), "colored_layer_0"));
+		Mesh m = GameObject.Find("colored_layer_0").GetComponent<MeshFilter>().mesh;
+		Assert.Equal(new Vector3(100, 60, 0), m.bounds.size);
+		Assert.DoesNotContain(new Vector3(50, 30, 0), m.vertices);
+	}
+
+	[Fact]
+	public void ProgressBarCountsDownloadsItsCancelDropsThePageAndItsErrorsCloseOnOk()
+	{
+		Run a = Page("cover2", 2.5f, "3.1 dump; 3.2 tap 540 1850; 3.3 dump", 3.3f);
+		Assert.Matches(@"\) downloading_text\n.*\n.*\) number8\n(.*\n){2}.*\) number1\n.*\n.*\) cancel", Dump(a, "3.10"));
+		string cancelled = Dump(a, "3.30");
+		Assert.Contains("Camera [depth -10]", cancelled);
+		Assert.DoesNotContain("Main1_Container", cancelled);
+		Assert.DoesNotContain("back_pixel", cancelled);
+		Run b = Page("cover2", 1.5f, "2.5 dump; 3 tap 540 960; 3.1 dump; 3.2 lost cover2; 3.3 found page2a; 3.8 touch tracker_touch_cube; 4 dump; 4.2 tap 540 960", 4.3f, a.Data, "127.0.0.1:1");
+		Assert.Contains(") error_2_during_download_text", Dump(b, "2.50"));
+		Assert.Contains(") error_1_no_internet_text", Dump(b, "4.00"));
+		foreach (string d in new[] { Dump(b, "3.10"), Last(b) })
+		{
+			Assert.Contains("Camera [depth -10]", d);
+			Assert.DoesNotContain("back_pixel", d);
+		}
+	}
+
+	[Fact]
+	public void UnknownLayerShowsAPopupATapClosesAndAnInactivePageShowsNothing()
+	{
+		Run r = Page("cover1", 2.5f, "4.5 dump; 5 tap 540 960; 5.1 lost cover1; 5.2 found page1a; 5.7 touch tracker_touch_cube", 7);
+		Assert.Contains(") unknownElementDetected", Dump(r, "4.50"));
+		Assert.Contains("pct_0", Dump(r, "4.50"));
+		Assert.DoesNotContain("unknownElementDetected", Last(r));
+		Assert.Contains("[page1a TRACKED], TrackableEventHandler\nTrackable_cover2", Last(r));
+		Assert.Contains("Main1_Container_page1a", Last(r));
+	}
+
+	[Fact]
+	public void CacheOverItsLimitLosesItsOldestFilesFirst()
+	{
+		string data = Directory.CreateTempSubdirectory("player-").FullName, cache = Directory.CreateDirectory(data + "/persistent/CacheJasonContent").FullName + "/";
+		foreach ((string f, int mb) in new[] { ("old1", 30), ("old2", 30), ("new", 250) })
+		{
+			using (FileStream s = File.Create(cache + f)) s.SetLength(mb << 20);
+			Thread.Sleep(20);
+		}
+		Run r = new Run("0.5 tap 169 1023; 2 tap 540 960; 2.5 found cover2; 3 touch tracker_touch_cube", "--scene", "main_test_1", "--seconds", "3.5", "--server", host, "--data", data);
+		Assert.Equal(new[] { "new", "pic1.641" }, new[] { "old1", "old2", "new", "pic1.641" }.Where(f => File.Exists(cache + f)));
+	}
+}
