@@ -58,10 +58,11 @@ namespace UnityEngine
 	{
 		Dictionary<string, object> props = new Dictionary<string, object>();
 		public Shader shader;
+		internal Renderer owner;
 		public int renderQueue = 2000;
 		public Vector2 mainTextureScale = Vector2.one, mainTextureOffset;
 		public Material(Shader shader) { this.shader = shader; name = shader == null ? "" : shader.name; }
-		public Material(Material m) { shader = m.shader; name = m.name; color = m.color; props = new Dictionary<string, object>(m.props); renderQueue = m.renderQueue; }
+		public Material(Material m) { shader = m.shader; name = m.name; color = m.color; props = new Dictionary<string, object>(m.props); renderQueue = m.renderQueue; mainTextureScale = m.mainTextureScale; mainTextureOffset = m.mainTextureOffset; }
 		public Color color { get { return GetColor("_Color"); } set { props["_Color"] = value; } }
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { props["_MainTex"] = value; } }
 		public void SetColor(string n, Color c) { props[n] = c; }

@@ -38,8 +38,9 @@ namespace UnityEngine
 		bool _enabled = true;
 		Material _material;
 		public bool enabled { get { return _enabled; } set { _enabled = value; } }
-		public Material material { get { return _material ?? (_material = new Material(Shader.Find("Diffuse"))); } set { _material = value; } }
-		public Material sharedMaterial { get { return material; } set { material = value; } }
+		// As in Unity, reading material gives this renderer its own copy of a material it shares.
+		public Material material { get { if (_material == null || _material.owner != this) _material = new Material(_material ?? new Material(Shader.Find("Diffuse"))) { owner = this }; return _material; } set { _material = value; } }
+		public Material sharedMaterial { get { return _material ?? material; } set { material = value; } }
 		public Material[] materials { get { return new[] { material }; } set { if (value.Length > 0) material = value[0]; } }
 		public bool castShadows, receiveShadows;
 		public Bounds bounds { get { Collider c = GetComponent<Collider>(); return c != null ? c.bounds : new Bounds(transform.position, transform.lossyScale); } }
