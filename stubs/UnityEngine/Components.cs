@@ -126,7 +126,8 @@ namespace UnityEngine
 				float t = (pausedAt >= 0 ? pausedAt : Math.Max(Engine.time, started)) - started;
 				return loop && clip.length > 0 ? t % clip.length : Math.Min(t, clip.length);
 			}
-			set { float now = pausedAt >= 0 ? pausedAt : Engine.time; started = now - value; }
+			// Seeking a stopped source leaves it paused there, as Unity does not start it.
+			set { if (started < 0) pausedAt = Engine.time; float now = pausedAt >= 0 ? pausedAt : Engine.time; started = now - value; }
 		}
 		public int timeSamples { get { return clip == null ? 0 : (int)(time * clip.frequency); } set { if (clip != null) time = (float)value / clip.frequency; } }
 		public void Play() { Play(0); }
