@@ -22,7 +22,7 @@ public class ArVideoTests
 	}
 
 	// J38: the prototypes fetch the video into the cache and put the prefab under the page; a file missing when opened, or not an MP4, gives ERROR.
-	[Fact(Skip = "Video_Prefab loads once FENNERENIconAwake joins the build with PersistentScript1, Video1 with iTween (other branches)")]
+	[Fact]
 	public void PrototypesDownloadAndOpenVideo()
 	{
 		WithServer("2 found page", "--script", "video_vofuria_test2", "--seconds", "3").Has("CacheJasonContent/vvv.mp4: READY", "    new_video_prefab_0 pos(1.0, 1.0, 1.0)", "exist?: True");
