@@ -913,7 +913,7 @@ public class main1:MonoBehaviour {
                 {
                     targetsWebView[i] = GameObject.Find("Html5_ar_box_" + i.ToString()).GetComponent<EasyWebViewCtrl>();
                 }
-                FindObjectOfType<WebViewTouchManager>().m_srcWebView = targetsWebView;
+                obj.GetComponent<WebViewTouchManager>().m_srcWebView = targetsWebView;
             }
         }else{
             if (instance_num[10] > 0)
