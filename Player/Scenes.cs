@@ -79,6 +79,7 @@ public static class Scenes
 			case "creat_circle": GameObject.CreatePrimitive(PrimitiveType.Cylinder).name = "Circle"; break;
 			case "mesh_normal_update": g.AddComponent<MeshFilter>().mesh = new Mesh { vertices = new[] { Vector3.zero, Vector3.up, Vector3.right } }; break;
 			case "set_depth_of_cameras": g.AddComponent<Camera>(); break;
+			case "VideoChromaSet": GameObject.CreatePrimitive(PrimitiveType.Quad).name = "video_gm"; break;
 			case "web_Drawing": foreach (string n in new[] { "pct_cube", "Target" }) GameObject.CreatePrimitive(PrimitiveType.Cube).name = n; break;
 			case "NativeBridge": Obj("ES2Init", null, typeof(ES2Init)); break;
 			case "UniqueGameLogic": Unique(); break;

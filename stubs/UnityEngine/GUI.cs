@@ -114,6 +114,7 @@ namespace UnityEngine
 		}
 		public static string TextArea(Rect r, string text) { return Field("TextArea", r, text); }
 		public static string TextArea(Rect r, string text, GUIStyle style) { return TextArea(r, text); }
+		public static string TextArea(Rect r, string text, int max) { return TextArea(r, text); }
 		public static string TextArea(Rect r, string text, int max, GUIStyle style) { return TextArea(r, text); }
 		public static string TextField(Rect r, string text) { return Field("TextField", r, text); }
 		public static string TextField(Rect r, string text, GUIStyle style) { return TextField(r, text); }
