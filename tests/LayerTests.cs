@@ -1,0 +1,89 @@
+using System.Globalization;
+using UnityEngine;
+using Xunit;
+
+// A page's sound, slideshow, video, 3D and HTML5 layers through the main scene: the intro's OK, the update popup closed, the page seen and touched (its layers are built at about 4.3 s).
+public class LayerTests : IClassFixture<ServerFixture>
+{
+	string host;
+	public LayerTests(ServerFixture s) { host = s.Host; }
+	Run Page(string page, string input, float seconds) { return new Run("0.5 tap 169 1023; 2 tap 540 960; 2.5 found " + page + "; 3 touch tracker_touch_cube; " + input, "--scene", "main_test_1", "--seconds", seconds.ToString(CultureInfo.InvariantCulture), "--server", host); }
+	static string At(Run r, string t)
+	{
+		string s = r.Out.Substring(r.Out.IndexOf("== dump at " + t));
+		int e = s.IndexOf("== dump", 5);
+		return e < 0 ? s : s.Substring(0, e);
+	}
+	static string Log(Run r, params string[] starts) { return string.Join(",", r.Out.Split('\n').Where(l => starts.Any(s => l.Length > 10 && l.Substring(10).StartsWith(s))).Select(l => l.Substring(10))); }
+
+	// J12: the hidden sound starts after its 1 s delay and loops past its 0.5 s; the timebar GUI plays, pauses and seeks.
+	[Fact]
+	public void BackgroundSoundPlaysLateAndLoopsAndItsTimebarPlaysPausesAndSeeks()
+	{
+		Run h = Page("page2b", "4.5 dump", 6);
+		Assert.Contains("audio_container_0 pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): AudioSource [clip bgm loop]", At(h, "4.50"));
+		Assert.Contains("AudioSource [clip bgm playing loop]", At(h, "6.00"));
+		Run t = Page("stamp", "5 tap 74 1873; 5.1 dump; 5.2 tap 74 1873; 5.5 tap 522 1873", 6.2f);
+		Assert.Contains("AudioSource [clip voice playing], GUITimebarController", At(t, "5.10"));
+		Assert.Contains("DrawTexture (0,1826,148,94) pause", At(t, "5.10"));
+		foreach (string s in new[] { "AudioSource [clip voice paused]", "(148,1870,374,7) progress_line_sound", "(522,1856,35,35) hand_sound", "(0,1826,148,94) play" }) Assert.Contains(s, At(t, "6.20"));
+	}
+
+	// J13: a drag on the timebar seeks the stopped box without playing it; its button plays and pauses.
+	[Fact]
+	public void SoundBoxSeeksByDragAndItsButtonPlaysAndPauses()
+	{
+		Run r = Page("page2b", "5 drag 280 503 370 503; 6 dump; 6.5 touch sound_box_0_play_pause; 6.6 dump; 7 touch sound_box_0_play_pause", 7.1f);
+		foreach ((string t, string state, string tex) in new[] { ("6.00", "paused", "play"), ("6.60", "playing", "pause"), ("7.10", "paused", "play") })
+		{
+			Assert.Contains("AudioSource [clip box " + state + "]", At(r, t));
+			Assert.Contains("_MainTex=" + tex + "], play_pause_button_touch", At(r, t));
+		}
+		Assert.Contains("sound_box_0_hand pos(0.2, 0.0, 0.0)", At(r, "6.00"));
+	}
+
+	// J14: autoplay every 3 s, a right drag goes next, a left one previous, a tap pauses; each slot keeps its own picture.
+	[Fact]
+	public void SlideshowAutoplaysSwipesAndPausesOnTap()
+	{
+		Run r = Page("page2b", "12 drag 350 1000 520 940; 14 drag 520 940 350 1000; 16 touch SlideShow_0_Touch_Listener", 20);
+		Assert.Equal("if 3,if 1,input: drag 350 1000 520 940,if 2,input: drag 520 940 350 1000,GoPrev,input: touch SlideShow_0_Touch_Listener,False", Log(r, "if ", "input: drag", "GoPrev", "input: touch S", "False"));
+		r.Has("[   8.43] if 3", "[  11.43] if 1");
+		Assert.Equal("s1(Clone),s3(Clone),s2(Clone)", string.Join(",", UnityEngine.Object.FindObjectOfType<OnTouchScript>().tmp_obj.Select(g => g.GetComponent<Renderer>().material.mainTexture.name)));
+	}
+
+	// J15: the autoplay video hides its icon, plays and replays at its end; the chroma-key video gets the shader values, as the tuning panel does.
+	[Fact]
+	public void VideoAutoplaysWithoutIconLoopsAndSetsChromaKey()
+	{
+		Run r = Page("logo", "", 10);
+		string d = At(r, "10.00"), v = "CacheJasonContent/10a604a233da1d8022aaed4964f6e976.mp4";
+		Assert.Contains("Icon pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): MeshFilter, MeshRenderer [off ", d);
+		Assert.Contains("[Unlit/Transparent Chroma _MaskCol=RGBA(0.000, 1.000, 0.000, 1.000) _Sensitivity=0.3 _Smooth=0.1]", d);
+		Assert.Contains("chroma.mp4 READY]\n      Icon pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): MeshFilter, MeshRenderer [Legacy", d);
+		r.Has(v + ": PLAYING at 0", "VIDEO REACHED_END\n", v + " PLAYING]");
+		Assert.Equal(2, r.Out.Split(v + ": PLAYING at 0").Length - 1);
+		new Run("0.5 tap 100 200; 0.7 tap 100 1200", "--script", "VideoChromaSet", "--seconds", "1").Has("[Diffuse _MaskCol=RGBA(0.039, 0.000, 0.000, 0.000) _Sensitivity=0.05 _Smooth=0]");
+	}
+
+	// J16: the model from its bundle, textured and scaled, loop animation and a link box, shown by its move-in and hidden after its move-out.
+	[Fact]
+	public void Model3DMovesInShownAndOutHidden()
+	{
+		Run r = Page("stamp", "5.5 dump", 8);
+		Assert.Contains("model_3D_parent_0 pos(50.0, -40.0, 0.0) scale(1000.0, 1000.0, 1000.0): Model3DItweenGmoTarget, iTween\n      model3D_0 pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): MeshFilter, MeshRenderer [Diffuse _Color=RGBA(1.000, 1.000, 1.000, 0.000) _MainTex=robot_tex(Clone)], BoxCollider, Animation [stopped Loop]\n        Arm pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): MeshFilter, MeshRenderer [Diffuse _Color=RGBA(1.000, 1.000, 1.000, 1.000) _MainTex=robot_tex(Clone)]", At(r, "5.50"));
+		Assert.Contains("model_3d_box_collider_0", At(r, "5.50"));
+		Assert.Contains("model_3D_parent_0 pos(-70.0, -40.0, 0.0) scale(1000.0, 1000.0, 1000.0): Model3DItweenGmoTarget\n      model3D_0 pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): MeshFilter, MeshRenderer [off Diffuse", At(r, "8.00"));
+		Assert.Contains("Robot(Clone) pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): MeshFilter, MeshRenderer [off], BoxCollider, Animation", At(r, "8.00"));
+	}
+
+	// J18: the page on the box's texture takes taps; its button opens the full-screen view; a rebuilt page gives its views to the new touch manager.
+	[Fact]
+	public void Html5BoxShowsThePageTakesTapsAndOpensFullScreen()
+	{
+		Run r = Page("badge", "5 touch Html5_ar_box_0; 5.5 lost badge; 6 found badge; 8 touch Html5_ar_box0_fullWebButton", 9);
+		const string url = "http://assets.example/asset/html5/box.html";
+		r.Has("EasyWebViewCtrl " + url + " touched at 600,600", "_MainTex=" + url + "], BoxCollider, EasyWebViewCtrl", "Html_test2, UniWebView [" + url + " shown");
+		Assert.NotNull(UnityEngine.Object.FindObjectOfType<WebViewTouchManager>().m_srcWebView);
+	}
+}
