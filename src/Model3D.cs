@@ -127,7 +127,7 @@ public class Model3D
 
 		model_3d_box_collider = GameObject.CreatePrimitive (PrimitiveType.Cube); // this is for collider
 		model_3d_box_collider.name = "model_3d_box_collider_" + num;
-		model_3d_box_collider.GetComponent<MeshRenderer> ().enabled = false;
+		MonoBehaviour.Destroy (model_3d_box_collider.GetComponent<MeshRenderer> ());
 		model_3d_box_collider.transform.position = new Vector3 (minX + Xbound / 2, minY + Ybound / 2, minZ + Zbound / 2);	
 		Debug.Log ("ZBound: " + Zbound);
 		model_3d_box_collider.transform.localScale = new Vector3 (Xbound, Ybound, Zbound);

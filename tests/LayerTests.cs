@@ -66,13 +66,13 @@ public class LayerTests : IClassFixture<ServerFixture>
 		new Run("0.5 tap 100 200; 0.7 tap 100 1200", "--script", "VideoChromaSet", "--seconds", "1").Has("[Diffuse _MaskCol=RGBA(0.039, 0.000, 0.000, 0.000) _Sensitivity=0.05 _Smooth=0]");
 	}
 
-	// J16: the model from its bundle, textured and scaled, loop animation and a link box, shown by its move-in and hidden after its move-out.
+	// J16: the model from its bundle, textured and scaled, loop animation and an unseen link box, shown by its move-in and hidden after its move-out.
 	[Fact]
 	public void Model3DMovesInShownAndOutHidden()
 	{
 		Run r = Page("stamp", "5.5 dump", 8);
 		Assert.Contains("model_3D_parent_0 pos(50.0, -40.0, 0.0) scale(1000.0, 1000.0, 1000.0): Model3DItweenGmoTarget, iTween\n      model3D_0 pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): MeshFilter, MeshRenderer [Diffuse _Color=RGBA(1.000, 1.000, 1.000, 0.000) _MainTex=robot_tex(Clone)], BoxCollider, Animation [stopped Loop]\n        Arm pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): MeshFilter, MeshRenderer [Diffuse _Color=RGBA(1.000, 1.000, 1.000, 1.000) _MainTex=robot_tex(Clone)]", At(r, "5.50"));
-		Assert.Contains("model_3d_box_collider_0", At(r, "5.50"));
+		Assert.Contains("model_3d_box_collider_0 pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): MeshFilter [mesh Cube], BoxCollider, LinkButton", At(r, "5.50"));
 		Assert.Contains("model_3D_parent_0 pos(-70.0, -40.0, 0.0) scale(1000.0, 1000.0, 1000.0): Model3DItweenGmoTarget\n      model3D_0 pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): MeshFilter, MeshRenderer [off Diffuse", At(r, "8.00"));
 		Assert.Contains("Robot(Clone) pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): MeshFilter, MeshRenderer [off], BoxCollider, Animation", At(r, "8.00"));
 	}
