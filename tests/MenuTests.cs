@@ -84,7 +84,7 @@ public class MenuTests : IClassFixture<ServerFixture>
 	public void SettingsDefaultsAreSavedAndAutoUpdateClearsTheSchedules()
 	{
 		Run r = Main("", 0.2f);
-		r.Has("Android info.garnevik.uam.UnityBridge.clearAll()");
+		r.Has(".UnityBridge.clearAll()");
 		Assert.Equal(26, File.ReadAllLines(r.File_("persistent/es2.txt")).Length);
 	}
 

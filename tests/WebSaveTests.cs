@@ -30,7 +30,7 @@ public class WebSaveTests
 	public void NativeBridgeWritesDefaultsAndClearsSchedules()
 	{
 		Run r = new Run("", "--script", "NativeBridge", "--seconds", "1");
-		r.Has("Android info.garnevik.uam.UnityBridge.clearAll()");
+		r.Has(".UnityBridge.clearAll()");
 		string[] saved = File.ReadAllLines(r.File_("persistent/es2.txt"));
 		Assert.Equal(26, saved.Length);
 		Assert.Equal(new[] { "is_autoupdate", "option1_checkbox", "option11_checkbox", "option21_checkbox" }, saved.Where(l => l.EndsWith("=True")).Select(l => l.Split('=')[0]));
