@@ -20,7 +20,6 @@ public class AppStartTests : IClassFixture<ServerFixture>
 	{
 		return new Run(input, new[] { "--scene", "main_test_1", "--seconds", seconds.ToString(System.Globalization.CultureInfo.InvariantCulture), "--server", host }.Concat(more).ToArray());
 	}
-	static string Last(Run r) { return r.Out.Substring(r.Out.LastIndexOf("== dump")); }
 
 	[Fact]
 	public void RunsAreCountedAndTheHelpShowsOnTheFirstThree()
@@ -43,7 +42,7 @@ public class AppStartTests : IClassFixture<ServerFixture>
 		r.Has("intro", "## here 222 :0");
 		Assert.Equal(new[] { "300", "false" }, File.ReadAllLines(r.File_("persistent/ARCLoudData.txt")));
 		Assert.Equal(307200, main1.Max_Cache_Size);
-		Assert.DoesNotContain("intro", Last(r));
+		Assert.DoesNotContain("intro", r.Last);
 	}
 
 	[Fact]
@@ -53,10 +52,10 @@ public class AppStartTests : IClassFixture<ServerFixture>
 		Assert.Equal(File.ReadAllText(Www + "json_data/demokey__166__0__ative_archive.php"), File.ReadAllText(online.File_("persistent/DSJ0.DSJ")));
 		Assert.Equal(File.ReadAllText(Www + "json_data/demokey__166__1.php"), File.ReadAllText(online.File_("persistent/PDSJ0.PDSJ")));
 		Run offline = Main("", 2, "--server", Down, "--data", online.Data);
-		Assert.Contains("offlineMode", Last(offline));
-		Assert.Contains("no_internet_icon", Last(offline));
-		Assert.Contains("Trackable_page2a", Last(offline));
-		Assert.Contains("noInternetNoCache", Last(Main(Ok, 1.5f, "--server", Down)));
+		Assert.Contains("offlineMode", offline.Last);
+		Assert.Contains("no_internet_icon", offline.Last);
+		Assert.Contains("Trackable_page2a", offline.Last);
+		Assert.Contains("noInternetNoCache", Main(Ok, 1.5f, "--server", Down).Last);
 	}
 
 	[Fact]
@@ -80,8 +79,8 @@ public class AppStartTests : IClassFixture<ServerFixture>
 		Assert.Contains("new_update_available", first);
 		Assert.Contains("UniWebView js get_content(\"[{", r.Out);
 		Assert.Equal(2, r.Out.Split("new update available").Length - 1);
-		Assert.DoesNotContain("new_update_available", Last(r));
-		Assert.Single(Last(r).Split('\n'), l => l.StartsWith("PersistentObject"));
+		Assert.DoesNotContain("new_update_available", r.Last);
+		Assert.Single(r.Last.Split('\n'), l => l.StartsWith("PersistentObject"));
 	}
 
 	[Fact]
@@ -93,7 +92,7 @@ public class AppStartTests : IClassFixture<ServerFixture>
 		Assert.Contains("[page2a NOT_FOUND], TrackableEventHandler\n  parent_cube pos(-100.0, 0.0, 150.0) scale(1.0, 1.0, 1.0): MeshFilter [mesh Cube], MeshRenderer [off", lost);
 		Assert.Single(r.Out.Split("\n"), l => l.Contains("tracker_name: page2a"));
 		Assert.Equal(2, r.Out.Split("] creat_elements").Length - 1);
-		Assert.DoesNotContain("tracker_touch_cube", Last(r));
-		Assert.Contains("pct_0", Last(r));
+		Assert.DoesNotContain("tracker_touch_cube", r.Last);
+		Assert.Contains("pct_0", r.Last);
 	}
 }

@@ -8,12 +8,6 @@ public class LayerTests : IClassFixture<ServerFixture>
 	string host;
 	public LayerTests(ServerFixture s) { host = s.Host; }
 	Run Page(string page, string input, float seconds) { return new Run("0.5 tap 169 1023; 2 tap 540 960; 2.5 found " + page + "; 3 touch tracker_touch_cube; " + input, "--scene", "main_test_1", "--seconds", seconds.ToString(CultureInfo.InvariantCulture), "--server", host); }
-	static string At(Run r, string t)
-	{
-		string s = r.Out.Substring(r.Out.IndexOf("== dump at " + t));
-		int e = s.IndexOf("== dump", 5);
-		return e < 0 ? s : s.Substring(0, e);
-	}
 	static string Log(Run r, params string[] starts) { return string.Join(",", r.Out.Split('\n').Where(l => starts.Any(s => l.Length > 10 && l.Substring(10).StartsWith(s))).Select(l => l.Substring(10))); }
 
 	// J12: the hidden sound starts after its 1 s delay and loops past its 0.5 s; the timebar GUI plays, pauses and seeks (with the page lost, as its 3D link box covers the screen).
@@ -21,12 +15,12 @@ public class LayerTests : IClassFixture<ServerFixture>
 	public void BackgroundSoundPlaysLateAndLoopsAndItsTimebarPlaysPausesAndSeeks()
 	{
 		Run h = Page("page2b", "4.5 dump", 6);
-		Assert.Contains("audio_container_0 pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): AudioSource [clip bgm loop]", At(h, "4.50"));
-		Assert.Contains("AudioSource [clip bgm playing loop]", At(h, "6.00"));
+		Assert.Contains("audio_container_0 pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): AudioSource [clip bgm loop]", h.At("4.50"));
+		Assert.Contains("AudioSource [clip bgm playing loop]", h.At("6.00"));
 		Run t = Page("stamp", "4.9 lost stamp; 5 tap 74 1873; 5.1 dump; 5.2 tap 74 1873; 5.5 tap 522 1873", 6.2f);
-		Assert.Contains("AudioSource [clip voice playing], GUITimebarController", At(t, "5.10"));
-		Assert.Contains("DrawTexture (0,1826,148,94) pause", At(t, "5.10"));
-		foreach (string s in new[] { "AudioSource [clip voice paused]", "(148,1870,374,7) progress_line_sound", "(522,1856,35,35) hand_sound", "(0,1826,148,94) play" }) Assert.Contains(s, At(t, "6.20"));
+		Assert.Contains("AudioSource [clip voice playing], GUITimebarController", t.At("5.10"));
+		Assert.Contains("DrawTexture (0,1826,148,94) pause", t.At("5.10"));
+		foreach (string s in new[] { "AudioSource [clip voice paused]", "(148,1870,374,7) progress_line_sound", "(522,1856,35,35) hand_sound", "(0,1826,148,94) play" }) Assert.Contains(s, t.At("6.20"));
 	}
 
 	// J13: a drag on the timebar seeks the stopped box without playing it; its button plays and pauses.
@@ -36,10 +30,10 @@ public class LayerTests : IClassFixture<ServerFixture>
 		Run r = Page("page2b", "5 drag 280 503 370 503; 6 dump; 6.5 touch sound_box_0_play_pause; 6.6 dump; 7 touch sound_box_0_play_pause", 7.1f);
 		foreach ((string t, string state, string tex) in new[] { ("6.00", "paused", "play"), ("6.60", "playing", "pause"), ("7.10", "paused", "play") })
 		{
-			Assert.Contains("AudioSource [clip box " + state + "]", At(r, t));
-			Assert.Contains("_MainTex=" + tex + "], play_pause_button_touch", At(r, t));
+			Assert.Contains("AudioSource [clip box " + state + "]", r.At(t));
+			Assert.Contains("_MainTex=" + tex + "], play_pause_button_touch", r.At(t));
 		}
-		Assert.Contains("sound_box_0_hand pos(0.2, 0.0, 0.0)", At(r, "6.00"));
+		Assert.Contains("sound_box_0_hand pos(0.2, 0.0, 0.0)", r.At("6.00"));
 	}
 
 	// J14: autoplay every 3 s, a right drag goes next, a left one previous, a tap pauses; each slot keeps its own picture.
@@ -57,7 +51,7 @@ public class LayerTests : IClassFixture<ServerFixture>
 	public void VideoAutoplaysWithoutIconLoopsAndSetsChromaKey()
 	{
 		Run r = Page("logo", "", 10);
-		string d = At(r, "10.00"), v = "CacheJasonContent/10a604a233da1d8022aaed4964f6e976.mp4";
+		string d = r.At("10.00"), v = "CacheJasonContent/10a604a233da1d8022aaed4964f6e976.mp4";
 		Assert.Contains("Icon pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): MeshFilter, MeshRenderer [off ", d);
 		Assert.Contains("[Unlit/Transparent Chroma _MaskCol=RGBA(0.000, 1.000, 0.000, 1.000) _Sensitivity=0.3 _Smooth=0.1]", d);
 		Assert.Contains("chroma.mp4 READY]\n      Icon pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): MeshFilter, MeshRenderer [Legacy", d);
@@ -71,10 +65,10 @@ public class LayerTests : IClassFixture<ServerFixture>
 	public void Model3DMovesInShownAndOutHidden()
 	{
 		Run r = Page("stamp", "5.5 dump", 8);
-		Assert.Contains("model_3D_parent_0 pos(50.0, -40.0, 0.0) scale(1000.0, 1000.0, 1000.0): Model3DItweenGmoTarget, iTween\n      model3D_0 pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): MeshFilter, MeshRenderer [Diffuse _Color=RGBA(1.000, 1.000, 1.000, 0.000) _MainTex=robot_tex(Clone)], BoxCollider, Animation [stopped Loop]\n        Arm pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): MeshFilter, MeshRenderer [Diffuse _Color=RGBA(1.000, 1.000, 1.000, 1.000) _MainTex=robot_tex(Clone)]", At(r, "5.50"));
-		Assert.Contains("model_3d_box_collider_0 pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): MeshFilter [mesh Cube], BoxCollider, LinkButton", At(r, "5.50"));
-		Assert.Contains("model_3D_parent_0 pos(-70.0, -40.0, 0.0) scale(1000.0, 1000.0, 1000.0): Model3DItweenGmoTarget\n      model3D_0 pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): MeshFilter, MeshRenderer [off Diffuse", At(r, "8.00"));
-		Assert.Contains("Robot(Clone) pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): MeshFilter, MeshRenderer [off], BoxCollider [off], Animation", At(r, "8.00"));
+		Assert.Contains("model_3D_parent_0 pos(50.0, -40.0, 0.0) scale(1000.0, 1000.0, 1000.0): Model3DItweenGmoTarget, iTween\n      model3D_0 pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): MeshFilter, MeshRenderer [Diffuse _Color=RGBA(1.000, 1.000, 1.000, 0.000) _MainTex=robot_tex(Clone)], BoxCollider, Animation [stopped Loop]\n        Arm pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): MeshFilter, MeshRenderer [Diffuse _Color=RGBA(1.000, 1.000, 1.000, 1.000) _MainTex=robot_tex(Clone)]", r.At("5.50"));
+		Assert.Contains("model_3d_box_collider_0 pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): MeshFilter [mesh Cube], BoxCollider, LinkButton", r.At("5.50"));
+		Assert.Contains("model_3D_parent_0 pos(-70.0, -40.0, 0.0) scale(1000.0, 1000.0, 1000.0): Model3DItweenGmoTarget\n      model3D_0 pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): MeshFilter, MeshRenderer [off Diffuse", r.At("8.00"));
+		Assert.Contains("Robot(Clone) pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): MeshFilter, MeshRenderer [off], BoxCollider [off], Animation", r.At("8.00"));
 	}
 
 	// J18: the page on the box's texture takes taps; its button opens the full-screen view; a rebuilt page gives its views to the new touch manager.

@@ -10,16 +10,14 @@ public class LinkTests : IClassFixture<ServerFixture>
 	{
 		return new Run("0.5 tap 169 1023; 2 tap 540 960; 2.5 found " + page + "; 3 touch tracker_touch_cube; " + input, "--scene", "main_test_1", "--seconds", seconds, "--server", host);
 	}
-	static string Last(Run r) { return r.Out.Substring(r.Out.LastIndexOf("== dump")); }
-	static string At(Run r, string t) { string s = r.Out.Substring(r.Out.IndexOf("== dump at " + t)); return s.Substring(0, s.IndexOf("\n[ ") < 0 ? s.Length : s.IndexOf("\n[ ")); }
 
 	// J19: a URL link opens it; a panorama link shows the spinner while its scene loads.
 	[Fact]
 	public void UrlLinkOpensAndPanoramaLinkSpinsWhileItsSceneLoads()
 	{
 		Run r = Page("cover2", "5 touch pct_0; 5.5 touch pct_1; 5.54 dump", "5.6").Has("OpenURL http://assets.example/\n");
-		Assert.Contains("scene panorama", At(r, "5.53"));
-		Assert.Contains("spinner_2", At(r, "5.53"));
+		Assert.Contains("scene panorama", r.At("5.53"));
+		Assert.Contains("spinner_2", r.At("5.53"));
 	}
 
 	// J20: the six cached faces with the load progress, the gyro's look until its button stops it, the help while its tween runs, the scrollbar's yaw, back (Escape) to the page kept in memory.
@@ -27,16 +25,16 @@ public class LinkTests : IClassFixture<ServerFixture>
 	public void PanoramaLoadsTheFacesTurnsWithTheGyroAndGoesBack()
 	{
 		Run r = Page("cover2", "5 touch pct_1; 5.1 dump; 6 gyro 0 90 0; 6.5 dump; 7 tap 50 50; 7.5 gyro 0 0 0; 8 tap 50 265; 11.5 dump; 12 key Escape; 13 found cover2", "14.1");
-		Assert.Contains("number16", At(r, "5.10"));
-		string look = At(r, "6.50");
+		Assert.Contains("number16", r.At("5.10"));
+		string look = r.At("6.50");
 		Assert.Contains("Sky pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): MeshFilter, MeshRenderer [Skybox/6 Sided _BackTex=pano2(Clone) _DownTex=pano6(Clone) _FrontTex=pano1(Clone) _LeftTex=pano4(Clone) _RightTex=pano3(Clone) _UpTex=pano5(Clone)]", look);
 		Assert.Contains("Camera [depth -10 rot(0.0, 270.0, 270.0)]", look);
 		Assert.Contains("move_help", look);
-		string off = At(r, "11.50");
+		string off = r.At("11.50");
 		Assert.Contains("Camera [depth -10 rot(0.0, 180.0, 270.0)]", off);
 		Assert.Contains("btn_off\n  DrawTexture (82,39,234,28) faal_sazi_off", off);
 		Assert.DoesNotContain("move_help", off);
-		string back = Last(r);
+		string back = r.Last;
 		Assert.Contains("scene main_test_1", back);
 		Assert.Contains("    pct_1 pos", back);
 	}
@@ -46,9 +44,9 @@ public class LinkTests : IClassFixture<ServerFixture>
 	public void PrototypeOverlayHelpFollowsItsTweenAndTheLabelStays()
 	{
 		Run r = new Run("1 dump; 2 tap 50 50; 4.5 tap 50 1850", "--script", "panaroma", "--seconds", "7").Has("] back\n");
-		Assert.Contains("move_help", At(r, "1.00"));
-		Assert.Contains("btn_off\n  DrawTexture (73,39,159,19) faal_sazi_off", Last(r));
-		Assert.DoesNotContain("move_help", Last(r));
+		Assert.Contains("move_help", r.At("1.00"));
+		Assert.Contains("btn_off\n  DrawTexture (73,39,159,19) faal_sazi_off", r.Last);
+		Assert.DoesNotContain("move_help", r.Last);
 	}
 
 	// MyDiveGUI: nothing in the app turns the Dive rig on, so the test does (as the Dive SDK's switch would); its button turns the rig off and the panorama's camera back on.
@@ -59,17 +57,17 @@ public class LinkTests : IClassFixture<ServerFixture>
 		Engine.InputHook += dive;
 		Run r;
 		try { r = Page("cover2", "5 touch pct_1; 6.1 dump; 7 tap 50 50", "7.1"); } finally { Engine.InputHook -= dive; }
-		Assert.Contains("Panoramic Cam Pivot (inactive)", At(r, "6.10"));
-		Assert.Contains("Dive_Camera pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): MyDiveGUI\n  Camera_left pos", At(r, "6.10"));
-		Assert.Contains("Panoramic Cam Pivot pos", Last(r));
-		Assert.Contains("Dive_Camera (inactive) pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): MyDiveGUI\n  Camera_left (inactive)", Last(r));
+		Assert.Contains("Panoramic Cam Pivot (inactive)", r.At("6.10"));
+		Assert.Contains("Dive_Camera pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): MyDiveGUI\n  Camera_left pos", r.At("6.10"));
+		Assert.Contains("Panoramic Cam Pivot pos", r.Last);
+		Assert.Contains("Dive_Camera (inactive) pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): MyDiveGUI\n  Camera_left (inactive)", r.Last);
 	}
 
 	// J21: the stamp's 3D link loads the viewer, which copies the page's model (kept hidden in its container) with its renderers and colliders on.
 	[Fact]
 	public void ModelLinkOpensTheViewerWithACopyOfThePageModel()
 	{
-		string v = Last(Page("stamp", "5.5 touch model_3d_box_collider_0", "6"));
+		string v = Page("stamp", "5.5 touch model_3d_box_collider_0", "6").Last;
 		Assert.Contains("scene rotate", v);
 		Assert.Contains("Robot(Clone) pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): MeshFilter, MeshRenderer [off], BoxCollider [off], Animation", v);
 		Assert.Contains("parent pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0)\n  Robot(Clone)(Clone) pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): MeshFilter, MeshRenderer, BoxCollider, Animation [stopped Default]\n    Arm pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): MeshFilter, MeshRenderer\n", v);
@@ -80,7 +78,7 @@ public class LinkTests : IClassFixture<ServerFixture>
 	public void MapLinkShowsThePointsAndATouchedOneItsTitle()
 	{
 		Run r = Page("page2a", "5 touch pct_1; 6 touch marker_1; 6.5 dump; 7 tap 540 1700", "7.5");
-		string open = At(r, "6.50"), closed = Last(r);
+		string open = r.At("6.50"), closed = r.Last;
 		Assert.Contains("marker_1 pos(58.2, 0.0, 35.9) scale(20.0, 1.0, 20.0): MeshFilter [mesh Cube], MeshRenderer [Unlit/Transparent _MainTex=icon2], BoxCollider, MapIconTouched", closed);
 		Assert.Contains("map_icon_text pos(0.0, 0.0, 0.0) scale(1.3, 1.3, 1.0): TextMesh [\"¥nIQ\" font F_zar", open);
 		Assert.Contains("Map [inputs off]", open);

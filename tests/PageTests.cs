@@ -16,8 +16,6 @@ public class PageTests : IClassFixture<ServerFixture>
 		string touch = string.Format(CultureInfo.InvariantCulture, "{0} found {1}; {2} touch tracker_touch_cube; ", t, p, t + 0.5f);
 		return new Run((data == null ? "0.5 tap 169 1023; 2 tap 540 960; " : "") + touch + input, a.ToArray());
 	}
-	static string Dump(Run r, string at) { string d = r.Out.Substring(r.Out.IndexOf("== dump at " + at)); int e = d.IndexOf("\n["); return e < 0 ? d : d.Substring(0, e); }
-	static string Last(Run r) { return r.Out.Substring(r.Out.LastIndexOf("== dump")); }
 	static string Line(string dump, string name) { return dump.Split('\n').First(l => l.TrimStart().StartsWith(name + " ")); }
 
 	[Fact]
@@ -34,10 +32,10 @@ public class PageTests : IClassFixture<ServerFixture>
 		try { b = Page("cover2", 1.5f, "2.13 dump", 4, a.Data); } finally { Console.SetOut(was); }
 		Assert.Contains("/asset/json/cover2.php", log.ToString());
 		Assert.DoesNotContain("/asset/demokey/", log.ToString());
-		Assert.Contains(") loading_text", Dump(b, "2.13"));
+		Assert.Contains(") loading_text", b.At("2.13"));
 		Run c = Page("cover2", 1.5f, "", 4, a.Data, "127.0.0.1:1");
 		foreach (Run r in new[] { a, b, c })
-			Assert.Contains("_MainTex=pic2(Clone)", Line(Last(r), "pct_1"));
+			Assert.Contains("_MainTex=pic2(Clone)", Line(r.Last, "pct_1"));
 		c.Has("------------------------15");
 	}
 
@@ -49,18 +47,18 @@ public class PageTests : IClassFixture<ServerFixture>
 		string[] at = { "4.70", "5.20", "5.70" }, x = { "50.0", "71.8", "50.0" }, alpha = { "0.716", "1.000", "0.716" };
 		for (int i = 0; i < 3; i++)
 		{
-			string l = Line(Dump(r, at[i]), "pct_0");
+			string l = Line(r.At(at[i]), "pct_0");
 			Assert.Contains("pct_0 pos(" + x[i] + ", -40.0, 0.0) scale(100.0, 60.0, 1.0)", l);
 			Assert.Contains(alpha[i] + ") _MainTex=pic1(Clone)", l);
 		}
-		Assert.StartsWith("pct_1 pos(50.0, -120.0, 0.0) scale(100.0, 60.0, 1.0)", Line(Last(r), "pct_1").Trim());
+		Assert.StartsWith("pct_1 pos(50.0, -120.0, 0.0) scale(100.0, 60.0, 1.0)", Line(r.Last, "pct_1").Trim());
 	}
 
 	[Fact]
 	public void TextsShowPersianAndEnglishFontsColoursBackgroundsAndPicksFromTheirUrls()
 	{
 		Run r = Page("cover2", 2.5f, "4.7 dump; 4.8 lost cover2; 4.9 found page2a; 5.4 touch tracker_touch_cube", 7.5f);
-		string cover = Dump(r, "4.70"), page = Last(r);
+		string cover = r.At("4.70"), page = r.Last;
 		Assert.Contains("TextMesh [\"»j#½nIµ{#¾±\\¶\" font F_nazanin", Line(cover, "txt_0"));
 		Assert.Contains("_Color=RGBA(0.000, 0.000, 0.000, 0.716)", Line(cover, "txt_0"));
 		Assert.EndsWith("BoxCollider, MeshRenderer [Unlit/Transparent _Color=RGBA(1.000, 1.000, 1.000, 0.716)]", Line(cover, "Back_Ground_txt_0"));
@@ -74,7 +72,7 @@ public class PageTests : IClassFixture<ServerFixture>
 	[Fact]
 	public void MaskPutsFourCubesAroundAHoleOverThePage()
 	{
-		string d = Last(Page("logo", 2.5f, "", 7.5f));
+		string d = Page("logo", 2.5f, "", 7.5f).Last;
 		Assert.Contains("mask_parent_0 pos(100.0, -150.0, -4.0)", d);
 		foreach (string c in new[] { "mask_0_0 pos(-400.0, 0.0, 0.0) scale(600.0, 600.0, -8.0)", "mask_1_0 pos(0.0, -600.0, 0.0) scale(400.0, 900.0, -8.0)", "mask_2_0 pos(400.0, 0.0, 0.0) scale(600.0, 600.0, -8.0)", "mask_3_0 pos(0.0, 600.0, 0.0) scale(400.0, 900.0, -8.0)" })
 			Assert.Contains(c, d);
@@ -84,8 +82,8 @@ public class PageTests : IClassFixture<ServerFixture>
 	public void ColouredLayerIsARoundedPanelWithACollider()
 	{
 		Run r = Page("badge", 2.5f, "4.3 dump", 5);
-		Assert.Contains("colored_layer_0 pos(50.0, -40.0, 0.0) scale(1.0, 1.0, 1.0): MeshFilter [mesh ], BoxCollider, MeshRenderer [Unlit/Transparent _Color=RGBA(1.000, 0.500, 0.000, 0.556)]", Dump(r, "4.30"));
-		Assert.Contains("_Color=RGBA(1.000, 0.500, 0.000, 1.000)]", Line(Last(r), "colored_layer_0"));
+		Assert.Contains("colored_layer_0 pos(50.0, -40.0, 0.0) scale(1.0, 1.0, 1.0): MeshFilter [mesh ], BoxCollider, MeshRenderer [Unlit/Transparent _Color=RGBA(1.000, 0.500, 0.000, 0.556)]", r.At("4.30"));
+		Assert.Contains("_Color=RGBA(1.000, 0.500, 0.000, 1.000)]", Line(r.Last, "colored_layer_0"));
 		Mesh m = GameObject.Find("colored_layer_0").GetComponent<MeshFilter>().mesh;
 		Assert.Equal(new Vector3(100, 60, 0), m.bounds.size);
 		Assert.DoesNotContain(new Vector3(50, 30, 0), m.vertices);
@@ -95,15 +93,15 @@ public class PageTests : IClassFixture<ServerFixture>
 	public void ProgressBarCountsDownloadsItsCancelDropsThePageAndItsErrorsCloseOnOk()
 	{
 		Run a = Page("cover2", 2.5f, "3.1 dump; 3.2 tap 540 1850; 3.3 dump", 3.3f);
-		Assert.Matches(@"\) downloading_text\n.*\n.*\) number8\n(.*\n){2}.*\) number1\n.*\n.*\) cancel", Dump(a, "3.10"));
-		string cancelled = Dump(a, "3.30");
+		Assert.Matches(@"\) downloading_text\n.*\n.*\) number8\n(.*\n){2}.*\) number1\n.*\n.*\) cancel", a.At("3.10"));
+		string cancelled = a.At("3.30");
 		Assert.Contains("Camera [depth -10]", cancelled);
 		Assert.DoesNotContain("Main1_Container", cancelled);
 		Assert.DoesNotContain("back_pixel", cancelled);
 		Run b = Page("cover2", 1.5f, "2.5 dump; 3 tap 540 960; 3.1 dump; 3.2 lost cover2; 3.3 found page2a; 3.8 touch tracker_touch_cube; 4 dump; 4.2 tap 540 960", 4.3f, a.Data, "127.0.0.1:1");
-		Assert.Contains(") error_2_during_download_text", Dump(b, "2.50"));
-		Assert.Contains(") error_1_no_internet_text", Dump(b, "4.00"));
-		foreach (string d in new[] { Dump(b, "3.10"), Last(b) })
+		Assert.Contains(") error_2_during_download_text", b.At("2.50"));
+		Assert.Contains(") error_1_no_internet_text", b.At("4.00"));
+		foreach (string d in new[] { b.At("3.10"), b.Last })
 		{
 			Assert.Contains("Camera [depth -10]", d);
 			Assert.DoesNotContain("back_pixel", d);
@@ -114,11 +112,11 @@ public class PageTests : IClassFixture<ServerFixture>
 	public void UnknownLayerShowsAPopupATapClosesAndAnInactivePageShowsNothing()
 	{
 		Run r = Page("cover1", 2.5f, "4.5 dump; 5 tap 540 960; 5.1 lost cover1; 5.2 found page1a; 5.7 touch tracker_touch_cube", 7);
-		Assert.Contains(") unknownElementDetected", Dump(r, "4.50"));
-		Assert.Contains("pct_0", Dump(r, "4.50"));
-		Assert.DoesNotContain("unknownElementDetected", Last(r));
-		Assert.Contains("[page1a TRACKED], TrackableEventHandler\nTrackable_cover2", Last(r));
-		Assert.Contains("Main1_Container_page1a", Last(r));
+		Assert.Contains(") unknownElementDetected", r.At("4.50"));
+		Assert.Contains("pct_0", r.At("4.50"));
+		Assert.DoesNotContain("unknownElementDetected", r.Last);
+		Assert.Contains("[page1a TRACKED], TrackableEventHandler\nTrackable_cover2", r.Last);
+		Assert.Contains("Main1_Container_page1a", r.Last);
 	}
 
 	[Fact]

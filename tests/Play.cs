@@ -17,6 +17,9 @@ public class Run
 		Out = w.ToString();
 	}
 	public string File_(string path) { return Path.Combine(Data, path); }
+	// The dump taken at time t (as the log prints it, e.g. "5.50"), up to the next dump; the last dump.
+	public string At(string t) { string s = Out.Substring(Out.IndexOf("== dump at " + t)); int e = s.IndexOf("== dump", 5); return e < 0 ? s : s.Substring(0, e); }
+	public string Last { get { return Out.Substring(Out.LastIndexOf("== dump")); } }
 	public Run Has(params string[] parts) { foreach (string p in parts) Assert.Contains(p, Out); return this; }
 	public Run Lacks(params string[] parts) { foreach (string p in parts) Assert.DoesNotContain(p, Out); return this; }
 }
