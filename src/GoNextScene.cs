@@ -244,7 +244,7 @@ public class GoNextScene : MonoBehaviour
         while (Time.realtimeSinceStartup < pauseTarget)
             yield return null;
 
-        splashCount = 1;
+        if (splashCount == 0) splashCount = 1;
     }
 
     public IEnumerator WaitForChangeSplash2(float delay)

@@ -137,6 +137,7 @@ public class PersistentScript1 : MonoBehaviour {
 		if(GameObject.FindGameObjectsWithTag("permenentGMO").Length >= 2)
 		{
 			Destroy(gameObject); 
+			return;
 		}
 		dayLimit = 7;
 		trackableNumberLimit = 30;

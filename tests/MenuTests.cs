@@ -27,6 +27,7 @@ public class MenuTests : IClassFixture<ServerFixture>
 		Assert.Equal(File.ReadAllBytes(Www + "dataset/1663.xml"), File.ReadAllBytes(r.File_("persistent/CacheJasonContent/1663_1.xml")));
 		Assert.Contains("Label (181,0,717,97) \"" + Fa("شماره ویژه") + "\"", r.At("7.00"));
 		Assert.Contains("Trackable_cover3", r.At("7.00"));
+		Assert.Equal("1", File.ReadAllText(r.File_("persistent/checkTripleRun.txt")).Trim());
 	}
 
 	[Fact]
@@ -48,6 +49,13 @@ public class MenuTests : IClassFixture<ServerFixture>
 		Assert.Contains("notife_ids=2\n", File.ReadAllText(r.File_("playerprefs.txt")));
 		Assert.Contains("Label (0,0,97,97) \"1\"", r.At("4.50"));
 		Assert.DoesNotContain("UniWebView [", r.At("4.50"));
+	}
+
+	[Fact]
+	public void ANotificationTappedWhileTheAppRunsOpensThePanelWithTheServersList()
+	{
+		Run r = Main("2 notification", 2.5f, "--data", Main(Start, 3).Data);
+		r.Has("focusStatus: False", "notife_icon frm notication pressed", "UniWebView js get_content(\"[{\\\"id\\\":1,");
 	}
 
 	[Fact]

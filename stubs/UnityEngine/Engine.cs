@@ -243,6 +243,13 @@ namespace UnityEngine
 				case "key": Input.Key((KeyCode)Enum.Parse(typeof(KeyCode), a[0], true), a.Length > 1 ? F(a[1]) : 0); break;
 				case "type": Input.typed = string.Join(" ", a); break;
 				case "gyro": Settings["gyro"] = string.Join(" ", a); break;
+				// The user taps a notification while the app is in the background: the phone's side marks the start and tells PersistentObject, then the app loses and regains the focus.
+				case "notification":
+					Settings["startFromNotification"] = "true";
+					GameObject ps = GameObject.Find("PersistentObject");
+					if (ps != null) ps.SendMessage("StartFromNotification", "");
+					foreach (bool focus in new[] { false, true }) foreach (GameObject o in objects.ToArray()) if (o.activeInHierarchy) o.SendMessage("OnApplicationFocus", focus);
+					break;
 				case "dump": Dump(); break;
 				case "quit": quit = true; break;
 				default:

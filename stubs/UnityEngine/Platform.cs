@@ -66,7 +66,7 @@ namespace UnityEngine
 		// The phone's side: "method" handlers get the object and the arguments; other calls are logged and return the default.
 		public static Dictionary<string, Func<AndroidJavaObject, object[], object>> Handlers = new Dictionary<string, Func<AndroidJavaObject, object[], object>>
 		{
-			{ "copyToooCache", (o, a) => { Copy(Path.Combine(Application.streamingAssetsPath, "B"), Path.Combine((string)a[0], "CacheJasonContent")); return true; } },
+			{ "copyToooCache", (o, a) => { Copy(Path.Combine(Application.streamingAssetsPath, "A"), (string)a[0]); Copy(Path.Combine(Application.streamingAssetsPath, "B"), Path.Combine((string)a[0], "CacheJasonContent")); return true; } },
 			{ "getSdCardRoot", (o, a) => Path.GetFullPath(Path.Combine(Application.persistentDataPath, "..", "sdcard")) },
 			{ "GetStartFromNotifeValue", (o, a) => Engine.Setting("startFromNotification", "false") == "true" },
 			{ "checkPlayServices", (o, a) => true },
