@@ -41,10 +41,10 @@ public class panaroma : MonoBehaviour
 
 	void FaalSazOff ()
 	{
-		if (is_faal_saz_off_on == true) {
+		if (is_faal_saz_off_on = true) {
 			is_faal_saz_on = false;
 		}
-		if (is_faal_saz_off_on == false) {
+		if (is_faal_saz_off_on = false) {
 			is_faal_saz_on = true;
 		}
 	}

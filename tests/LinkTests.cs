@@ -20,11 +20,11 @@ public class LinkTests : IClassFixture<ServerFixture>
 		Assert.Contains("spinner_2", r.At("5.53"));
 	}
 
-	// J20: the six cached faces with the load progress, the gyro's look until its button stops it, the help while its tween runs, the scrollbar's yaw, back (Escape) to the page kept in memory.
+	// J20: the six cached faces with the load progress, the gyro's look until its button stops it (its label while the tween runs), the help while its tween runs, the scrollbar's yaw, back (Escape) to the page kept in memory.
 	[Fact]
 	public void PanoramaLoadsTheFacesTurnsWithTheGyroAndGoesBack()
 	{
-		Run r = Page("cover2", "5 touch pct_1; 5.1 dump; 6 gyro 0 90 0; 6.5 dump; 7 tap 50 50; 7.5 gyro 0 0 0; 8 tap 50 265; 11.5 dump; 12 key Escape; 13 found cover2", "14.1");
+		Run r = Page("cover2", "5 touch pct_1; 5.1 dump; 6 gyro 0 90 0; 6.5 dump; 7 tap 50 50; 7.5 gyro 0 0 0; 8 tap 50 265; 10 dump; 11.5 dump; 12 key Escape; 13 found cover2", "14.1");
 		Assert.Contains("number16", r.At("5.10"));
 		string look = r.At("6.50");
 		Assert.Contains("Sky pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): MeshFilter, MeshRenderer [Skybox/6 Sided _BackTex=pano2(Clone) _DownTex=pano6(Clone) _FrontTex=pano1(Clone) _LeftTex=pano4(Clone) _RightTex=pano3(Clone) _UpTex=pano5(Clone)]", look);
@@ -32,20 +32,22 @@ public class LinkTests : IClassFixture<ServerFixture>
 		Assert.Contains("move_help", look);
 		string off = r.At("11.50");
 		Assert.Contains("Camera [depth -10 rot(0.0, 180.0, 270.0)]", off);
-		Assert.Contains("btn_off\n  DrawTexture (82,39,234,28) faal_sazi_off", off);
+		Assert.Contains("btn_off\n  DrawTexture (82,39,234,28) faal_sazi_off", r.At("10.00"));
+		Assert.DoesNotContain("faal_sazi", off);
 		Assert.DoesNotContain("move_help", off);
 		string back = r.Last;
 		Assert.Contains("scene main_test_1", back);
 		Assert.Contains("    pct_1 pos", back);
 	}
 
-	// The prototype overlay (--script), with GyroCam's mended rules: the help shows while its tween runs, then hides; the button's state label stays after its tween; back is logged.
+	// The prototype overlay (--script): the help shows while its tween runs, then hides; the button's state label shows while its tween runs, then hides; back is logged.
 	[Fact]
-	public void PrototypeOverlayHelpFollowsItsTweenAndTheLabelStays()
+	public void PrototypeOverlayHelpAndLabelFollowTheirTweens()
 	{
-		Run r = new Run("1 dump; 2 tap 50 50; 4.5 tap 50 1850", "--script", "panaroma", "--seconds", "7").Has("] back\n");
+		Run r = new Run("1 dump; 2 tap 50 50; 4.5 tap 50 1850; 5 dump", "--script", "panaroma", "--seconds", "7").Has("] back\n");
 		Assert.Contains("move_help", r.At("1.00"));
-		Assert.Contains("btn_off\n  DrawTexture (73,39,159,19) faal_sazi_off", r.Last);
+		Assert.Contains("btn_off\n  DrawTexture (73,39,159,19) faal_sazi_off", r.At("5.00"));
+		Assert.DoesNotContain("faal_sazi", r.Last);
 		Assert.DoesNotContain("move_help", r.Last);
 	}
 
