@@ -75,16 +75,17 @@ public class LinkTests : IClassFixture<ServerFixture>
 		Assert.Contains("parent pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0)\n  Robot(Clone)(Clone) pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): MeshFilter, MeshRenderer, BoxCollider, Animation [stopped Default]\n    Arm pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): MeshFilter, MeshRenderer\n", v);
 	}
 
-	// J22: the map link's points with their icons; a touched one shows its title (glyph-mapped Persian) and the map takes no input until the next touch closes it.
+	// J22: the map link's points with their icons; a touched one shows its title (glyph-mapped Persian) and the map takes no input until the next touch closes it. The page's other image links to a URL.
 	[Fact]
 	public void MapLinkShowsThePointsAndATouchedOneItsTitle()
 	{
-		Run r = Page("page2a", "5 touch pct_1; 6 touch marker_1; 6.5 dump; 7 tap 540 1700", "7.5");
+		Run r = Page("page2a", "4.8 touch pct_0; 5 touch pct_1; 6 touch marker_1; 6.5 dump; 7 tap 540 1700", "7.5");
 		string open = r.At("6.50"), closed = r.Last;
 		Assert.Contains("marker_1 pos(58.2, 0.0, 35.9) scale(20.0, 1.0, 20.0): MeshFilter [mesh Cube], MeshRenderer [Unlit/Transparent _MainTex=icon2], BoxCollider, MapIconTouched", closed);
 		Assert.Contains("map_icon_text pos(0.0, 0.0, 0.0) scale(1.3, 1.3, 1.0): TextMesh [\"¥nIQ\" font F_zar", open);
 		Assert.Contains("Map [inputs off]", open);
 		Assert.Contains("Map [inputs on]", closed);
 		Assert.DoesNotContain("map_icon", closed);
+		r.Has("OpenURL http://assets.example/page2a\n").Lacks("LoadLevel rotate");
 	}
 }
