@@ -361,12 +361,8 @@ public class Txt
         prev_scale = MAIN_PARENT.transform.localScale;
         MAIN_PARENT.transform.localScale = new Vector3(1, 1, 1);//DORAS SHODE BE SCALE 1
 
-        myBackGroundTextObject.transform.parent = MAIN_PARENT.transform;
-        myBackGroundTextObject.transform.localPosition = new Vector3(X + f[4], Y + f[5], Z);
-
-        // Parenting Text to wrapping parent
+        // Parenting Text to wrapping parent (the text's background is made only when the text arrives)
         myTextObject.transform.parent = middle_parent1.transform;
-        myBackGroundTextObject.transform.parent = middle_parent1.transform;
         middle_parent1.transform.Rotate(0, 0, (-1) * f[10]);
 
         MAIN_PARENT.transform.localScale = prev_scale;//SCALE ESLISH MIDIM

@@ -109,6 +109,13 @@ public class PageTests : IClassFixture<ServerFixture>
 	}
 
 	[Fact]
+	public void OfflineACachedPageWithTextsFromUrlsIsBuiltWithoutThem()
+	{
+		Run b = Page("page2a", 1.5f, "", 4, Page("page2a", 2.5f, "", 4).Data, "127.0.0.1:1").Lacks("Exception");
+		Assert.Contains("New Game Object pos(50.0, -260.0, 0.0) scale(1.0, 1.0, 1.0)\n      txt_1 pos(0.0, 0.0, 0.0)", b.Last);
+	}
+
+	[Fact]
 	public void UnknownLayerShowsAPopupATapClosesAndAnInactivePageShowsNothing()
 	{
 		Run r = Page("cover1", 2.5f, "4.5 dump; 5 tap 540 960; 5.1 lost cover1; 5.2 found page1a; 5.7 touch tracker_touch_cube", 7);
