@@ -23,12 +23,7 @@ public class TrackableEventHandler : MonoBehaviour, ITrackableEventHandler
 		tracker_is_in_lost = false;
 		ShowContent(true);
 		string tracker = mTrackableBehaviour.TrackableName;
-		// a page built before comes back from memory (its json is kept by main1), with no new touch
-		GameObject container = GameObject.Find("Main1_Container_" + tracker);
-		if (container && GameObject.Find("PersistentObject").GetComponent<PersistentScript1>().jsonInRamDic.ContainsKey(tracker)) {
-			container.GetComponent<main1>().Befor_creat_elements_And_creat_elements(false);
-			return;
-		}
+		// the touch cube; a page built before comes back from memory through it (TrackerTouchedInFirst's virtual load)
 		Destroy(GameObject.Find("tracker_touch_cube"));
 		Vector2 size = ((ImageTargetBehaviour)mTrackableBehaviour).GetSize();
 		GameObject cube = GameObject.CreatePrimitive(PrimitiveType.Cube);

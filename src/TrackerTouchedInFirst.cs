@@ -21,6 +21,13 @@ public class TrackerTouchedInFirst:MonoBehaviour{
 		DataSetIsCloud = false;
 		ps1 = GameObject.Find("PersistentObject").GetComponent<PersistentScript1>();
 		Main_Camera_ProgressBar = GameObject.Find("Main_Camera").GetComponent<ProgressBar>();
+		// a page whose json is kept in memory is built again from it after the virtual load
+		if (ps1.jsonInRamDic.ContainsKey(tracker_name) && GameObject.Find("Main1_Container_" + tracker_name)) {
+			GameObject.Find("CameraContainer").GetComponent<CameraContainer>()._cam[3].depth = 10;
+			ps1.Main_Camera_Above = true;
+			Main_Camera_ProgressBar.ShowVirtualLoadProgressBar(virtual_load_time);
+			StartCoroutine(func2());
+		}
 	}
 
 

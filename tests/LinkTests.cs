@@ -24,7 +24,7 @@ public class LinkTests : IClassFixture<ServerFixture>
 	[Fact]
 	public void PanoramaLoadsTheFacesTurnsWithTheGyroAndGoesBack()
 	{
-		Run r = Page("cover2", "5 touch pct_1; 5.1 dump; 6 gyro 0 90 0; 6.5 dump; 7 tap 50 50; 7.5 gyro 0 0 0; 8 tap 50 265; 10 dump; 11.5 dump; 12 key Escape; 13 found cover2", "14.1");
+		Run r = Page("cover2", "5 touch pct_1; 5.1 dump; 6 gyro 0 90 0; 6.5 dump; 7 tap 50 50; 7.5 gyro 0 0 0; 8 tap 50 265; 10 dump; 11.5 dump; 12 key Escape; 13 found cover2", "15.7");
 		Assert.Contains("number16", r.At("5.10"));
 		string look = r.At("6.50");
 		Assert.Contains("Sky pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): MeshFilter, MeshRenderer [Skybox/6 Sided _BackTex=pano2(Clone) _DownTex=pano6(Clone) _FrontTex=pano1(Clone) _LeftTex=pano4(Clone) _RightTex=pano3(Clone) _UpTex=pano5(Clone)]", look);
