@@ -150,7 +150,7 @@ public static class Scenes
 	static void Splash()
 	{
 		Cam();
-		Add<GoNextScene>(new GameObject("GoNextScene"), s => s.offline_file_number_b = 4);
+		Add<GoNextScene>(new GameObject("GoNextScene"), s => { s.offline_file_number_b = 4; s.y_per_btn = -400; });
 	}
 
 	// The app's state, the AR camera with the overlays and the dataset loading, the menu's UI object with its pages, and the app's services.

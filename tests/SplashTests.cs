@@ -11,9 +11,9 @@ public class SplashTests
 	}
 
 	[Fact]
-	public void RefusedShowsSettingsPageWhoseExitQuits()
+	public void RefusedShowsSettingsPageWhoseSettingsPictureOpensTheAppsDetailsAndExitQuits()
 	{
-		Run r = new Run("5 tap 540 1040; 6 dump; 7 tap 370 1040", "--seconds", "9", "--set", "permissions=refused");
-		r.Has("no_permision_text", "perSet_btn", "Quit").Lacks("LoadLevel main_test_1");
+		Run r = new Run("5 tap 540 1040; 6 dump; 6.5 tap 708 1044; 7 tap 370 1040", "--seconds", "9", "--set", "permissions=refused");
+		r.Has("no_permision_text", "DrawTexture (603,1016,211,57) perSet_btn", "tap 708 1044\n[   6.50] Android currentActivity.getPackageName()", "startActivity(android.content.Intent)", "Quit").Lacks("LoadLevel main_test_1");
 	}
 }
