@@ -161,7 +161,7 @@ public static class Scenes
 		ArScene("CameraContainer");
 		Add<ProgressBar>(cam.gameObject, b => b.numbers_texture = Tex(101, "number"));
 		With(cam.gameObject, typeof(LoadDataSet), typeof(ArchiveController), typeof(isFirstRunPopUp));
-		cam.GetComponent<ArchiveController>().archiveImage = Tex(3, "cover");
+		Grid(cam.GetComponent<ArchiveController>());
 		Add<CameraContainer>(new GameObject("CameraContainer"), c => c._cam[3] = cam);
 		new GameObject("ContentManager").AddComponent<ContentManager>();
 		Obj("Interface_1", null, typeof(Interface_1), typeof(Html_test), typeof(Html_Notife), typeof(DownloadToSaveOnGallery));
@@ -169,6 +169,14 @@ public static class Scenes
 		Obj("ES2Init", null, typeof(ES2Init));
 		Obj("Services", null, typeof(NativeBridge), typeof(DynamicTargetsAndGui));
 		With(Push(new GameObject("NotificationMgr")), typeof(MainScene));
+	}
+
+	// The archive's grid (units of a 2560-wide screen; a "cc" offset moves a picture by half of it): two columns of issue cards 294 apart, each with its tick, cover and two text lines inside it; under the rows the page circles between the prev and next arrows; back in the bottom bar, under prev.
+	static void Grid(ArchiveController a)
+	{
+		a.archiveImage = Tex(3, "cover");
+		a.xx3 = 1100; a.yy3 = 760; a.space0 = 2200; a.xx4 = 1960; a.yy4 = 760; a.xx5 = 380; a.yy5 = 760; a.xx7 = 1180; a.yy7 = 830; a.yy8 = 690;
+		a.space1 = 100; a.yy2 = -940; a.xx6 = 1400; a.yy30 = 78; a.yy31 = 0; a.hh30 = 197;
 	}
 
 	// The panorama: the sky, the camera on its pivot (the faces' loading with its progress bar, the gyro look with its overlay), and the Dive rig (two eye cameras, its exit button), which the gyro camera switches off.

@@ -99,9 +99,17 @@ public class MenuTests : IClassFixture<ServerFixture>
 	[Fact]
 	public void GridMarksTheCurrentIssueOnItsRow()
 	{
-		Run r = Main(Start + "3 " + Menu + "3.5 tap 870 145; 4 tap 540 1100; 5.5 tap 540 960; 6 " + Menu + "6.5 tap 870 145", 7, "--platform", "WindowsPlayer", "--archiveIsImage", "true");
-		Assert.Contains("DrawTexture (330,1031,421,105) item_back\n  DrawTexture (523,1067,35,35) tik_green\n  DrawTexture (486,1034,108,99) cover2", r.At("7.00"));
-		Assert.Contains("DrawTexture (330,907,421,105) item_back\n  DrawTexture (523,943,35,35) tik_purple\n  DrawTexture (486,910,108,99) cover0", r.At("7.00"));
+		Run r = Main(Start + "3 " + Menu + "3.5 tap 870 145; 4 tap 460 920; 5.5 tap 540 960; 6 " + Menu + "6.5 tap 870 145", 7, "--platform", "WindowsPlayer", "--archiveIsImage", "true");
+		Assert.Contains("DrawTexture (98,871,421,105) item_back\n  DrawTexture (109,906,35,35) tik_green\n  DrawTexture (406,874,108,99) cover2", r.At("7.00"));
+		Assert.Contains("DrawTexture (98,747,421,105) item_back\n  DrawTexture (109,782,35,35) tik_purple\n  DrawTexture (406,750,108,99) cover0", r.At("7.00"));
+	}
+
+	[Fact]
+	public void GridsBackAndCoversPickWhatTheyShow()
+	{
+		Run r = Main(Start + "3 " + Menu + "3.5 tap 870 145; 4 tap 244 1878; 4.5 " + Menu + "5 tap 870 145; 5.5 tap 924 800", 6, "--platform", "WindowsPlayer", "--archiveIsImage", "true");
+		r.Has("tap 244 1878\n[   4.00] back_btn\n", "tap 924 800\n[   5.50] menu_1\n");
+		Assert.Contains("Label (181,0,717,97) \"" + Fa("شماره اول") + "\"", r.Last);
 	}
 
 	[Fact]
