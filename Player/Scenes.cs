@@ -159,7 +159,7 @@ public static class Scenes
 		Add<PersistentScript1>(new GameObject("PersistentObject") { tag = "permenentGMO" }, s => { s.domain = Engine.Setting("server"); s.serverAccessKey = "demokey"; s.magazineIDNumbers = new[] { 166 }; s.currntVersion = "1.0"; s.mediaFolderName = "Magazine"; s.mediaNameForSaving = "magazine"; s.archiveIsImage = Engine.Setting("archiveIsImage") == "true"; });
 		Camera cam = Cam("Main_Camera");
 		ArScene("CameraContainer");
-		Add<ProgressBar>(cam.gameObject, b => b.numbers_texture = Tex(101, "number"));
+		Add<ProgressBar>(cam.gameObject, Bar);
 		With(cam.gameObject, typeof(LoadDataSet), typeof(ArchiveController), typeof(isFirstRunPopUp));
 		Grid(cam.GetComponent<ArchiveController>());
 		Add<CameraContainer>(new GameObject("CameraContainer"), c => c._cam[3] = cam);
@@ -179,6 +179,14 @@ public static class Scenes
 		a.space1 = 100; a.yy2 = -940; a.xx6 = 1400; a.yy30 = 78; a.yy31 = 0; a.hh30 = 197;
 	}
 
+	// The progress overlay: the text, the bar (its full box slides in across the group's 920 units), under them one row "current / total | percent %" side by side around the middle line, cancel above the footer text.
+	static void Bar(ProgressBar b)
+	{
+		b.numbers_texture = Tex(101, "number");
+		b.y1 = 320; b.y2 = 160; b.w1 = 920; b.yy0 = b.yy1 = -40;
+		b.xx4 = 850; b.xx3 = 530; b.xx2 = 210; b.xx7 = -270; b.xx1 = -590; b.xx10 = 200;
+	}
+
 	// The panorama: the sky, the camera on its pivot (the faces' loading with its progress bar, the gyro look with its overlay), and the Dive rig (two eye cameras, its exit button), which the gyro camera switches off.
 	static void Panorama()
 	{
@@ -186,7 +194,7 @@ public static class Scenes
 		Obj("Sky", null, typeof(MeshFilter), typeof(MeshRenderer)).GetComponent<MeshRenderer>().sharedMaterial = sky;
 		GameObject pivot = Obj("Panoramic Cam Pivot", null), cam = Cam("Main Camera", pivot.transform).gameObject, dive = Obj("Dive_Camera", null, typeof(MyDiveGUI));
 		Obj("Camera_left", dive.transform, typeof(Camera)); Obj("Camera_right", dive.transform, typeof(Camera));
-		Add<ProgressBar>(cam, b => b.numbers_texture = Tex(101, "number"));
+		Add<ProgressBar>(cam, Bar);
 		Add<PanoramaSetData>(cam, p => p.mat = sky);
 		GyroCam g = cam.AddComponent<GyroCam>();
 		g.Panoramic_Cam_Pivot = pivot; g.Main_Camera = cam;

@@ -92,8 +92,9 @@ public class PageTests : IClassFixture<ServerFixture>
 	[Fact]
 	public void ProgressBarCountsDownloadsItsCancelDropsThePageAndItsErrorsCloseOnOk()
 	{
-		Run a = Page("cover2", 2.5f, "3.1 dump; 3.2 tap 540 1850; 3.3 dump", 3.3f);
-		Assert.Matches(@"\) downloading_text\n.*\n.*\) number8\n(.*\n){2}.*\) number1\n.*\n.*\) cancel", a.At("3.10"));
+		Run a = Page("cover2", 2.5f, "3.1 dump; 3.2 tap 540 1800; 3.3 dump", 3.3f);
+		Assert.Contains("(346,923,388,6) empty_box1\n  DrawTexture (-42,923,388,6) full_box\n  DrawTexture (488,885,104,16) downloading_text\n  DrawTexture (631,945,68,46) percent_texture\n  DrawTexture (462,945,68,46) number8\n  DrawTexture (394,945,68,46) slash_texture\n"
+			+ "  DrawTexture (546,958,1,21) khatevasat\n  DrawTexture (327,945,68,46) number1\n  DrawTexture (563,945,68,46) number0\n  DrawTexture (517,1759,47,76) cancel\n  Button (350,1709,380,127)", a.At("3.10"));
 		string cancelled = a.At("3.30");
 		Assert.Contains("Camera [depth -10]", cancelled);
 		Assert.DoesNotContain("Main1_Container", cancelled);
