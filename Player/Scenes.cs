@@ -135,7 +135,7 @@ public static class Scenes
 	// What the AR scripts' test scenes held: the app's PersistentObject, the AR camera's cameras, and a page target "page" with the videos on it.
 	static void ArScene(string cls)
 	{
-		if (cls == "FENNERENInitilizing" || cls == "DynamicTargetsAndGui") Obj("PersistentObject", null, Engine.FindType("PersistentScript1"));
+		if (cls == "FENNERENInitilizing" || cls == "DynamicTargetsAndGui" || cls.StartsWith("video_vofuria_test") || cls == "Video1") Obj("PersistentObject", null, Engine.FindType("PersistentScript1"));
 		if (cls == "CameraContainer") { Obj("BackgroundCamera(Clone)", Camera.main.transform, typeof(Camera)); Obj("TextureBufferCamera", null, typeof(Camera)); }
 		if (!cls.StartsWith("video_vofuria_test") && !cls.StartsWith("FENNERENVideo")) return;
 		GameObject page = Obj("ImageTarget", null, typeof(ImageTargetBehaviour));

@@ -25,10 +25,10 @@ public class ArVideoTests
 	[Fact]
 	public void PrototypesDownloadAndOpenVideo()
 	{
-		WithServer("2 found page", "--script", "video_vofuria_test2", "--seconds", "3").Has("CacheJasonContent/vvv.mp4: READY", "    new_video_prefab_0 pos(1.0, 1.0, 1.0)", "exist?: True");
-		WithServer("", "--script", "video_vofuria_test1", "--seconds", "3").Has("3: 20", "CacheJasonContent/vvv.mp4 ERROR]", "/mnt/sdcard/vvv.mp4 ERROR]");
+		WithServer("2 found page", "--script", "video_vofuria_test2", "--seconds", "3").Has("CacheJasonContent/vvv.mp4: READY", "    new_video_prefab_0 pos(1.0, 1.0, 1.0)", "exist?: True").Lacks("Exception");
+		WithServer("", "--script", "video_vofuria_test1", "--seconds", "3").Has("3: 20", "CacheJasonContent/vvv.mp4 ERROR]", "/mnt/sdcard/vvv.mp4 ERROR]").Lacks("Exception");
 		new Run("", "--script", "video_vofuria_test2", "--seconds", "3").Has("3: 0", "CacheJasonContent/vvv.mp4: ERROR");
-		new Run("", "--script", "Video1", "--seconds", "1").Has("  new_video_prefab_2 pos(0.0, 0.0, 0.0) scale(0.1, 0.1, 0.1)", "10a604a233da1d8022aaed4964f6e976.mp4 ERROR]");
+		new Run("", "--script", "Video1", "--seconds", "1").Has("  new_video_prefab_2 pos(0.0, 0.0, 0.0) scale(0.1, 0.1, 0.1)", "10a604a233da1d8022aaed4964f6e976.mp4 ERROR]").Lacks("Exception");
 	}
 
 	// J33: the container keeps the AR camera's background and texture-buffer cameras.
