@@ -99,6 +99,7 @@ public static class Scenes
 		if (c is SlideShowTest s) s.texTmp = Tex(3).ToList();
 		if (c is SlideShowTest1 s1) s1.texTmp = Tex(3).ToList();
 		if (c is CFX_Demo_RotateCamera r) r.target2.transform.position = new Vector3(0, 10, -20);
+		if (c is sound_test_bench b) b.ac.samples = 10 * b.ac.frequency; // a clip that outlasts the bench's 7 s tween, whose end stops it
 	}
 
 	// The manager's lists: prefabs (under an inactive holder, as assets are outside the scene) and scene objects.

@@ -12,7 +12,7 @@ public class TouchTweenTests
 	{
 		Script("test_bench_sound", "3", "1 touch sound_box_0_play; 1.1 dump; 1.2 tap 694 962; 2 touch sound_box_0_pause")
 			.Has("] play", "AudioSource [clip ac playing]", "sound_box_0_hand pos(10.0, -0.1, 98.2) scale(1.5, 1.5, 0.0): MeshFilter [mesh Cube], MeshRenderer [Diffuse _MainTex=], BoxCollider\n", "] pause", "[clip ac paused]");
-		Script("sound_test_bench", "8", "1 dump").Has("AudioSource [clip ac playing], iTween", "[   7.03] ttt", "sound_0 pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): AudioSource [clip ac]\n");
+		Script("sound_test_bench", "8", "6.9 dump").Has("AudioSource [clip ac playing], iTween", "[   7.03] ttt", "sound_0 pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): AudioSource [clip ac]\n");
 	}
 
 	// J37: next button, play (autoplay off), a swipe goes next, previous button, Home loads another level.
