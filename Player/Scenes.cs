@@ -73,7 +73,7 @@ public static class Scenes
 	{
 		Cam();
 		Type t = Engine.FindType(cls);
-		if (t == null) { Debug.LogError("no script " + cls); return; }
+		if (t == null || !typeof(Component).IsAssignableFrom(t)) { Debug.LogError("no script " + cls); return; }
 		ArScene(cls);
 		GameObject g = new GameObject(cls);
 		// What each test scene held beside its script.

@@ -15,6 +15,7 @@ public class SmallScriptTests
 	[InlineData("main_tmp", "\"layer_1\":{\"type\":\"chart\"}")]
 	[InlineData("MyExampleScript", "MyExampleScript pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): MyExampleScript")]
 	[InlineData("test_split_url", "split_url[split_url.Length-1]: dc62ea1f86ba68d2dc6ad17923d4b941.461")]
+	[InlineData("SampleAppUIBox", "Error: no script SampleAppUIBox\n")]
 	public void ScriptDoesWhatItsCommentSays(string script, string shown)
 	{
 		new Run("", "--script", script, "--seconds", "1").Has(shown);
