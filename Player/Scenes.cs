@@ -73,7 +73,7 @@ public static class Scenes
 	{
 		Cam();
 		Type t = Engine.FindType(cls);
-		if (t == null) { Debug.LogError("no script " + cls); return; }
+		if (t == null || !typeof(Component).IsAssignableFrom(t)) { Debug.LogError("no script " + cls); return; }
 		ArScene(cls);
 		GameObject g = new GameObject(cls);
 		// What each test scene held beside its script.
@@ -99,6 +99,7 @@ public static class Scenes
 		if (c is SlideShowTest s) s.texTmp = Tex(3).ToList();
 		if (c is SlideShowTest1 s1) s1.texTmp = Tex(3).ToList();
 		if (c is CFX_Demo_RotateCamera r) r.target2.transform.position = new Vector3(0, 10, -20);
+		if (c is sound_test_bench b) b.ac.samples = 10 * b.ac.frequency; // a clip that outlasts the bench's 7 s tween, whose end stops it
 	}
 
 	// The manager's lists: prefabs (under an inactive holder, as assets are outside the scene) and scene objects.
@@ -135,7 +136,7 @@ public static class Scenes
 	// What the AR scripts' test scenes held: the app's PersistentObject, the AR camera's cameras, and a page target "page" with the videos on it.
 	static void ArScene(string cls)
 	{
-		if (cls == "FENNERENInitilizing" || cls == "DynamicTargetsAndGui") Obj("PersistentObject", null, Engine.FindType("PersistentScript1"));
+		if (cls == "FENNERENInitilizing" || cls == "DynamicTargetsAndGui" || cls.StartsWith("video_vofuria_test") || cls == "Video1") Obj("PersistentObject", null, Engine.FindType("PersistentScript1"));
 		if (cls == "CameraContainer") { Obj("BackgroundCamera(Clone)", Camera.main.transform, typeof(Camera)); Obj("TextureBufferCamera", null, typeof(Camera)); }
 		if (!cls.StartsWith("video_vofuria_test") && !cls.StartsWith("FENNERENVideo")) return;
 		GameObject page = Obj("ImageTarget", null, typeof(ImageTargetBehaviour));
@@ -150,7 +151,7 @@ public static class Scenes
 	static void Splash()
 	{
 		Cam();
-		Add<GoNextScene>(new GameObject("GoNextScene"), s => s.offline_file_number_b = 4);
+		Add<GoNextScene>(new GameObject("GoNextScene"), s => { s.offline_file_number_b = 4; s.y_per_btn = -400; });
 	}
 
 	// The app's state, the AR camera with the overlays and the dataset loading, the menu's UI object with its pages, and the app's services.
@@ -159,9 +160,9 @@ public static class Scenes
 		Add<PersistentScript1>(new GameObject("PersistentObject") { tag = "permenentGMO" }, s => { s.domain = Engine.Setting("server"); s.serverAccessKey = "demokey"; s.magazineIDNumbers = new[] { 166 }; s.currntVersion = "1.0"; s.mediaFolderName = "Magazine"; s.mediaNameForSaving = "magazine"; s.archiveIsImage = Engine.Setting("archiveIsImage") == "true"; });
 		Camera cam = Cam("Main_Camera");
 		ArScene("CameraContainer");
-		Add<ProgressBar>(cam.gameObject, b => b.numbers_texture = Tex(101, "number"));
+		Add<ProgressBar>(cam.gameObject, Bar);
 		With(cam.gameObject, typeof(LoadDataSet), typeof(ArchiveController), typeof(isFirstRunPopUp));
-		cam.GetComponent<ArchiveController>().archiveImage = Tex(3, "cover");
+		Grid(cam.GetComponent<ArchiveController>());
 		Add<CameraContainer>(new GameObject("CameraContainer"), c => c._cam[3] = cam);
 		new GameObject("ContentManager").AddComponent<ContentManager>();
 		Obj("Interface_1", null, typeof(Interface_1), typeof(Html_test), typeof(Html_Notife), typeof(DownloadToSaveOnGallery));
@@ -171,6 +172,22 @@ public static class Scenes
 		With(Push(new GameObject("NotificationMgr")), typeof(MainScene));
 	}
 
+	// The archive's grid (units of a 2560-wide screen; a "cc" offset moves a picture by half of it): two columns of issue cards 294 apart, each with its tick, cover and two text lines inside it; under the rows the page circles between the prev and next arrows; back in the bottom bar, under prev.
+	static void Grid(ArchiveController a)
+	{
+		a.archiveImage = Tex(3, "cover");
+		a.xx3 = 1100; a.yy3 = 760; a.space0 = 2200; a.xx4 = 1960; a.yy4 = 760; a.xx5 = 380; a.yy5 = 760; a.xx7 = 1180; a.yy7 = 830; a.yy8 = 690;
+		a.space1 = 100; a.yy2 = -940; a.xx6 = 1400; a.yy30 = 78; a.yy31 = 0; a.hh30 = 197;
+	}
+
+	// The progress overlay: the text, the bar (its full box slides in across the group's 920 units), under them one row "current / total | percent %" side by side around the middle line, cancel above the footer text.
+	static void Bar(ProgressBar b)
+	{
+		b.numbers_texture = Tex(101, "number");
+		b.y1 = 320; b.y2 = 160; b.w1 = 920; b.yy0 = b.yy1 = -40;
+		b.xx4 = 850; b.xx3 = 530; b.xx2 = 210; b.xx7 = -270; b.xx1 = -590; b.xx10 = 200;
+	}
+
 	// The panorama: the sky, the camera on its pivot (the faces' loading with its progress bar, the gyro look with its overlay), and the Dive rig (two eye cameras, its exit button), which the gyro camera switches off.
 	static void Panorama()
 	{
@@ -178,7 +195,7 @@ public static class Scenes
 		Obj("Sky", null, typeof(MeshFilter), typeof(MeshRenderer)).GetComponent<MeshRenderer>().sharedMaterial = sky;
 		GameObject pivot = Obj("Panoramic Cam Pivot", null), cam = Cam("Main Camera", pivot.transform).gameObject, dive = Obj("Dive_Camera", null, typeof(MyDiveGUI));
 		Obj("Camera_left", dive.transform, typeof(Camera)); Obj("Camera_right", dive.transform, typeof(Camera));
-		Add<ProgressBar>(cam, b => b.numbers_texture = Tex(101, "number"));
+		Add<ProgressBar>(cam, Bar);
 		Add<PanoramaSetData>(cam, p => p.mat = sky);
 		GyroCam g = cam.AddComponent<GyroCam>();
 		g.Panoramic_Cam_Pivot = pivot; g.Main_Camera = cam;
