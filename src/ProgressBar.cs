@@ -50,7 +50,7 @@ public class ProgressBar : MonoBehaviour {
 	WWW WWW_normal_download = null;
 	WWW www_standard_multi;
 	GameObject itween_container;
-	int x_new=0;
+	float x_new=0;
 	bool prev_audio_gui_is_enable;
 
 	PersistentScript1 ps1;
@@ -687,7 +687,7 @@ public class ProgressBar : MonoBehaviour {
 		FindObjectOfType<Interface_1>().audio_gui_is_enable = false;
 	}
 
-    void tweenOnUpdateCallBack(int newValue)
+    void tweenOnUpdateCallBack(float newValue)
     {
     	x_new = newValue;
     }

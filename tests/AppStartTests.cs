@@ -86,8 +86,9 @@ public class AppStartTests : IClassFixture<ServerFixture>
 	[Fact]
 	public void FoundShowsTheTouchCubeLostHidesThePageAndFoundAgainRebuildsItFromMemoryAfterTheVirtualLoad()
 	{
-		Run r = Main(Ok + "; 2 tap 540 960; 2.5 found page2a; 2.6 dump; 3 touch tracker_touch_cube; 5 lost page2a; 5.5 dump; 6 found page2a; 7 dump", 9);
+		Run r = Main(Ok + "; 2 tap 540 960; 2.5 found page2a; 2.6 dump; 3 touch tracker_touch_cube; 5 lost page2a; 5.5 dump; 6 found page2a; 6.1 dump; 7 dump", 9);
 		Assert.Contains(") empty_box1", r.At("7.00"));
+		Assert.NotEqual(r.At("6.10").Split('\n').First(l => l.EndsWith("full_box")), r.At("7.00").Split('\n').First(l => l.EndsWith("full_box")));
 		r.Has("[page2a TRACKED], TrackableEventHandler\n  tracker_touch_cube pos(0.0, 0.0, 0.0) scale(200.0, 0.0, 300.0): MeshFilter [mesh Cube], MeshRenderer, BoxCollider, TrackerTouchedInFirst");
 		string lost = r.Out.Substring(r.Out.IndexOf("dump at 5.50"));
 		Assert.Contains("[page2a NOT_FOUND], TrackableEventHandler\n  parent_cube pos(-100.0, 0.0, 150.0) scale(1.0, 1.0, 1.0): MeshFilter [mesh Cube], MeshRenderer [off", lost);
