@@ -54,6 +54,18 @@ public class PageTests : IClassFixture<ServerFixture>
 		Assert.StartsWith("pct_1 pos(50.0, -120.0, 0.0) scale(100.0, 60.0, 1.0)", Line(r.Last, "pct_1").Trim());
 	}
 
+	// J9: a motion loop with both a move-out and a fade-out (cover2's first image, its fade-out turned on in the cache) runs each cycle alike on two tweens, not twice as many each cycle.
+	[Fact]
+	public void ImageLoopWithMoveOutAndFadeOutKeepsItsTweensOverALongRun()
+	{
+		Run a = Page("cover2", 2.5f, "", 4);
+		string page = a.File_("persistent/CacheJasonContent/6CF1314700035CB3BDBACAB851C4EFB5.641");
+		File.WriteAllText(page, File.ReadAllText(page).Replace("\"moveout\":1,\"fadein\":1,\"fadeout\":0", "\"moveout\":1,\"fadein\":1,\"fadeout\":1"));
+		Run r = Page("cover2", 1.5f, "5 dump", 15, a.Data, "127.0.0.1:1");
+		Assert.Equal(Line(r.At("5.00"), "pct_0"), Line(r.Last, "pct_0"));
+		Assert.EndsWith("0.713) _MainTex=pic1(Clone)], LinkButton, MovingFinishedLoopPct, iTween, iTween", Line(r.Last, "pct_0"));
+	}
+
 	[Fact]
 	public void TextsShowPersianAndEnglishFontsColoursBackgroundsAndPicksFromTheirUrls()
 	{

@@ -1,4 +1,5 @@
-// Stand-in for the iTween plugin: each tween is a component on its target that runs on simulated time with its easing, sends its callbacks by name and goes at its end.
+// Stand-in for the iTween plugin: each tween is a component on its target that runs on simulated time with its easing, sends its callbacks by name and goes at its end,
+// or, for move, scale, rotate and fade, when a new one of its kind starts on the same object.
 using System;
 using System.Collections;
 using System.Globalization;
@@ -47,10 +48,13 @@ public class iTween : MonoBehaviour
 		Destroy(this);
 	}
 
-	// Start values are read when the delay is over, so a tween continues from where the one before it ended.
+	// Start values are read when the delay is over, so a tween continues from where the one before it ended;
+	// a running tween of the same kind on the object stops there (one still in its delay is left to start).
+	// Value tweens only feed their callbacks and run side by side (the timebar's hand and bar, the panorama's help and button).
 	void Begin()
 	{
 		begun = true;
+		if (kind != "value") foreach (iTween o in GetComponents<iTween>()) if (o != this && o.kind == kind && o.begun) DestroyImmediate(o);
 		Transform tr = transform;
 		if (kind == "move") { a = local ? tr.localPosition : tr.position; b = XYZ(a); }
 		if (kind == "scale") { a = tr.localScale; b = args.Contains("scale") ? (Vector3)args["scale"] : XYZ(a); }
