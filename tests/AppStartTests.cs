@@ -74,7 +74,7 @@ public class AppStartTests : IClassFixture<ServerFixture>
 		Run r = Main(Ok + "; 2 dump; 2.2 web close; 2.5 tap 540 960; 3 tap 1030 48; 3.5 tap 870 145; 4 web load_dataset dataset_number=0", 6, "--set", "startFromNotification=true");
 		string first = r.Out.Substring(r.Out.IndexOf("== dump"));
 		foreach (string t in new[] { "logo", "cover1", "page1a", "cover2", "page2a", "page2b" })
-			Assert.Contains("Trackable_" + t + " pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): ImageTargetBehaviour [" + t + " NOT_FOUND], TrackableEventHandler", first);
+			Assert.Contains("Trackable_" + t + " pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0) rot(270.0, 0.0, 0.0): ImageTargetBehaviour [" + t + " NOT_FOUND], TrackableEventHandler", first);
 		Assert.Contains("Label (181,0,717,97) \"" + PersianRenderer.RenderStr("شماره دوم") + "\"", first);
 		Assert.Contains("new_update_available", first);
 		Assert.Contains("UniWebView js get_content(\"[{", r.Out);
@@ -89,7 +89,7 @@ public class AppStartTests : IClassFixture<ServerFixture>
 		Run r = Main(Ok + "; 2 tap 540 960; 2.5 found page2a; 2.6 dump; 3 touch tracker_touch_cube; 5 lost page2a; 5.5 dump; 6 found page2a", 8);
 		r.Has("[page2a TRACKED], TrackableEventHandler\n  tracker_touch_cube pos(0.0, 0.0, 0.0) scale(200.0, 0.0, 300.0): MeshFilter [mesh Cube], MeshRenderer, BoxCollider, TrackerTouchedInFirst");
 		string lost = r.Out.Substring(r.Out.IndexOf("dump at 5.50"));
-		Assert.Contains("[page2a NOT_FOUND], TrackableEventHandler\n  parent_cube pos(-100.0, 0.0, 150.0) scale(1.0, 1.0, 1.0): MeshFilter [mesh Cube], MeshRenderer [off", lost);
+		Assert.Contains("[page2a NOT_FOUND], TrackableEventHandler\n  parent_cube pos(-100.0, 0.0, 150.0) scale(1.0, 1.0, 1.0) rot(90.0, 0.0, 0.0): MeshFilter [mesh Cube], MeshRenderer [off", lost);
 		Assert.Single(r.Out.Split("\n"), l => l.Contains("tracker_name: page2a"));
 		Assert.Equal(2, r.Out.Split("] creat_elements").Length - 1);
 		Assert.DoesNotContain("tracker_touch_cube", r.Last);

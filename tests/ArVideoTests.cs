@@ -16,7 +16,7 @@ public class ArVideoTests
 	public void VideoAutoplaysOnFoundAndLoops()
 	{
 		new Run("2 found page; 3 lost page", "--script", "FENNERENVideoLoop", "--seconds", "13")
-			.Has("[   0.03] video ", "video.mp4: READY", "[   2.00] video ", "[   7.00] video ", "mp4: REACHED_END at 5\n[   7.00] f [22] VIDEO REACHED_END\n[   7.00] video ", "[  12.00] f [22]", "ImageTarget pos(0.0, 0.0, 390.0) scale(1.0, 1.0, 1.0): ImageTargetBehaviour [page NOT_FOUND]")
+			.Has("[   0.03] video ", "video.mp4: READY", "[   2.00] video ", "[   7.00] video ", "mp4: REACHED_END at 5\n[   7.00] f [22] VIDEO REACHED_END\n[   7.00] video ", "[  12.00] f [22]", "ImageTarget pos(0.0, 0.0, 390.0) scale(1.0, 1.0, 1.0) rot(270.0, 0.0, 0.0): ImageTargetBehaviour [page NOT_FOUND]")
 			.Lacks("Exception");
 		new Run("", "--script", "FENNERENVideoAutoPlay", "--seconds", "7").Has("[   1.03] video ", "mp4: PLAYING at 0\n[   1.03] f [21]: 333", "[   6.03] video ");
 	}

@@ -65,9 +65,9 @@ public class LayerTests : IClassFixture<ServerFixture>
 	public void Model3DMovesInShownAndOutHidden()
 	{
 		Run r = Page("stamp", "5.5 dump", 8);
-		Assert.Contains("model_3D_parent_0 pos(50.0, -40.0, 0.0) scale(1000.0, 1000.0, 1000.0): Model3DItweenGmoTarget, iTween\n      model3D_0 pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): MeshFilter, MeshRenderer [Diffuse _Color=RGBA(1.000, 1.000, 1.000, 0.000) _MainTex=robot_tex(Clone)], BoxCollider, Animation [stopped Loop]\n        Arm pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): MeshFilter, MeshRenderer [Diffuse _Color=RGBA(1.000, 1.000, 1.000, 1.000) _MainTex=robot_tex(Clone)]", r.At("5.50"));
-		Assert.Contains("model_3d_box_collider_0 pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): MeshFilter [mesh Cube], BoxCollider, LinkButton", r.At("5.50"));
-		Assert.Contains("model_3D_parent_0 pos(-70.0, -40.0, 0.0) scale(1000.0, 1000.0, 1000.0): Model3DItweenGmoTarget\n      model3D_0 pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): MeshFilter, MeshRenderer [off Diffuse", r.At("8.00"));
+		Assert.Contains("model_3D_parent_0 pos(50.0, -40.0, 0.0) scale(1000.0, 1000.0, 1000.0) rot(270.0, 0.0, 0.0): Model3DItweenGmoTarget, iTween\n      model3D_0 pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): MeshFilter, MeshRenderer [Diffuse _Color=RGBA(1.000, 1.000, 1.000, 0.000) _MainTex=robot_tex(Clone)], BoxCollider, Animation [stopped Loop]\n        Arm pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): MeshFilter, MeshRenderer [Diffuse _Color=RGBA(1.000, 1.000, 1.000, 1.000) _MainTex=robot_tex(Clone)]", r.At("5.50"));
+		Assert.Contains("model_3d_box_collider_0 pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0) rot(90.0, 0.0, 0.0): MeshFilter [mesh Cube], BoxCollider, LinkButton", r.At("5.50"));
+		Assert.Contains("model_3D_parent_0 pos(-70.0, -40.0, 0.0) scale(1000.0, 1000.0, 1000.0) rot(270.0, 0.0, 0.0): Model3DItweenGmoTarget\n      model3D_0 pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): MeshFilter, MeshRenderer [off Diffuse", r.At("8.00"));
 		Assert.Contains("Robot(Clone) pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): MeshFilter, MeshRenderer [off], BoxCollider [off], Animation", r.At("8.00"));
 	}
 

@@ -80,7 +80,7 @@ public class LinkTests : IClassFixture<ServerFixture>
 		Run r = Page("page2a", "5 touch pct_1; 6 touch marker_1; 6.5 dump; 7 tap 540 1700", "7.5");
 		string open = r.At("6.50"), closed = r.Last;
 		Assert.Contains("marker_1 pos(58.2, 0.0, 35.9) scale(20.0, 1.0, 20.0): MeshFilter [mesh Cube], MeshRenderer [Unlit/Transparent _MainTex=icon2], BoxCollider, MapIconTouched", closed);
-		Assert.Contains("map_icon_text pos(0.0, 0.0, 0.0) scale(1.3, 1.3, 1.0): TextMesh [\"¥nIQ\" font F_zar", open);
+		Assert.Contains("map_icon_text pos(0.0, 0.0, 0.0) scale(1.3, 1.3, 1.0) rot(90.0, 0.0, 0.0): TextMesh [\"¥nIQ\" font F_zar", open);
 		Assert.Contains("Map [inputs off]", open);
 		Assert.Contains("Map [inputs on]", closed);
 		Assert.DoesNotContain("map_icon", closed);

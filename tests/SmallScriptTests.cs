@@ -27,9 +27,9 @@ public class SmallScriptTests
 	}
 
 	[Fact]
-	public void HeldKeyWidensCircle()
+	public void HeldKeyWidensCircleAsItSpins()
 	{
-		new Run("0.5 key UpArrow 1", "--script", "creat_circle", "--seconds", "2").Has("Circle pos(0.0, 0.0, 0.0) scale(2.0, 1.0, 2.0)");
+		new Run("0.5 key UpArrow 1", "--script", "creat_circle", "--seconds", "2").Has("Circle pos(0.0, 0.0, 0.0) scale(2.0, 1.0, 2.0) rot(0.0, 177.0, 0.0)");
 	}
 
 	// J34/J35: typed Persian comes back joined and in visual order; the glyph prototypes build their text meshes.

@@ -1,5 +1,4 @@
 using System.Text.RegularExpressions;
-using UnityEngine;
 using Xunit;
 
 public class TouchTweenTests
@@ -53,8 +52,7 @@ public class TouchTweenTests
 		Script("movingfinishedtest", "3", "1 dump").Has("mmm pos(-5.2, 0.0, 0.0) scale(1.0, 1.0, 1.0): movingfinishedtest, iTween", "[   2.53] MovingFinished", "mmm pos(100.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): movingfinishedtest\n");
 		Script("destroyANDitween", "4").Lacks("pct_cube", "Exception");
 		Assert.Single(Regex.Matches(Script("Bullet", "3", "1 dump").Has("Bullet pos(0.0, 0.0, 0.8)").Out, "Bullet pos"));
-		Script("Rotate270Degree", "1");
-		Assert.Equal(270, GameObject.Find("Rotate270Degree").transform.eulerAngles.x, 1);
+		Script("Rotate270Degree", "1").Has("Rotate270Degree pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0) rot(270.0, 0.0, 0.0): Rotate270Degree");
 	}
 
 	// J40: a touch start reaches every subscriber, the picked object only its own.

@@ -275,7 +275,8 @@ namespace UnityEngine
 		{
 			Transform t = g.transform;
 			string comps = string.Join(", ", g.components.Where(c => !(c is Transform)).Select(c => { string d = c.Describe(); return c.GetType().Name + (d == null ? "" : " [" + d + "]"); }));
-			Output.WriteLine(indent + g.name + (g.activeSelf ? "" : " (inactive)") + " pos" + t.localPosition + " scale" + t.localScale + (comps.Length > 0 ? ": " + comps : ""));
+			Vector3 e = t.localEulerAngles;
+			Output.WriteLine(indent + g.name + (g.activeSelf ? "" : " (inactive)") + " pos" + t.localPosition + " scale" + t.localScale + (e == Vector3.zero ? "" : " rot" + e) + (comps.Length > 0 ? ": " + comps : ""));
 			foreach (Transform c in t.children.ToArray()) Dump(c.gameObject, indent + "  ");
 		}
 
