@@ -15,7 +15,11 @@ public class PushTests
 			Assert.Equal(new[] { reg + "token-5a1e7c0ffee0d00d5a1e7c0ffee0d00d&processorCount=6&deviceModel=Phone Model X&processorType=ARMv7 VFPv3 NEON", reg + "&processorCount=8&deviceModel=Phone Model X&processorType=ARMv7 VFPv3 NEON" }, File.ReadAllLines(log));
 			Assert.Equal("Reg2", File.ReadAllText(r.File_("persistent/smgroup_data2.txt")).Trim());
 			Assert.Equal("Reg", File.ReadAllText(r.File_("persistent/smgroup_data3.txt")).Trim());
-			new Run("1 tap 100 150; 2 tap 100 450; 3 tap 100 600", "--script", "TestMain", "--seconds", "4", "--server", server).Has("\"Log: OnRegisterPushSucceeded ID: token-5a1e7c0ffee0d00d5a1e7c0ffee0d00d\"");
+			// The test screen: register, then a local message whose delay goes into the Time field tapped (not into Title).
+			Run t = new Run("1 tap 100 150; 2 tap 100 450; 3 tap 100 600; 3.1 dump; 3.2 tap 490 750; 3.4 type 10; 3.6 tap 100 300", "--script", "TestMain", "--seconds", "4", "--server", server);
+			Assert.Contains("\"Log: OnRegisterPushSucceeded ID: token-5a1e7c0ffee0d00d5a1e7c0ffee0d00d\"", t.At("3.10"));
+			Assert.Contains("TextArea (340,150,300,100) \"\"\n", t.Last);
+			Assert.Contains("Label (690,500,800,400) \"Log: title:  , Msg:  , ntime: 10\"", t.Last);
 			Assert.Equal(3, File.ReadAllLines(log).Count(l => l.Contains("regID=token-")));
 		}
 		finally { await app.StopAsync(); }

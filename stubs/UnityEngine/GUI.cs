@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's immediate-mode GUI: every call goes into the frame's draw list; a tap presses the button under it.
+// Stand-in for the Unity engine's immediate-mode GUI: every call goes into the frame's draw list; a tap presses the button under it or gives the text field under it the keyboard.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -46,13 +46,14 @@ namespace UnityEngine
 		static Stack<Vector2> groups = new Stack<Vector2>();
 		static Dictionary<MonoBehaviour, int> depths = new Dictionary<MonoBehaviour, int>();
 		static bool used;
+		static Rect? focus;
 		static GUISkin defaultSkin = new GUISkin { name = "default" };
 		public static Matrix4x4 matrix = Matrix4x4.identity;
 		public static int depth;
 		public static Color color = Color.white;
 		public static GUISkin skin = defaultSkin;
 		public static bool changed, enabled = true;
-		internal static void Reset() { lastDraw = new List<string>(); depths.Clear(); skin = defaultSkin; }
+		internal static void Reset() { lastDraw = new List<string>(); depths.Clear(); skin = defaultSkin; focus = null; }
 
 		// One OnGUI pass a frame: the front script (lowest depth of the last frame) sees the tap first.
 		internal static void Frame(IEnumerable<MonoBehaviour> scripts)
@@ -105,10 +106,13 @@ namespace UnityEngine
 		public static void Label(Rect r, GUIContent c) { if (c.image != null) Label(r, c.image); else Label(r, c.text); }
 		public static void Box(Rect r, string text) { Record("Box", r, "\"" + text + "\""); }
 		public static void Box(Rect r, Texture image) { Record("Box", r, Name(image)); }
-		// A text field gets what the Player typed; the first one drawn after the typing takes it.
+		// A tap on a text field gives it the keyboard: what the Player types goes to the field last tapped
+		// (while none has been tapped, to the first one drawn after the typing).
 		internal static string Field(string kind, Rect r, string text)
 		{
-			if (Input.typed != null) { text = Input.typed; Input.typed = null; changed = true; }
+			Rect s = Screen(r);
+			if (Pressed(s)) focus = s;
+			if (Input.typed != null && (focus == null || focus.Equals(s))) { text = Input.typed; Input.typed = null; changed = true; }
 			Record(kind, r, "\"" + text + "\"");
 			return text;
 		}
