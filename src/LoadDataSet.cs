@@ -76,6 +76,11 @@ public class LoadDataSet : MonoBehaviour
 		        else
 		        {
 		            Debug.Log("###### ERROR : Failed to load dataset!");
+		            // Dropped, so the others are set up and it is not loaded again every frame.
+		            mDataset.RemoveAt(i);
+		            mLoadedArray.RemoveAt(i);
+		            externalPath.RemoveAt(i);
+		            i--;
 		        }
 		        }
 		

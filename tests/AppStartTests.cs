@@ -84,6 +84,18 @@ public class AppStartTests : IClassFixture<ServerFixture>
 	}
 
 	[Fact]
+	public void ACachedDatasetThatFailsToLoadIsTriedOnceAndTheOthersAreSetUpOnce()
+	{
+		string data = Main(Ok, 1).Data;
+		File.WriteAllText(Path.Combine(data, "persistent/CacheJasonContent/1661_1.xml"), "broken");
+		Run r = Main("", 1.5f, "--data", data);
+		Assert.Single(r.Out.Split('\n'), l => l.Contains("Failed to load dataset"));
+		Assert.Single(r.Out.Split('\n'), l => l.Contains("] _touched = false"));
+		Assert.Equal(6, r.Last.Split('\n').Count(l => l.StartsWith("Trackable_")));
+		Assert.DoesNotContain("Trackable_cover1", r.Last);
+	}
+
+	[Fact]
 	public void FoundShowsTheTouchCubeLostHidesThePageAndFoundAgainRebuildsItFromMemoryAfterTheVirtualLoad()
 	{
 		Run r = Main(Ok + "; 2 tap 540 960; 2.5 found page2a; 2.6 dump; 3 touch tracker_touch_cube; 5 lost page2a; 5.5 dump; 6 found page2a; 6.1 dump; 7 dump", 9);
