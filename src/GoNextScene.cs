@@ -38,6 +38,23 @@ public class GoNextScene : MonoBehaviour
         //=========================
     }
 
+    // Back from the phone's settings: permissions granted there take the app on as a grant on the permission page does.
+    void OnApplicationFocus(bool focus)
+    {
+        if (focus && splashCount == 2)
+        {
+            result2 = AndroidRuntimePermissions.CheckPermissions("android.permission.WRITE_EXTERNAL_STORAGE", "android.permission.CAMERA");
+            if (result2[0] == AndroidRuntimePermissions.Permission.Granted && result2[1] == AndroidRuntimePermissions.Permission.Granted)
+            {
+                PlayerPrefs.SetString("AllPermission", "Yes");
+                PlayerPrefs.Save();
+
+                AllPermission = true;
+                splashCount = 0;
+            }
+        }
+    }
+
 
     void OnGUI() 
     {
@@ -87,7 +104,7 @@ public class GoNextScene : MonoBehaviour
                         copyState2 = false;
                         StartCoroutine(FENNERENCopy());
                     }
-                   else
+                   else if (copyState2)
                    {
                        StartCoroutine(WaitForChangeSplash2(0.5f));
                    }

@@ -250,6 +250,11 @@ namespace UnityEngine
 					if (ps != null) ps.SendMessage("StartFromNotification", "");
 					foreach (bool focus in new[] { false, true }) foreach (GameObject o in objects.ToArray()) if (o.activeInHierarchy) o.SendMessage("OnApplicationFocus", focus);
 					break;
+				// The user leaves the app for the phone's settings, changes there the settings named (KEY=VALUE), and comes back: the app loses and regains the focus.
+				case "resume":
+					foreach (string kv in a) Settings[kv.Substring(0, kv.IndexOf('='))] = kv.Substring(kv.IndexOf('=') + 1);
+					foreach (bool focus in new[] { false, true }) foreach (GameObject o in objects.ToArray()) if (o.activeInHierarchy) o.SendMessage("OnApplicationFocus", focus);
+					break;
 				case "dump": Dump(); break;
 				case "quit": quit = true; break;
 				default:
