@@ -34,7 +34,7 @@ public class GoNextScene : MonoBehaviour
         }
 
         //=========================
-        sdkAndroidVer = int.Parse(SystemInfo.operatingSystem.Substring(SystemInfo.operatingSystem.IndexOf("-") + 1, 3));
+        int.TryParse(SystemInfo.operatingSystem.Substring(SystemInfo.operatingSystem.IndexOf("-") + 1, 3), out sdkAndroidVer);
         //=========================
     }
 
