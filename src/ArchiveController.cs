@@ -125,8 +125,8 @@ public class ArchiveController : MonoBehaviour {
 	public int menu_height = 143;
 	public int menu_padding = 40;
 	public int BTN_padding = 40;
-	private float k = Screen.height * 80f / 800f;
-	private float k1 = Screen.height * 10f / 800f;
+	private float k;
+	private float k1;
 	
 	public string[] title;
 	
@@ -199,6 +199,8 @@ public class ArchiveController : MonoBehaviour {
 		menu_height = (int)(30 * GetScale());
 		BTN_padding = (int)(6 * GetScale());
 		menu_padding = (int)(6 * GetScale());
+		k = Screen.height * 80f / 800f;
+		k1 = Screen.height * 10f / 800f;
 	}
 	
 	
@@ -289,7 +291,7 @@ public class ArchiveController : MonoBehaviour {
 					deltaPosition = Time.deltaTime * gesture.deltaPosition * k1;
 				}				
 				
-				deltaPosition = Time.deltaTime * gesture.deltaPosition * (scroll_height / title.Length);
+				deltaPosition = Time.deltaTime * gesture.deltaPosition * (scroll_height / Mathf.Max(title.Length, 1));
 				deltaPosition2 = Time.deltaTime * gesture.deltaPosition * (826 * title.Length / 17f);
 				
 				if (deltaPosition.y > 0 && scroll_move > scroll_begin)
@@ -442,12 +444,15 @@ public class ArchiveController : MonoBehaviour {
 							ther_is_error_2 = true;
 							GetComponent<ProgressBar>().ShowErrore2("data_set_download_id");
 						}
+						else
+						{
 						
 						
-						//++++++++++++++++++++++++++++++++++++++//
-						ps1.DataSetID.Add(intr_1.archiveLayer2[0][2]);
-						ps1.DataSetVersion.Add(intr_1.archiveLayer2[0][1]);
-						ps1.PersianName.Add(intr_1.archiveLayer2[0][0]);
+							//++++++++++++++++++++++++++++++++++++++//
+							ps1.DataSetID.Add(intr_1.archiveLayer2[0][2]);
+							ps1.DataSetVersion.Add(intr_1.archiveLayer2[0][1]);
+							ps1.PersianName.Add(intr_1.archiveLayer2[0][0]);
+						}
 					}
 					else
 					{
@@ -515,10 +520,13 @@ public class ArchiveController : MonoBehaviour {
 							ther_is_error_2 = true;
 							GetComponent<ProgressBar>().ShowErrore2("data_set_download_id");
 						}
-						//++++++++++++++++++++++++++++++++++++++//
-						ps1.DataSetID.Add(intr_1.archiveLayer[index][2]);
-						ps1.DataSetVersion.Add(intr_1.archiveLayer[index][1]);
-						ps1.PersianName.Add(intr_1.archiveLayer[index][0]);
+						else
+						{
+							//++++++++++++++++++++++++++++++++++++++//
+							ps1.DataSetID.Add(intr_1.archiveLayer[index][2]);
+							ps1.DataSetVersion.Add(intr_1.archiveLayer[index][1]);
+							ps1.PersianName.Add(intr_1.archiveLayer[index][0]);
+						}
 					}
 					else
 					{
