@@ -727,6 +727,8 @@ public class main1:MonoBehaviour {
 							}else if(i==7 && k==0){//3d
 								if(web_obj[i][j][k].assetBundle==null){
 									model3d_null_problem=true;
+									original_model_3d.Add (null);
+									tmp_original_model_3d.Add (null);
 								}else{
 									GameObject gmo_tmpppp= (GameObject)Instantiate(web_obj[i][j][k].assetBundle.mainAsset);
 									print("************ gmo_tmpppp: "+gmo_tmpppp);

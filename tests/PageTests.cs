@@ -128,6 +128,20 @@ public class PageTests : IClassFixture<ServerFixture>
 		Assert.Contains("New Game Object pos(50.0, -260.0, 0.0) scale(1.0, 1.0, 1.0)\n      txt_1 pos(0.0, 0.0, 0.0)", b.Last);
 	}
 
+	// A cached 3D model that is no bundle, before a second 3D layer: the page loads on and shows the model popup.
+	[Fact]
+	public void ModelThatIsNoBundleBeforeAnother3DLayerShowsThePopup()
+	{
+		Run a = Page("stamp", 2.5f, "", 4);
+		string cache = a.File_("persistent/CacheJasonContent/"), page = cache + "96B8C78DE832E9D7AFC9731FE6268A47_1662.641";
+		string[] l = File.ReadAllText(page).Split('\n');
+		File.WriteAllText(page, l[0] + "\n" + l[1].Replace("\"robot\"", "\"broken\"") + "\n" + l[1].Replace("layer_0", "layer_1").TrimEnd(',') + "}");
+		File.WriteAllText(cache + "broken.641", "x");
+		Run b = Page("stamp", 1.5f, "", 4, a.Data, "127.0.0.1:1").Lacks("Exception");
+		Assert.Contains(") model3d_popup_1", b.Last);
+		Assert.Contains("Camera [depth -10]", b.Last);
+	}
+
 	[Fact]
 	public void UnknownLayerShowsAPopupATapClosesAndAnInactivePageShowsNothing()
 	{
