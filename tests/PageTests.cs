@@ -121,6 +121,19 @@ public class PageTests : IClassFixture<ServerFixture>
 		}
 	}
 
+	// A cached file that cannot be read (a link to nothing) shows the load error, not the download error; OK closes it.
+	[Fact]
+	public void CachedFileThatCannotBeReadShowsTheLoadError()
+	{
+		Run a = Page("cover2", 2.5f, "", 4);
+		string pic = a.File_("persistent/CacheJasonContent/pic1.641");
+		File.Delete(pic);
+		File.CreateSymbolicLink(pic, pic + ".gone");
+		Run b = Page("cover2", 1.5f, "3 dump; 3.5 tap 540 960", 4, a.Data, "127.0.0.1:1");
+		Assert.Contains(") error_3_during_load_text", b.At("3.00"));
+		Assert.DoesNotContain("back_pixel", b.Last);
+	}
+
 	[Fact]
 	public void OfflineACachedPageWithTextsFromUrlsIsBuiltWithoutThem()
 	{
