@@ -828,6 +828,8 @@ public class main1:MonoBehaviour {
 		colored_layer.Clear ();
 		_audio.Clear ();
 		_sound_box.Clear ();
+		model3D.Clear ();
+		html5ARBox.Clear ();
 		System.GC.Collect();
 		UnityEngine.Resources.UnloadUnusedAssets();
 
