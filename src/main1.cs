@@ -626,6 +626,9 @@ public class main1:MonoBehaviour {
 								current_load_file_number+=1;
 
 								//-----------
+								if(web_obj[i][j][k]!=null){
+									web_obj[i][j][k].Dispose ();
+								}
 								if (Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.WindowsPlayer) {					
 									web_obj[i][j][k] = new WWW ("file:///"+Application.persistentDataPath+"/CacheJasonContent/"+ w_s_obj [i][j][k]  + ps1.cacheExtention);
 								}else{
