@@ -338,11 +338,11 @@ public class ProgressBar : MonoBehaviour {
 						GameObject.Find("CameraContainer").GetComponent<CameraContainer>()._cam[3].depth = -10f;
 						GameObject.Find("PersistentObject").GetComponent<PersistentScript1>().Main_Camera_Above = false;
 						state = null;
+						if (prev_audio_gui_is_enable)
+							FindObjectOfType<Interface_1>().audio_gui_is_enable = true;
+						else
+							FindObjectOfType<Interface_1>().audio_gui_is_enable = false;
 		            }
-					if (prev_audio_gui_is_enable)
-						FindObjectOfType<Interface_1>().audio_gui_is_enable = true;
-					else
-						FindObjectOfType<Interface_1>().audio_gui_is_enable = false;
 
 				}
 
@@ -402,11 +402,11 @@ public class ProgressBar : MonoBehaviour {
                         GameObject.Find("CameraContainer").GetComponent<CameraContainer>()._cam[3].depth = -10f;
 						GameObject.Find("PersistentObject").GetComponent<PersistentScript1>().Main_Camera_Above = false;
 						state = null;
+						if (prev_audio_gui_is_enable && FindObjectOfType<Interface_1>())
+							FindObjectOfType<Interface_1>().audio_gui_is_enable = true;
+						else
+							FindObjectOfType<Interface_1>().audio_gui_is_enable = false;
 		            }
-					if (prev_audio_gui_is_enable && FindObjectOfType<Interface_1>())
-						FindObjectOfType<Interface_1>().audio_gui_is_enable = true;
-					else
-						FindObjectOfType<Interface_1>().audio_gui_is_enable = false;
 
 				}
 				else if (cancel_id == "trackable_touched_in_first_id")
@@ -464,11 +464,11 @@ public class ProgressBar : MonoBehaviour {
 						GameObject.Find("CameraContainer").GetComponent<CameraContainer>()._cam[3].depth = -10f;
 						GameObject.Find("PersistentObject").GetComponent<PersistentScript1>().Main_Camera_Above = false;
 						state = null;
+						if (prev_audio_gui_is_enable)
+							FindObjectOfType<Interface_1>().audio_gui_is_enable = true;
+						else
+							FindObjectOfType<Interface_1>().audio_gui_is_enable = false;
 		            }
-					if (prev_audio_gui_is_enable)
-						FindObjectOfType<Interface_1>().audio_gui_is_enable = true;
-					else
-						FindObjectOfType<Interface_1>().audio_gui_is_enable = false;
 
 				}
 				else if (cancel_id == "trackable_touched_in_first_id")
@@ -536,11 +536,11 @@ public class ProgressBar : MonoBehaviour {
 						GameObject.Find("CameraContainer").GetComponent<CameraContainer>()._cam[3].depth = -10f;
 						GameObject.Find("PersistentObject").GetComponent<PersistentScript1>().Main_Camera_Above = false;
 						state = null;
+						if (prev_audio_gui_is_enable)
+							FindObjectOfType<Interface_1>().audio_gui_is_enable = true;
+						else
+							FindObjectOfType<Interface_1>().audio_gui_is_enable = false;
 					}
-					if (prev_audio_gui_is_enable)
-						FindObjectOfType<Interface_1>().audio_gui_is_enable = true;
-					else
-						FindObjectOfType<Interface_1>().audio_gui_is_enable = false;
 				}
 				else if (cancel_id == "trackable_touched_in_first_id")
 				{
