@@ -626,6 +626,9 @@ public class main1:MonoBehaviour {
 								current_load_file_number+=1;
 
 								//-----------
+								if(web_obj[i][j][k]!=null){
+									web_obj[i][j][k].Dispose ();
+								}
 								if (Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.WindowsPlayer) {					
 									web_obj[i][j][k] = new WWW ("file:///"+Application.persistentDataPath+"/CacheJasonContent/"+ w_s_obj [i][j][k]  + ps1.cacheExtention);
 								}else{
@@ -727,6 +730,8 @@ public class main1:MonoBehaviour {
 							}else if(i==7 && k==0){//3d
 								if(web_obj[i][j][k].assetBundle==null){
 									model3d_null_problem=true;
+									original_model_3d.Add (null);
+									tmp_original_model_3d.Add (null);
 								}else{
 									GameObject gmo_tmpppp= (GameObject)Instantiate(web_obj[i][j][k].assetBundle.mainAsset);
 									print("************ gmo_tmpppp: "+gmo_tmpppp);
@@ -826,6 +831,8 @@ public class main1:MonoBehaviour {
 		colored_layer.Clear ();
 		_audio.Clear ();
 		_sound_box.Clear ();
+		model3D.Clear ();
+		html5ARBox.Clear ();
 		System.GC.Collect();
 		UnityEngine.Resources.UnloadUnusedAssets();
 

@@ -121,11 +121,38 @@ public class PageTests : IClassFixture<ServerFixture>
 		}
 	}
 
+	// A cached file that cannot be read (a link to nothing) shows the load error, not the download error; OK closes it.
+	[Fact]
+	public void CachedFileThatCannotBeReadShowsTheLoadError()
+	{
+		Run a = Page("cover2", 2.5f, "", 4);
+		string pic = a.File_("persistent/CacheJasonContent/pic1.641");
+		File.Delete(pic);
+		File.CreateSymbolicLink(pic, pic + ".gone");
+		Run b = Page("cover2", 1.5f, "3 dump; 3.5 tap 540 960", 4, a.Data, "127.0.0.1:1");
+		Assert.Contains(") error_3_during_load_text", b.At("3.00"));
+		Assert.DoesNotContain("back_pixel", b.Last);
+	}
+
 	[Fact]
 	public void OfflineACachedPageWithTextsFromUrlsIsBuiltWithoutThem()
 	{
 		Run b = Page("page2a", 1.5f, "", 4, Page("page2a", 2.5f, "", 4).Data, "127.0.0.1:1").Lacks("Exception");
 		Assert.Contains("New Game Object pos(50.0, -260.0, 0.0) scale(1.0, 1.0, 1.0)\n      txt_1 pos(0.0, 0.0, 0.0)", b.Last);
+	}
+
+	// A cached 3D model that is no bundle, before a second 3D layer: the page loads on and shows the model popup.
+	[Fact]
+	public void ModelThatIsNoBundleBeforeAnother3DLayerShowsThePopup()
+	{
+		Run a = Page("stamp", 2.5f, "", 4);
+		string cache = a.File_("persistent/CacheJasonContent/"), page = cache + "96B8C78DE832E9D7AFC9731FE6268A47_1662.641";
+		string[] l = File.ReadAllText(page).Split('\n');
+		File.WriteAllText(page, l[0] + "\n" + l[1].Replace("\"robot\"", "\"broken\"") + "\n" + l[1].Replace("layer_0", "layer_1").TrimEnd(',') + "}");
+		File.WriteAllText(cache + "broken.641", "x");
+		Run b = Page("stamp", 1.5f, "", 4, a.Data, "127.0.0.1:1").Lacks("Exception");
+		Assert.Contains(") model3d_popup_1", b.Last);
+		Assert.Contains("Camera [depth -10]", b.Last);
 	}
 
 	[Fact]
