@@ -112,31 +112,33 @@ public class OnTouchScript1 : MonoBehaviour {
 
 	public void  On_TouchUp (Gesture gesture)
 	{
-		rotating = prev_rotating;
-		if(!move_finger && !is_moving)
-		{
+		if (gesture.pickObject == this.gameObject){
+			rotating = prev_rotating;
+			if(!move_finger && !is_moving)
 			{
-				rotating = !rotating;
-				if(rotating && status == "next")
+				{
+					rotating = !rotating;
+					if(rotating && status == "next")
+						GoNext();
+					if(rotating && status == "prev")
+						GoPrev();
+
+					print (rotating);
+				}
+			}
+
+			if(move_finger && touched_listener && !is_moving)
+			{
+				if(delta_x_for_up>0)
+				{
 					GoNext();
-				if(rotating && status == "prev")
+				}
+				if(delta_x_for_up<0)
+				{
 					GoPrev();
-
-				print (rotating);
+				}
+				touched_listener = false;
 			}
-		}
-
-		if(move_finger && touched_listener && !is_moving)
-		{
-			if(delta_x_for_up>0)
-			{
-				GoNext();
-			}
-			if(delta_x_for_up<0)
-			{
-				GoPrev();
-			}
-			touched_listener = false;
 		}
 	}
 
@@ -193,7 +195,7 @@ public class OnTouchScript1 : MonoBehaviour {
 			tmp_obj[2] = tmp;
 
 			current_index++;
-			if(current_index>=gallery_size-1)
+			if(current_index==gallery_size-1)
 				tmp_obj[0].GetComponent<Renderer>().material.mainTexture = _texture[0];
 			else if(current_index>=gallery_size)
 			{
