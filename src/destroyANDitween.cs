@@ -1,6 +1,6 @@
 /*
- * Starts a three-second iTween move of pct_cube toward x 100, then calls Destroy on the same cube
- * in the same Start.
+ * Starts a three-second iTween move of pct_cube toward x 100; when the move ends, MovingFinished
+ * destroys the cube.
  */
 using UnityEngine;
 
@@ -9,8 +9,7 @@ public class destroyANDitween : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		iTween.MoveTo(pct_cube,iTween.Hash("x",100,"delay",0,"time",3));
-		Destroy(pct_cube);
+		iTween.MoveTo(pct_cube,iTween.Hash("x",100,"delay",0,"time",3,"oncomplete","MovingFinished","oncompletetarget",gameObject));
 
 
 	}
