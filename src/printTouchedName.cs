@@ -64,7 +64,8 @@ public class printTouchedName : MonoBehaviour {
 	public void On_TouchUp (Gesture gesture)
 	{
 
-		print("*******  " + gesture.pickObject.name);
+		if (gesture.pickObject != null)
+			print("*******  " + gesture.pickObject.name);
 	}
 	#endregion
 }
