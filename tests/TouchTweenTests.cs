@@ -45,6 +45,13 @@ public class TouchTweenTests
 			.Has("SlideShow_0_next pos(0.0, 0.0, 98.0)", "[   5.03] False", "\nSlideShow_0_prev pos(0.0, 0.0, 98.0)", "\nSlideShow_0_current pos(40.0, 0.0, 98.0)");
 	}
 
+	// J37: a tap outside the slideshow leaves its autoplay on.
+	[Fact]
+	public void OnTouchScript1IgnoresTapsElsewhere()
+	{
+		Script("OnTouchScript1", "4", "1 tap 540 300").Lacks("] False").Has("SlideShow_0_current pos(40.0, 0.0, 98.0)");
+	}
+
 	// J39
 	[Fact]
 	public void TweenTestsFinishMoveDestroyAndRotate()
@@ -55,6 +62,15 @@ public class TouchTweenTests
 		Script("Rotate270Degree", "1").Has("Rotate270Degree pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0) rot(270.0, 0.0, 0.0): Rotate270Degree");
 	}
 
+	// J39: the cube moves its three seconds, then the move's end destroys it.
+	[Fact]
+	public void DestroyANDitweenMovesThenDestroys()
+	{
+		Run r = Script("destroyANDitween", "4", "1.5 dump");
+		Assert.Contains("pct_cube pos(96.4, 0.0, 0.0) scale(1.0, 1.0, 1.0): iTween\n", r.At("1.50"));
+		Assert.DoesNotContain("pct_cube", r.Last);
+	}
+
 	// J40: a touch start reaches every subscriber, the picked object only its own.
 	[Fact]
 	public void TouchTestsReportThePickedObject()
@@ -62,5 +78,12 @@ public class TouchTweenTests
 		Run r = Script("touchTest", "3", "1 touch touchTest; 2 tap 100 100");
 		Assert.Equal((2, 1), (Regex.Matches(r.Out, "7777 in touch start").Count, Regex.Matches(r.Out, "5555rt").Count));
 		Script("printTouchedName", "2", "1 touch printTouchedName").Has("] *******  printTouchedName");
+	}
+
+	// J40: a touch released over nothing prints no name and throws nothing.
+	[Fact]
+	public void PrintTouchedNameSkipsEmptySpace()
+	{
+		Script("printTouchedName", "2", "1 tap 100 100").Lacks("Exception", "*******");
 	}
 }
