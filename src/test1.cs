@@ -1153,6 +1153,7 @@ public class test1 : MonoBehaviour {
 					print("Case 34");
 					break;
 				default:
+					tmp_char=charArray[i].ToString();
 					print("you are in switch case: Default case");
 					break;
 			}
