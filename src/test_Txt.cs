@@ -92,8 +92,8 @@ public class test_Txt : MonoBehaviour
         test.name = "text_material_" + fontResource.name;
         test.mainTexture = fontResource.material.mainTexture;                  //assign the main texture of our font to it
         textMeshComponent.GetComponent<Renderer>().material = test;            //link it to the font
-        textMeshComponent.font.material.color = new Color(f[35], f[36], f[37], f[38]);
-        Color color_0 = textMeshComponent.font.material.color;
+        myTextObject.GetComponent<Renderer>().material.color = new Color(f[35], f[36], f[37], f[38]);
+        Color color_0 = myTextObject.GetComponent<Renderer>().material.color;
         textMeshComponent.fontSize = (int)(f[34] * 11f);
         if (f[29] > 0.5 && f[29] < 1.5)
         {
@@ -1291,6 +1291,7 @@ public class test_Txt : MonoBehaviour
 
 
                 default:
+                    tmp_char = myCharArray[i].ToString();
                     break;
             }
 
