@@ -43,4 +43,13 @@ public class SmallScriptTests
 		new Run("", "--script", "test1", "--seconds", "1").Has("{\"txt_sample\":\"سلام دنیا\"}", "font F_NAZANI_0");
 		new Run("", "--script", "test_Txt", "--seconds", "1").Has("txt_0 pos(0.0, 0.0, 98.0)", "Back_Ground_txt_0");
 	}
+
+	// J35: a character the glyph table lacks (the default sentence's colon, a Latin letter) stays itself; test_Txt's text takes its red on its own material.
+	[Fact]
+	public void GlyphPrototypesKeepOtherCharactersAndColourTheirText()
+	{
+		new Run("", "--script", "test_Txt", "--seconds", "1").Has("#03:7#", "GUI/3D Text Shader _Color=RGBA(1.000, 0.000, 0.000, 1.000)");
+		new Run("", "--script", "test1", "--seconds", "1");
+		Assert.Equal("ab", UnityEngine.Object.FindObjectOfType<test1>().ReplaceChar("ab"));
+	}
 }
