@@ -1,6 +1,6 @@
 /*
  * Loads one video, from a web URL or, if it already exists under
- * persistentDataPath/CacheJasonContent, from that local file. Downloaded bytes are written into
+ * persistentDataPath/CacheJasonContent, from that local file. A good download is written into
  * the cache, then a video prefab is instantiated under MAIN_PARENT on the ImageTarget. Start picks
  * the source and sets flag, and Update polls the request each frame. On completion Update runs the
  * file checks and creatVideo exactly once; after that, ff makes every later frame report the
@@ -83,13 +83,13 @@ public class video_vofuria_test1 : MonoBehaviour {
 			guitxt.text +="   www.size : "+www.size+"  ";
 			
 			// A cached file is read back but never rewritten.
-			if (!WWWIsInCache) {
+			if (!WWWIsInCache && www.error == null) {
 				File.WriteAllBytes(Path.Combine(videoFolderPath,(s[2]+".mp4")), www.bytes);
 			}
 			guitxt2.text +=  "  2: "+File.Exists(Path.Combine(videoFolderPath,(s[2]+".mp4"))).ToString();
 			System.IO.FileInfo fii= new System.IO.FileInfo(Path.Combine(videoFolderPath,(s[2]+".mp4")));
 			guitxt2.text += "  2.5: "+fii.Exists;
-			guitxt2.text +=  "  3: "+ fii.Length;
+			guitxt2.text +=  "  3: "+ (fii.Exists ? fii.Length : 0);
 			
 			
 			creatVideo();
