@@ -69,13 +69,13 @@ public class video_vofuria_test2 : MonoBehaviour {
 			}
 			guitxt.text +="   www.size : "+www.size+"  ";
 			
-			if (!WWWIsInCache) {
+			if (!WWWIsInCache && www.error == null) {
 				File.WriteAllBytes(videoFilePath, www.bytes);
 			}
 			guitxt2.text +=  "  2: "+File.Exists(Path.Combine(cacheFolderPath,(s[2]+".mp4"))).ToString();
 			System.IO.FileInfo fii= new System.IO.FileInfo(videoFilePath);
 			guitxt2.text += "  2.5: "+fii.Exists;
-			guitxt2.text +=  "  3: "+ fii.Length;
+			guitxt2.text +=  "  3: "+ (fii.Exists ? fii.Length : 0);
 			
 			
 			creatVideo();
