@@ -31,6 +31,16 @@ public class ArVideoTests
 		new Run("", "--script", "Video1", "--seconds", "1").Has("  new_video_prefab_2 pos(0.0, 0.0, 0.0) scale(0.1, 0.1, 0.1)", "10a604a233da1d8022aaed4964f6e976.mp4 ERROR]").Lacks("Exception");
 	}
 
+	// J38: a failed download is not cached, so the next start fetches the video again.
+	[Theory]
+	[InlineData("video_vofuria_test1")]
+	[InlineData("video_vofuria_test2")]
+	public void PrototypesCacheNoFailedDownload(string script)
+	{
+		string data = new Run("", "--script", script, "--seconds", "1", "--server", "127.0.0.1:1").Lacks("Exception").Data;
+		WithServer("", "--script", script, "--seconds", "1", "--data", data).Has("is NOT in cache", "3: 20");
+	}
+
 	// J33: the container keeps the AR camera's background and texture-buffer cameras.
 	[Fact]
 	public void CameraContainerKeepsArCameras()
