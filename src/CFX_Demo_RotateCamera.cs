@@ -126,7 +126,7 @@ public class CFX_Demo_RotateCamera : MonoBehaviour {
 		Vector3 scale = target.transform.localScale;
 		
 		// Limit value
-		if (target2.fieldOfView-deltaPinch < 102)
+		if (target2.fieldOfView+deltaPinch < 102)
 		{
 			target2.fieldOfView = target2.fieldOfView + deltaPinch;
 		}
