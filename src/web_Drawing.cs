@@ -7,13 +7,14 @@ using UnityEngine;
 public class web_Drawing : MonoBehaviour {
 	public GameObject pct_cube;
 	// Use this for initialization
-	void start () {
+	void Start () {
 		print("sdfsdf");
 	}
 	public GameObject Target;
 	
 	// Update is called once per frame
 	private WWW WEB_Image;
+	private Texture2D Image;
 	/// <summary>
 	/// Each flag is set when its request starts and cleared once its result is handled, so a
 	/// finished download is processed only once.
@@ -32,7 +33,8 @@ public class web_Drawing : MonoBehaviour {
 		if (WEB_Image_Loading == true && WEB_Image.progress >= 1)
 		{
 			print(WEB_Image.size);
-			Texture2D Image=new Texture2D(1024,1024,TextureFormat.DXT1,false);
+			Destroy(Image);
+			Image=new Texture2D(1024,1024,TextureFormat.DXT1,false);
 			// Fills the placeholder texture from the downloaded bytes before it is assigned to
 			// Target.
 			WEB_Image.LoadImageIntoTexture(Image);
