@@ -50,6 +50,7 @@ public class test1 : MonoBehaviour {
 
 		StreamReader sr = new StreamReader(Application.dataPath + "/jsn3.txt");
 		string fileContents = sr.ReadToEnd();
+		sr.Close();
 
 		string txt_sample,ss;
 		ss = fileContents;
