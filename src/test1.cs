@@ -50,6 +50,7 @@ public class test1 : MonoBehaviour {
 
 		StreamReader sr = new StreamReader(Application.dataPath + "/jsn3.txt");
 		string fileContents = sr.ReadToEnd();
+		sr.Close();
 
 		string txt_sample,ss;
 		ss = fileContents;
@@ -1153,6 +1154,7 @@ public class test1 : MonoBehaviour {
 					print("Case 34");
 					break;
 				default:
+					tmp_char=charArray[i].ToString();
 					print("you are in switch case: Default case");
 					break;
 			}
