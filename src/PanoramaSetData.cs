@@ -47,7 +47,7 @@ public class PanoramaSetData : MonoBehaviour {
 						Debug.Log("panoWWW["+(k -1)+"].error" +panoWWW[k -1].error);
 						gameObject.GetComponent<Camera>().depth = 10f;
 						prgBar.ShowErrore3("pano");
-						yield return null;
+						yield break;
 					}
 				}
 			}
@@ -72,13 +72,14 @@ public class PanoramaSetData : MonoBehaviour {
 						Debug.Log("panoWWW["+ k +"].error" +panoWWW[k].error);
 						gameObject.GetComponent<Camera>().depth = 10f;
 						prgBar.ShowErrore3("pano");
-						yield return null;
+						yield break;
 					}
 				}
 			}
 		}
 		
 		for(int i=0; i<6;i++) {
+			if (panoWWW[i] == null) continue;
 			Texture2D texTmp;
 			if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.WindowsPlayer)
 			{
@@ -93,6 +94,7 @@ public class PanoramaSetData : MonoBehaviour {
 			texTmp.Apply(false, true);
 			panoTexture[i]=texTmp;
 			panoWWW[i].assetBundle.Unload(false);
+			panoWWW[i].Dispose();
 
 		}
 		mat.SetTexture("_FrontTex", panoTexture[0]);

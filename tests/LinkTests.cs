@@ -40,6 +40,24 @@ public class LinkTests : IClassFixture<ServerFixture>
 		Assert.Contains("    pct_1 pos", back);
 	}
 
+	// J20 offline from the cache: a face the page leaves blank stays bare and the rest load; a face gone from the cache after the page loaded (as a cleaner may do) shows the load error until its OK goes back.
+	[Fact]
+	public void PanoramaLoadsWithABlankFaceAndAFaceGoneFromTheCacheShowsTheLoadError()
+	{
+		Run a = Page("cover2", "", "4");
+		string page = a.File_("persistent/CacheJasonContent/6CF1314700035CB3BDBACAB851C4EFB5.641");
+		File.WriteAllText(page, File.ReadAllText(page).Replace("\"img_6\":\"pano6\"", "\"img_6\":\"\""));
+		Action gone = () => { if (Time.frameCount == 240) File.Delete(a.File_("persistent/CacheJasonContent/pano3.641")); };
+		Engine.InputHook += gone;
+		Run r;
+		try { r = new Run("1.5 found cover2; 2 touch tracker_touch_cube; 4 touch pct_1; 5 dump; 5.5 key Escape; 6 found cover2; 9 touch pct_1; 10 dump; 10.5 tap 540 960", "--scene", "main_test_1", "--seconds", "11", "--server", "127.0.0.1:1", "--data", a.Data); } finally { Engine.InputHook -= gone; }
+		Assert.Contains("MeshRenderer [Skybox/6 Sided _BackTex=pano2(Clone) _DownTex= _FrontTex=pano1(Clone) _LeftTex=pano4(Clone) _RightTex=pano3(Clone) _UpTex=pano5(Clone)]", r.At("5.00"));
+		Assert.Contains("Camera [depth -10", r.At("5.00"));
+		Assert.Contains("error_3_during_load_text", r.At("10.00"));
+		r.Lacks("Exception");
+		Assert.Contains("scene main_test_1", r.Last);
+	}
+
 	// The prototype overlay (--script): the help shows while its tween runs, then hides; the button's state label shows while its tween runs, then hides; back is logged.
 	[Fact]
 	public void PrototypeOverlayHelpAndLabelFollowTheirTweens()
