@@ -853,6 +853,7 @@ public class MapIconTouched : MonoBehaviour {
 				charPosition = 0;
 				break;
 			default:
+				tmp_char = string.Empty;
 				break;
 			}
 			new_string += tmp_char;
