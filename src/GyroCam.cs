@@ -145,7 +145,7 @@ public class GyroCam : MonoBehaviour
 				Application.LoadLevelAsync ("main_test_1");
 			}
 		}
-		if (Input.GetKey (KeyCode.Escape)) {
+		if (Input.GetKeyDown (KeyCode.Escape)) {
 			FindObjectOfType<PersistentScript1>().backFromLink = true;
 			PanoramaSetData.splash = true;
 			Application.LoadLevelAsync ("main_test_1");
