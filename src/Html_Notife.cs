@@ -193,6 +193,12 @@ public class Html_Notife : MonoBehaviour
         
         WWW wwwSendContactInfo = new WWW(url_b);
         yield return wwwSendContactInfo;
+        // The panel may have closed while the request ran; then there is no page to tell.
+        if (_webView == null)
+        {
+            wwwSendContactInfo.Dispose();
+            yield break;
+        }
         if (wwwSendContactInfo.error == null)
         {
             print("-------------" + wwwSendContactInfo.text + "//url : " + wwwSendContactInfo.url);
@@ -213,6 +219,7 @@ public class Html_Notife : MonoBehaviour
             string method = "nointernet_contactus(1)";
             _webView.EvaluatingJavaScript(method);
         }
+        wwwSendContactInfo.Dispose();
 
         //-----------------------------------
     }

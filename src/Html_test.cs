@@ -213,12 +213,16 @@ public class Html_test : MonoBehaviour
 	/// <summary>
 	/// Has three outcomes in the page: a reply of exactly "OK" or "ok" calls sendok_contactus, any
 	/// other reply text calls sendfaild_contactus, and a WWW error calls nointernet_contactus. It
-	/// calls into _webView, so it depends on the view still being open when the request ends.
+	/// calls into _webView, so when the view closed before the request ended it tells nothing.
 	/// </summary>
 	IEnumerator sendContactInfo(string url_b)
 	{
 		WWW wcliamlocation_tempurl = new WWW(url_b);
 		yield return wcliamlocation_tempurl;
+		if (_webView == null) {
+			wcliamlocation_tempurl.Dispose();
+			yield break;
+		}
 		
 		if (wcliamlocation_tempurl.error == null)
 		{
@@ -243,6 +247,7 @@ public class Html_test : MonoBehaviour
 				string method = "nointernet_contactus(1)";
 			_webView.EvaluatingJavaScript(method);
 		}
+		wcliamlocation_tempurl.Dispose();
 	}
 
 	void OnEvalJavaScriptFinished(UniWebView webView, string result) {
