@@ -36,7 +36,7 @@ public class Html_test2 : MonoBehaviour
 	IEnumerator StopPreLoader()
      {
           yield return new WaitForSeconds(4.0f);
-          StopCoroutine(ChangePreLoaderImages());
+          StopCoroutine("ChangePreLoaderImages");
 		  intr_1.weHavePopUp = false;
 		  preLoader = false;
      }
@@ -89,7 +89,7 @@ public class Html_test2 : MonoBehaviour
 	void OnLoadBegin(UniWebView webView, string str)
     {
 		ImgCounter = 0;
-		StartCoroutine(ChangePreLoaderImages());
+		StartCoroutine("ChangePreLoaderImages");
 		
         preLoader = true;
         showcloseButton = true;
@@ -97,7 +97,7 @@ public class Html_test2 : MonoBehaviour
 	
 	void OnLoadComplete(UniWebView webView, bool success, string errorMessage)
     {
-		StopCoroutine(ChangePreLoaderImages());
+		StopCoroutine("ChangePreLoaderImages");
 		intr_1.weHavePopUp = false;
 		preLoader = false;
 		
@@ -274,12 +274,13 @@ public class Html_test2 : MonoBehaviour
 		ImgCounter++;
 		
 		if( preLoader )
-		 StartCoroutine(ChangePreLoaderImages());
+		 StartCoroutine("ChangePreLoaderImages");
      }
 	
 	void CreateWebViewBackBtn()
 	{
 		print("create webview 2");
+		Destroy(gmo_back_btn);
 		gmo_back_btn = new GameObject("webview_back_btn");
 		_webView_back_btn = gmo_back_btn.GetComponent<UniWebView>();
 		if (_webView_back_btn == null) {
