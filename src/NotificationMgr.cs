@@ -130,7 +130,7 @@ public class NotificationMgr : MonoBehaviour {
 			}
 			else
 			{
-				SendMsgLocation(title, Msg, DateTime.Now.AddSeconds(Convert.ToInt32(stringTime)));
+				SendMsgLocation(title, Msg, DateTime.Now.AddSeconds(Convert.ToDouble(stringTime, System.Globalization.CultureInfo.InvariantCulture)));
 			}
 		}
 	}

@@ -49,7 +49,7 @@ public class SimpleCellHttp : MonoBehaviour
         form.AddField("user", SystemInfo.deviceUniqueIdentifier);
         form.AddField("OS", os);//os
         form.AddField("regID", devToken); //devToken
-        form.AddField("processorCount", 6);
+        form.AddField("processorCount", SystemInfo.processorCount);
         form.AddField("deviceModel", SystemInfo.deviceModel.ToString());
         form.AddField("processorType", SystemInfo.processorType.ToString());
         WWW w = new WWW(phpFilesLocation + "/RegisterDeviceIDtoDB.php", form);

@@ -12,7 +12,7 @@ public class PushTests
 		{
 			string server = new Uri(app.Urls.First()).Authority, reg = "/RegisterDeviceIDtoDB.php user=5a1e7c0ffee0d00d5a1e7c0ffee0d00d&OS=android&regID=";
 			Run r = new Run("", "--script", "MainScene", "--seconds", "2", "--server", server);
-			Assert.Equal(new[] { reg + "token-5a1e7c0ffee0d00d5a1e7c0ffee0d00d&processorCount=6&deviceModel=Phone Model X&processorType=ARMv7 VFPv3 NEON", reg + "&processorCount=8&deviceModel=Phone Model X&processorType=ARMv7 VFPv3 NEON" }, File.ReadAllLines(log));
+			Assert.Equal(new[] { reg + "token-5a1e7c0ffee0d00d5a1e7c0ffee0d00d&processorCount=8&deviceModel=Phone Model X&processorType=ARMv7 VFPv3 NEON", reg + "&processorCount=8&deviceModel=Phone Model X&processorType=ARMv7 VFPv3 NEON" }, File.ReadAllLines(log));
 			Assert.Equal("Reg2", File.ReadAllText(r.File_("persistent/smgroup_data2.txt")).Trim());
 			Assert.Equal("Reg", File.ReadAllText(r.File_("persistent/smgroup_data3.txt")).Trim());
 			// The test screen: register, then a local message whose delay goes into the Time field tapped (not into Title).

@@ -106,9 +106,9 @@ namespace Notif
 			object[] arglist = new object[3];
 			arglist[0] = IsSound;
 			arglist[1] = IsVibrations;
-			arglist[2] = Application.persistentDataPath + "/notife_sound.mp3";
-			// Passes the sound flag, the vibration flag and a path under persistentDataPath to the
-			// manager's notificationSetting.
+			arglist[2] = SoundPath == "" ? Application.persistentDataPath + "/notife_sound.mp3" : SoundPath;
+			// Passes the sound flag, the vibration flag and the sound path (when none is given, one
+			// under persistentDataPath) to the manager's notificationSetting.
 			mGCM_Mgr.Call("notificationSetting", arglist);
 		}
 
