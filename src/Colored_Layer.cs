@@ -184,8 +184,9 @@ public class Colored_Layer
 	{
 		// The exit follows the same pattern. f[12] gates it, f[14] moves to (f[8], f[9]) and f[16]
 		// fades to alpha 0. Both name MovingFinished as the completion message sent to the panel
-		// object.
+		// object, whose MovingFinishedTarget calls MovingFinished here.
 		if (f [12] > 0.5 && f [12] < 1.5) {
+			myBackGroundTextObject.AddComponent<MovingFinishedTarget> ().movingFinished = MovingFinished;
 			if (f [14] > 0.5 && f [14] < 1.5) {
 				iTween.MoveTo (myBackGroundTextObject, iTween.Hash ("islocal", true, "x", f [8], "y", f [9],"delay", f[19], "time", f [20],"easetype", TranslateEase (s [1]), "oncomplete","MovingFinished","oncompletetarget",myBackGroundTextObject));
 			}

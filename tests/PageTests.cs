@@ -101,6 +101,18 @@ public class PageTests : IClassFixture<ServerFixture>
 		Assert.DoesNotContain(new Vector3(50, 30, 0), m.vertices);
 	}
 
+	// J17: a panel with an exit fade (badge's, turned on in the cache) is gone when the fade ends.
+	[Fact]
+	public void ColouredLayerWithAnExitIsDestroyedWhenItEnds()
+	{
+		Run a = Page("badge", 2.5f, "", 4);
+		string page = Directory.GetFiles(a.File_("persistent/CacheJasonContent")).Single(f => File.ReadAllText(f) == File.ReadAllText(Www + "json/badge.php"));
+		File.WriteAllText(page, File.ReadAllText(page).Replace("\"twn_2\":0,\"movein\":0,\"moveout\":0,\"fadein\":1,\"fadeout\":0", "\"twn_2\":1,\"movein\":0,\"moveout\":0,\"fadein\":1,\"fadeout\":1"));
+		Run r = Page("badge", 1.5f, "3.6 dump", 4.5f, a.Data, "127.0.0.1:1");
+		Assert.Contains("colored_layer_0", r.At("3.60"));
+		Assert.DoesNotContain("colored_layer_0", r.Last);
+	}
+
 	[Fact]
 	public void ProgressBarCountsDownloadsItsCancelDropsThePageAndItsErrorsCloseOnOk()
 	{
