@@ -156,6 +156,7 @@ public class Html5ARBox
 		
 		if( f[12] > 0.5 && f[12] < 1.5 )
 	    {
+			web_view_prefab.AddComponent<MovingFinishedTarget>().movingFinished = MovingFinished;
 			if( f[14] > 0.5 && f[14] < 1.5 )
 		    {
 				iTween.MoveTo(web_view_prefab, iTween.Hash("islocal" , true , "x", f[8], "y", f[9], "delay", f[19], "time", f[20], "easetype" , TranslateEase(s[1]), "oncomplete", "MovingFinished", "oncompletetarget", web_view_prefab));

@@ -176,7 +176,8 @@ public class Pct
 
 			script.firstTransformLocalPosVector3 = pct_cube.transform.localPosition;
 			script.firstGmColor = pct_cube.GetComponent<Renderer> ().material.color;
-		}
+		} else if (f [12] > 0.5f && f [12] < 1.5f)
+			pct_cube.AddComponent<MovingFinishedTarget> ().movingFinished = MovingFinished;
 		// Both phases start at once; the out phase holds back because of its combined delay.
 		tween_1 ();
 		tween_2 ();
@@ -201,7 +202,8 @@ public class Pct
 	public void tween_2 ()
 	{
 		// The out phase mirrors tween_1, using flags f[12], f[14] and f[16], the out timings and
-		// ease s[1], and naming MovingFinished as the completion call on pct_cube.
+		// ease s[1], and naming MovingFinished as the completion call on pct_cube (its loop helper's, or
+		// this class's through MovingFinishedTarget).
 		if (f [12] > 0.5 && f [12] < 1.5) {
 
 			if (f [14] > 0.5 && f [14] < 1.5)

@@ -387,6 +387,7 @@ public class Txt
     {
         if (f[12] > 0.5 && f[12] < 1.5)//dar sorati ke animation  dashte bashim
         {
+            myTextObject.AddComponent<MovingFinishedTarget>().movingFinished = MovingFinished;
             if (f[14] > 0.5 && f[14] < 1.5)//dar sorati ke animation morcat dashte bashim
             {
                 iTween.MoveTo(middle_parent1, iTween.Hash("islocal", true, "x", X + f[8] + ((-1) * f[33] + f[34]) / 2, "y", Y + f[9] + ((-1) * f[35] + f[36]) / 2, "delay", f[19], "time", f[20], "easetype", TranslateEase(s[1]), "oncomplete", "MovingFinished", "oncompletetarget", this.myTextObject));

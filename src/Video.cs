@@ -261,6 +261,10 @@ public class Video {
 
 
         }
+        else if (f[12] > 0.5f && f[12] < 1.5f)
+        {
+            new_video_prefab.AddComponent<MovingFinishedTarget>().movingFinished = MovingFinished;
+        }
 
         tween_1();
         tween_2();
