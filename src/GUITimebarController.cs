@@ -121,16 +121,16 @@ public class GUITimebarController : MonoBehaviour {
 			float LLL = (gesture.position.x - bg_height*RLDivWHRate)/(Screen.width-rDive_Width-hand_height-bg_height*RLDivWHRate);
 			ad.time = ad.clip.length*LLL;
 
-			iTween.ValueTo(gameObject, iTween.Hash("from", hand_x, "to", gesture.position.x, "time", 0.5, "onupdatetarget", gameObject, "onupdate", "tweenOnUpdateCallBack", "easetype",iTween.EaseType.easeInOutQuad, "oncomplete", "MovingFinished","oncompletetarget",gameObject));
+			iTween.ValueTo(gameObject, iTween.Hash("from", (float)hand_x, "to", gesture.position.x, "time", 0.5, "onupdatetarget", gameObject, "onupdate", "tweenOnUpdateCallBack", "easetype",iTween.EaseType.easeInOutQuad, "oncomplete", "MovingFinished","oncompletetarget",gameObject));
 			iTween.ValueTo(gameObject, iTween.Hash("from", prgBar_Width, "to", LLL*(Screen.width-2*rDive_Width-hand_height), "time", 0.5,"onupdatetarget",gameObject, "onupdate", "tweenOnUpdateCallBack2", "easetype",iTween.EaseType.easeInOutQuad));
 		}
 	}
 	//--------------------------------------------------
-	void tweenOnUpdateCallBack(int newValue){
-		hand_x = newValue;
+	void tweenOnUpdateCallBack(float newValue){
+		hand_x = (int)newValue;
 	}
 	//--------------------------------------------------
-	void tweenOnUpdateCallBack2(int newValue){
+	void tweenOnUpdateCallBack2(float newValue){
 		prgBar_Width = newValue;
 	}
 	//--------------------------------------------------
