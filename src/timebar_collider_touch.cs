@@ -64,6 +64,10 @@ public class timebar_collider_touch : MonoBehaviour {
                 iTween.MoveTo(prgBar, iTween.Hash("islocal", true, "x", -0.5f + (local_hit.x + 0.5f) / 2, "time", 0.5, "easetype", iTween.EaseType.easeInOutQuad));
                 iTween.ScaleTo(prgBar, iTween.Hash("islocal", true, "x", local_hit.x + 0.5, "time", 0.5, "easetype", iTween.EaseType.easeInOutQuad));
             }
+            else
+            {
+                is_moving = false;
+            }
         }
 
     }

@@ -36,6 +36,14 @@ public class LayerTests : IClassFixture<ServerFixture>
 		Assert.Contains("sound_box_0_hand pos(0.2, 0.0, 0.0)", r.At("6.00"));
 	}
 
+	// J13: a drag released off the box seeks nothing, and the hand still follows the sound that plays next.
+	[Fact]
+	public void SoundBoxDragReleasedOffItLeavesTheHandFollowingTheSound()
+	{
+		Run r = Page("page2b", "5 drag 280 503 280 1900; 6.5 touch sound_box_0_play_pause; 6.7 dump", 6.7f);
+		Assert.Contains("sound_box_0_hand pos(-0.2, 0.0, 0.0)", r.At("6.70"));
+	}
+
 	// J14: autoplay every 3 s, a right drag goes next, a left one previous, a tap pauses; each slot keeps its own picture.
 	[Fact]
 	public void SlideshowAutoplaysSwipesAndPausesOnTap()
