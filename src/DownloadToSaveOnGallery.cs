@@ -197,7 +197,7 @@ else if (audioSavedSuccesfully) {
 			File.WriteAllBytes(path, www_audio.bytes);
 			if (Application.platform == RuntimePlatform.Android) {
 				File.WriteAllBytes(path2, www_audio.bytes);
-				DownloadScheduler.addFileToMediaLibrary(path);
+				DownloadScheduler.addFileToMediaLibrary(path2);
 			}
 			PB.gameObject.GetComponent<UnityEngine.Camera>().depth = -10f;
 			StartCoroutine(SaveSuccessfullyFinished("audio"));
@@ -215,7 +215,7 @@ else if (audioSavedSuccesfully) {
 				File.WriteAllBytes(path, www_audio_wav.bytes);
 				if (Application.platform == RuntimePlatform.Android) {
 					File.WriteAllBytes(path2, www_audio_wav.bytes);
-					DownloadScheduler.addFileToMediaLibrary(path);
+					DownloadScheduler.addFileToMediaLibrary(path2);
 				}
 				PB.gameObject.GetComponent<UnityEngine.Camera>().depth = -10f;
 				StartCoroutine(SaveSuccessfullyFinished("audio"));
@@ -233,7 +233,7 @@ else if (audioSavedSuccesfully) {
 					File.WriteAllBytes(path, www_audio_wave.bytes);
 					if (Application.platform == RuntimePlatform.Android) {
 						File.WriteAllBytes(path2, www_audio_wave.bytes);
-						DownloadScheduler.addFileToMediaLibrary(path);
+						DownloadScheduler.addFileToMediaLibrary(path2);
 					}
 					PB.gameObject.GetComponent<UnityEngine.Camera>().depth = -10f;
 					StartCoroutine(SaveSuccessfullyFinished("audio"));

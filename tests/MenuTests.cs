@@ -82,6 +82,7 @@ public class MenuTests : IClassFixture<ServerFixture>
 		foreach (string f in new[] { "voice.mp3", "box.wav", "s3.png" })
 			Assert.Equal(File.ReadAllBytes(Www + "demokey/" + f), File.ReadAllBytes(Directory.GetFiles(m, "*" + Path.GetExtension(f)).Single()));
 		Assert.Equal(new[] { ".mp3", ".wav" }, Directory.GetFiles(r.File_("sdcard/Magazine")).Select(Path.GetExtension).Order());
+		Assert.Equal(2, r.Out.Split(".addFileToMediaLibrary(" + r.File_("sdcard/Magazine/")).Length - 1);
 		Assert.Equal(3, Directory.GetFiles(r.File_("gallery/Magazine")).Length);
 		r.Has("MainActivity.addVideoToGallery(" + m + "magazine_10a604a233da1d8022aaed4964f6e976.mp4)");
 		Assert.Contains("savedSuccesfullyTex", r.At("14.10"));
