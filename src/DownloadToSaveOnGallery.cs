@@ -46,10 +46,16 @@ public class DownloadToSaveOnGallery : MonoBehaviour {
 		if (!Directory.Exists(galleryPath)) {
 			Directory.CreateDirectory(galleryPath);
 		}
-		AudioGalleryPath = DownloadScheduler.getSdCardRoot() + "/" + ps1.mediaFolderName;
-		if (!Directory.Exists(AudioGalleryPath)) {
-			Directory.CreateDirectory(AudioGalleryPath);
+		if (Application.platform == RuntimePlatform.Android) {
+			AudioGalleryPath = DownloadScheduler.getSdCardRoot() + "/" + ps1.mediaFolderName;
+			if (!Directory.Exists(AudioGalleryPath)) {
+				Directory.CreateDirectory(AudioGalleryPath);
+			}
 		}
+	}
+
+	void OnDestroy () {
+		ScreenshotManager.ImageFinishedSaving -= ImageAssetSaved;
 	}
 	
 

@@ -88,6 +88,14 @@ public class MenuTests : IClassFixture<ServerFixture>
 		Assert.Contains("savedSuccesfullyTex", r.At("14.10"));
 	}
 
+	// J28 off Android: the save component asks the Android plugin for no sd-card folder.
+	[Fact]
+	public void SavesOffAndroidMakeNoSdCardFolder()
+	{
+		Run r = Main("", 0.2f, "--platform", "WindowsPlayer").Lacks("getSdCardRoot");
+		Assert.False(Directory.Exists(r.File_("sdcard")));
+	}
+
 	[Fact]
 	public void SettingsDefaultsAreSavedAndAutoUpdateClearsTheSchedules()
 	{
