@@ -1125,7 +1125,7 @@ public class Txt
                     }; break;
                 #endregion فاصله
                 #endregion loop == 0
-                default: break;
+                default: tmp_char = cc[loop].ToString(); break;
             }
             result += tmp_char;
 
@@ -1313,5 +1313,7 @@ public class Txt
                 return;
             }
         }
+        // A name in neither list gets the Persian list's default font.
+        fontResource = (Font)Resources.Load("Font/Persian/" + ((f[38] > 0.5f && f[38] < 1.5f) ? "F_nazanin Bold" : "F_nazanin"));
     }
 }

@@ -81,6 +81,17 @@ public class PageTests : IClassFixture<ServerFixture>
 		Assert.Contains("TextMesh [\"³¼w#¸T¶\"", Line(page, "txt_2"));
 	}
 
+	// J10: a font name in neither list gets the Persian default; Latin letters in a Persian text stay themselves (cover2's text changed in the cache).
+	[Fact]
+	public void TextWithAnUnknownFontAndLatinLettersIsBuilt()
+	{
+		Run a = Page("cover2", 2.5f, "", 4);
+		string page = a.File_("persistent/CacheJasonContent/6CF1314700035CB3BDBACAB851C4EFB5.641");
+		File.WriteAllText(page, File.ReadAllText(page).Replace("\"text_content\":\"مجله شماره دو\",\"font\":\"B Nazanin\"", "\"text_content\":\"مجله AB\",\"font\":\"B Unknown\""));
+		Run r = Page("cover2", 1.5f, "", 4, a.Data, "127.0.0.1:1");
+		Assert.Contains("TextMesh [\"BA#¾±\\¶\" font F_nazanin", Line(r.Last, "txt_0"));
+	}
+
 	[Fact]
 	public void MaskPutsFourCubesAroundAHoleOverThePage()
 	{
