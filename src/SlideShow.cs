@@ -139,7 +139,7 @@ public class SlideShow
 			obj[1].GetComponent<Renderer>().material.color = new Color (tmp_color.r, tmp_color.g, tmp_color.b, 1);
 			tmp_color = saveButton.GetComponent<Renderer>().material.color;
 			saveButton.GetComponent<Renderer>().material.color = new Color (tmp_color.r, tmp_color.g, tmp_color.b, 1);
-			if(f[15] > 0.5 && f[15] < 1.5){
+			if(f[11] > 0.5 && f[11] < 1.5 && f[15] > 0.5 && f[15] < 1.5){
 				obj[0].GetComponent<Renderer>().material.color = new Color (tmp_color.r, tmp_color.g, tmp_color.b, 0);
 				obj[1].GetComponent<Renderer>().material.color = new Color (tmp_color.r, tmp_color.g, tmp_color.b, 0);
 				obj[2].GetComponent<Renderer>().material.color = new Color (tmp_color.r, tmp_color.g, tmp_color.b, 0);

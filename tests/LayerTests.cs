@@ -54,6 +54,18 @@ public class LayerTests : IClassFixture<ServerFixture>
 		Assert.Equal("s1(Clone),s3(Clone),s2(Clone)", string.Join(",", UnityEngine.Object.FindObjectOfType<OnTouchScript>().tmp_obj.Select(g => g.GetComponent<Renderer>().material.mainTexture.name)));
 	}
 
+	// J14: a fade-in set while the entry is off (page2b's slideshow changed in the cache) leaves the slides seen.
+	[Fact]
+	public void SlideshowWithAFadeInButNoEntryIsSeen()
+	{
+		Run a = Page("page2b", "", 4);
+		string page = Directory.GetFiles(a.File_("persistent/CacheJasonContent")).Single(f => File.ReadAllText(f) == File.ReadAllText(Scenes.Root("stubs") + "/server/www/asset/json/page2b.php"));
+		string json = File.ReadAllText(page);
+		File.WriteAllText(page, json.Remove(json.LastIndexOf("\"twn_1\":1") + 8, 1).Insert(json.LastIndexOf("\"twn_1\":1") + 8, "0"));
+		Run r = new Run("1.5 found page2b; 2 touch tracker_touch_cube", "--scene", "main_test_1", "--seconds", "5", "--server", "127.0.0.1:1", "--data", a.Data);
+		Assert.Contains("SlideShow_0_current pos(0.0, 0.0, 12.0) scale(100.0, 60.0, 1.0): Sprite35, MeshFilter [mesh ], MeshRenderer [Custom/newTransparentDiffuse _Color=RGBA(1.000, 1.000, 1.000, 1.000) _MainTex=s1(Clone)]", r.Last);
+	}
+
 	// J15: the autoplay video hides its icon, plays and replays at its end; the chroma-key video gets the shader values, as the tuning panel does.
 	[Fact]
 	public void VideoAutoplaysWithoutIconLoopsAndSetsChromaKey()
