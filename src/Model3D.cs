@@ -109,6 +109,8 @@ public class Model3D
 				foreach (Collider model_collider in cc0) {
 					model_collider.enabled = false; 
 				}
+			} else {
+				middle_parent1.transform.localPosition = new Vector3 (X + f [4], Y + f [5], Z);
 			}
 		} else { //Move Type 3d Scale
 			middle_parent1.transform.localPosition = new Vector3 (X + f [4], Y + f [5], Z);

@@ -8,6 +8,13 @@ public class LayerTests : IClassFixture<ServerFixture>
 	string host;
 	public LayerTests(ServerFixture s) { host = s.Host; }
 	Run Page(string page, string input, float seconds) { return new Run("0.5 tap 169 1023; 2 tap 540 960; 2.5 found " + page + "; 3 touch tracker_touch_cube; " + input, "--scene", "main_test_1", "--seconds", seconds.ToString(CultureInfo.InvariantCulture), "--server", host); }
+	// The page seen and touched again offline, its json in the cache of run a changed by edit first.
+	static Run Offline(Run a, string page, Func<string, string> edit, string input, float seconds)
+	{
+		string file = Directory.GetFiles(a.File_("persistent/CacheJasonContent")).Single(f => File.ReadAllText(f) == File.ReadAllText(Scenes.Root("stubs") + "/server/www/asset/json/" + page + ".php"));
+		File.WriteAllText(file, edit(File.ReadAllText(file)));
+		return new Run("1.5 found " + page + "; 2 touch tracker_touch_cube; " + input, "--scene", "main_test_1", "--seconds", seconds.ToString(CultureInfo.InvariantCulture), "--server", "127.0.0.1:1", "--data", a.Data);
+	}
 	static string Log(Run r, params string[] starts) { return string.Join(",", r.Out.Split('\n').Where(l => starts.Any(s => l.Length > 10 && l.Substring(10).StartsWith(s))).Select(l => l.Substring(10))); }
 
 	// J12: the hidden sound starts after its 1 s delay and loops past its 0.5 s; the timebar GUI plays, pauses and seeks (with the page lost, as its 3D link box covers the screen).
@@ -58,11 +65,7 @@ public class LayerTests : IClassFixture<ServerFixture>
 	[Fact]
 	public void SlideshowWithAFadeInButNoEntryIsSeen()
 	{
-		Run a = Page("page2b", "", 4);
-		string page = Directory.GetFiles(a.File_("persistent/CacheJasonContent")).Single(f => File.ReadAllText(f) == File.ReadAllText(Scenes.Root("stubs") + "/server/www/asset/json/page2b.php"));
-		string json = File.ReadAllText(page);
-		File.WriteAllText(page, json.Remove(json.LastIndexOf("\"twn_1\":1") + 8, 1).Insert(json.LastIndexOf("\"twn_1\":1") + 8, "0"));
-		Run r = new Run("1.5 found page2b; 2 touch tracker_touch_cube", "--scene", "main_test_1", "--seconds", "5", "--server", "127.0.0.1:1", "--data", a.Data);
+		Run r = Offline(Page("page2b", "", 4), "page2b", j => j.Remove(j.LastIndexOf("\"twn_1\":1") + 8, 1).Insert(j.LastIndexOf("\"twn_1\":1") + 8, "0"), "", 5);
 		Assert.Contains("SlideShow_0_current pos(0.0, 0.0, 12.0) scale(100.0, 60.0, 1.0): Sprite35, MeshFilter [mesh ], MeshRenderer [Custom/newTransparentDiffuse _Color=RGBA(1.000, 1.000, 1.000, 1.000) _MainTex=s1(Clone)]", r.Last);
 	}
 
@@ -89,6 +92,14 @@ public class LayerTests : IClassFixture<ServerFixture>
 		Assert.Contains("model_3d_box_collider_0 pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0) rot(90.0, 0.0, 0.0): MeshFilter [mesh Cube], BoxCollider, LinkButton", r.At("5.50"));
 		Assert.Contains("model_3D_parent_0 pos(-70.0, -40.0, 0.0) scale(1000.0, 1000.0, 1000.0) rot(270.0, 0.0, 0.0): Model3DItweenGmoTarget\n      model3D_0 pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): MeshFilter, MeshRenderer [off Diffuse", r.At("8.00"));
 		Assert.Contains("Robot(Clone) pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): MeshFilter, MeshRenderer [off], BoxCollider [off], Animation", r.At("8.00"));
+	}
+
+	// J16: a model with an entry but no move-in (stamp's, changed in the cache) stands at its place.
+	[Fact]
+	public void Model3DWithAnEntryButNoMoveInStandsAtItsPlace()
+	{
+		Run r = Offline(Page("stamp", "", 4), "stamp", j => j.Replace("\"movein\":1", "\"movein\":0"), "4 dump", 4);
+		Assert.Contains("model_3D_parent_0 pos(50.0, -40.0, 0.0)", r.At("4.00"));
 	}
 
 	// J18: the page on the box's texture takes taps; its button opens the full-screen view; a rebuilt page gives its views to the new touch manager.
