@@ -29,6 +29,7 @@ public class Model3D
 	float maxZ;
 	Bounds bnd;
 	Bounds tmpBnd;
+	bool bndSet;
 	static Dictionary<string, int> fh;
 
 	public Model3D (int _num, float _X, float _Y, float _Z, float _W, float _H, int _z, GameObject _model_3d, Texture2D[] _texture, float[] _f, string[] _s, int[] _i, GameObject _parent, float _sheet_width_unit, Vector2 _WH_trackable, string _original_3d_model_name)
@@ -320,7 +321,8 @@ public class Model3D
 			for (int i = 0; i < trans.childCount; i++) {
 				if (trans.GetChild (i).GetComponent<Renderer> () != null) {
 					tmpBnd = trans.GetChild (i).GetComponent<Renderer> ().bounds;
-					if (i == 0) {
+					if (!bndSet) {
+						bndSet = true;
 						minX = (tmpBnd.center.x - tmpBnd.extents.x);
 						maxX = (tmpBnd.center.x + tmpBnd.extents.x);
 						minY = (tmpBnd.center.y - tmpBnd.extents.y);
