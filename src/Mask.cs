@@ -62,7 +62,7 @@ public class Mask {
 			mask_cube[i] = GameObject.CreatePrimitive(PrimitiveType.Cube);
 			mask_cube[i].name = "mask_" + i + "_" + num;
 			mask_cube[i].transform.parent = MAIN_PARENT.transform;
-			mask_cube[i].transform.localPosition = new Vector3(temp_x[i],temp_y[i],temp_z);
+			mask_cube[i].transform.localPosition = new Vector3(X+temp_x[i],Y+temp_y[i],temp_z);
 			mask_cube[i].transform.localScale = new Vector3(temp_scale_x[i],temp_scale_y[i],temp_scale_z);
 			mask_cube[i].GetComponent<Renderer>().material = Resources.Load("Material/back",typeof(Material)) as Material;
 			mask_cube[i].GetComponent<Renderer>().material.renderQueue = 4000;
