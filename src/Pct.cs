@@ -152,12 +152,12 @@ public class Pct
 		// the position and colour captured here before any tween moves the object.
 		if (f [25] > 0.5f && f [25] < 1.5f && f [11] > 0.5f && f [11] < 1.5f && f [12] > 0.5f && f [12] < 1.5f) {
 
-			Hashtable iTween_MovingIn_ht = iTween.Hash ("islocal", true, "x", f [6], "y", f [7], "delay", f [17], "time", f [18],
+			Hashtable iTween_MovingIn_ht = iTween.Hash ("islocal", true, "x", X + f [6], "y", Y + f [7], "delay", f [17], "time", f [18],
 				                              "easetype", TranslateEase (s [0]));
 			Hashtable iTween_FadeIn_ht = iTween.Hash ("islocal", true, "alpha", 1, "delay", f [17], "time", f [18],
 				                             "easetype", TranslateEase (s [0]));
 
-			Hashtable iTween_MovingOut_ht = iTween.Hash ("islocal", true, "x", f [8], "y", f [9], "delay", f [19], "time", f [20],
+			Hashtable iTween_MovingOut_ht = iTween.Hash ("islocal", true, "x", X + f [8], "y", Y + f [9], "delay", f [19], "time", f [20],
 				                               "easetype", TranslateEase (s [1]), "oncomplete", "MovingFinished", "oncompletetarget", pct_cube);
 			Hashtable iTween_FadeOut_ht = iTween.Hash ("alpha", 0, "delay", f [19], "time", f [20],
 				                              "easetype", TranslateEase (s [1]), "oncomplete", "MovingFinished", "oncompletetarget", pct_cube);
