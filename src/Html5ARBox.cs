@@ -112,13 +112,13 @@ public class Html5ARBox
 		web_view_prefab.GetComponent<Renderer>().material.renderQueue = 4000+(z*2);
 		Color color1 = web_view_prefab.GetComponent<Renderer>().material.color;
 		web_view_prefab.GetComponent<Renderer>().material.color = new Color (color1.r,color1.g,color1.b , 1.0f);
-		color1 = fullWebButton.GetComponent<Renderer>().material.color;
-		fullWebButton.GetComponent<Renderer>().material.color = new Color (color1.r,color1.g,color1.b , 1.0f);
+		Color color2 = fullWebButton.GetComponent<Renderer>().material.color;
+		fullWebButton.GetComponent<Renderer>().material.color = new Color (color2.r,color2.g,color2.b , 1.0f);
 		
 		if( f[15] > 0.5 && f[15] < 1.5 )
 	    {
 			web_view_prefab.GetComponent<Renderer>().material.color = new Color (color1.r,color1.g,color1.b , 0f);
-			fullWebButton.GetComponent<Renderer>().material.color = new Color (color1.r,color1.g,color1.b , 0f);
+			fullWebButton.GetComponent<Renderer>().material.color = new Color (color2.r,color2.g,color2.b , 0f);
 		}
 		
 		EasyWebViewCtrl wv = web_view_prefab.GetComponent<EasyWebViewCtrl>();
