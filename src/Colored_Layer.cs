@@ -130,9 +130,9 @@ public class Colored_Layer
 
 		myBackGroundTextObject.GetComponent<Renderer> ().material.color = new Color (f [28], f [29], f [30], f [31]);
 
-		// When the entry fade is enabled, the panel starts fully transparent so that tween_1 can
-		// raise its alpha to 1.
-		if (f [15] > 0.5 && f [15] < 1.5) {
+		// When the entry (f[11]) and its fade are enabled, the panel starts fully transparent so that
+		// tween_1 can raise its alpha to 1.
+		if (f [11] > 0.5 && f [11] < 1.5 && f [15] > 0.5 && f [15] < 1.5) {
 			myBackGroundTextObject.GetComponent<Renderer> ().material.color = new Color (f [28], f [29], f [30], 0);
 		}
 

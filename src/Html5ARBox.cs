@@ -115,7 +115,7 @@ public class Html5ARBox
 		Color color2 = fullWebButton.GetComponent<Renderer>().material.color;
 		fullWebButton.GetComponent<Renderer>().material.color = new Color (color2.r,color2.g,color2.b , 1.0f);
 		
-		if( f[15] > 0.5 && f[15] < 1.5 )
+		if( f[11] > 0.5 && f[11] < 1.5 && f[15] > 0.5 && f[15] < 1.5 )
 	    {
 			web_view_prefab.GetComponent<Renderer>().material.color = new Color (color1.r,color1.g,color1.b , 0f);
 			fullWebButton.GetComponent<Renderer>().material.color = new Color (color2.r,color2.g,color2.b , 0f);

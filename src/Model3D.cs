@@ -147,7 +147,7 @@ public class Model3D
 			}
 
 			Color color001 = model_3d.GetComponent<Renderer> ().material.color; // ***level0,  color one time /// texture has alpha, so I should apply alpha to color and it does
-			if ((f [15] > 0.5) && (f [15] < 1.5))
+			if ((f [11] > 0.5) && (f [11] < 1.5) && (f [15] > 0.5) && (f [15] < 1.5))
 				model_3d.GetComponent<Renderer> ().material.color = new Color (color001.r, color001.g, color001.b, 0);
 		} else {
 			//hide the model, and show it later. first find renderer children.
@@ -241,7 +241,7 @@ public class Model3D
 					t.GetComponent<Renderer> ().material.shader = Shader.Find ("Diffuse");
 					t.GetComponent<Renderer> ().material.mainTexture = texture [0];
 					Color color001 = t.GetComponent<Renderer> ().material.color;	// ***child, texture has alpha, so I should apply alpha to color and it does
-					if ((f [15] > 0.5) && (f [15] < 1.5))
+					if ((f [11] > 0.5) && (f [11] < 1.5) && (f [15] > 0.5) && (f [15] < 1.5))
 						t.GetComponent<Renderer> ().material.color = new Color (color001.r, color001.g, color001.b, 0);
 				}
 			} else {
@@ -252,7 +252,7 @@ public class Model3D
 						t.GetComponent<Renderer> ().material.color = new Color (1f, 1f, 1f);
 					}
 					Color color001 = t.GetComponent<Renderer> ().material.color;	// no child
-					if ((f [15] > 0.5) && (f [15] < 1.5))
+					if ((f [11] > 0.5) && (f [11] < 1.5) && (f [15] > 0.5) && (f [15] < 1.5))
 						t.GetComponent<Renderer> ().material.color = new Color (color001.r, color001.g, color001.b, 0);
 				}
 			}
@@ -271,7 +271,7 @@ public class Model3D
 				trans.GetComponent<Renderer> ().material.shader = Shader.Find ("Diffuse");
 				trans.GetComponent<Renderer> ().material.mainTexture = texture [0];
 				Color color001 = trans.GetComponent<Renderer> ().material.color; // ***parent, texture has alpha, so I should apply alpha to color and it does
-				if ((f [15] > 0.5) && (f [15] < 1.5))
+				if ((f [11] > 0.5) && (f [11] < 1.5) && (f [15] > 0.5) && (f [15] < 1.5))
 					trans.GetComponent<Renderer> ().material.color = new Color (color001.r, color001.g, color001.b, 0);
 			}
 		} else {
@@ -282,7 +282,7 @@ public class Model3D
 					trans.GetComponent<Renderer> ().material.color = new Color (1f, 1f, 1f);
 				}
 				Color color001 = trans.GetComponent<Renderer> ().material.color;	// no parent
-				if ((f [15] > 0.5) && (f [15] < 1.5))
+				if ((f [11] > 0.5) && (f [11] < 1.5) && (f [15] > 0.5) && (f [15] < 1.5))
 					trans.GetComponent<Renderer> ().material.color = new Color (color001.r, color001.g, color001.b, 0);
 			}
 		}

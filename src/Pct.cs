@@ -123,9 +123,9 @@ public class Pct
 
 		pct_cube.GetComponent<Renderer> ().material.color = new Color (cl.r, cl.g, cl.b, 1f);
 
-		// A setting counts as on when its value lies between 0.5 and 1.5, about 1. With fade-in
-		// on, alpha starts at 0 so the fade has something to reveal.
-		if (f [15] > 0.5 && f [15] < 1.5) {
+		// A setting counts as on when its value lies between 0.5 and 1.5, about 1. With the in
+		// phase and its fade-in on, alpha starts at 0 so the fade has something to reveal.
+		if (f [11] > 0.5 && f [11] < 1.5 && f [15] > 0.5 && f [15] < 1.5) {
 			pct_cube.GetComponent<Renderer> ().material.color = new Color (cl.r, cl.g, cl.b, 0f);
 		}
 

@@ -169,7 +169,7 @@ public class Txt
         textMeshComponent.GetComponent<Renderer>().material.renderQueue = (4000 + z * 2 + 1);
 
         myTextObject.GetComponent<Renderer>().material.color = (new Color(f[23], f[24], f[25], f[26]));
-        if (f[15] > 0.5 && f[15] < 1.5)
+        if (f[11] > 0.5 && f[11] < 1.5 && f[15] > 0.5 && f[15] < 1.5)
         {
             myTextObject.GetComponent<Renderer>().material.color = (new Color(f[23], f[24], f[25], 0));
         }
@@ -210,7 +210,7 @@ public class Txt
         myBackGroundTextObject.GetComponent<Renderer>().material.renderQueue =  (4000 + z * 2);
 
         myBackGroundTextObject.GetComponent<Renderer>().material.color = (new Color(f[28], f[29], f[30], f[31]));
-        if (f[15] > 0.5 && f[15] < 1.5)
+        if (f[11] > 0.5 && f[11] < 1.5 && f[15] > 0.5 && f[15] < 1.5)
         {
             myBackGroundTextObject.GetComponent<Renderer>().material.color = (new Color(f[28], f[29], f[30], 0));
         }
@@ -275,7 +275,7 @@ public class Txt
         textMeshComponent.GetComponent<Renderer>().material.renderQueue = (4000 + z *2  + 1);
 
         myTextObject.GetComponent<Renderer>().material.color = (new Color(f[23], f[24], f[25], f[26]));
-        if (f[15] > 0.5 && f[15] < 1.5)
+        if (f[11] > 0.5 && f[11] < 1.5 && f[15] > 0.5 && f[15] < 1.5)
         {
             myTextObject.GetComponent<Renderer>().material.color = (new Color(f[23], f[24], f[25], 0));
         }
@@ -315,7 +315,7 @@ public class Txt
         myBackGroundTextObject.GetComponent<Renderer>().material.renderQueue = (4000 + z * 2);
 
         myBackGroundTextObject.GetComponent<Renderer>().material.color = (new Color(f[28], f[29], f[30], f[31]));
-        if (f[15] > 0.5 && f[15] < 1.5)
+        if (f[11] > 0.5 && f[11] < 1.5 && f[15] > 0.5 && f[15] < 1.5)
         {
             myBackGroundTextObject.GetComponent<Renderer>().material.color = (new Color(f[28], f[29], f[30], 0));
         }

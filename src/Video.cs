@@ -190,7 +190,7 @@ public class Video {
         saveButton.GetComponent<Renderer>().material.color = new Color(vsaveB.r, vsaveB.g, vsaveB.b, 1);
 
 
-        if (f[15] > 0.5 && f[15] < 1.5)
+        if (f[11] > 0.5 && f[11] < 1.5 && f[15] > 0.5 && f[15] < 1.5)
         {
             if (f[24] > -0.5f && f[24] < 0.5f)
             {
