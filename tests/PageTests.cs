@@ -117,7 +117,7 @@ public class PageTests : IClassFixture<ServerFixture>
 	public void ColouredLayerWithAnExitIsDestroyedWhenItEnds()
 	{
 		Run a = Page("badge", 2.5f, "", 4);
-		string page = Directory.GetFiles(a.File_("persistent/CacheJasonContent")).Single(f => File.ReadAllText(f) == File.ReadAllText(Www + "json/badge.php"));
+		string page = a.File_("persistent/CacheJasonContent/DCDD1274F35AC5A8573E07B0582AD92C_1662.641");
 		File.WriteAllText(page, File.ReadAllText(page).Replace("\"twn_2\":0,\"movein\":0,\"moveout\":0,\"fadein\":1,\"fadeout\":0", "\"twn_2\":1,\"movein\":0,\"moveout\":0,\"fadein\":1,\"fadeout\":1"));
 		Run r = Page("badge", 1.5f, "3.6 dump", 4.5f, a.Data, "127.0.0.1:1");
 		Assert.Contains("colored_layer_0", r.At("3.60"));
