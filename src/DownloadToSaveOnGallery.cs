@@ -46,10 +46,16 @@ public class DownloadToSaveOnGallery : MonoBehaviour {
 		if (!Directory.Exists(galleryPath)) {
 			Directory.CreateDirectory(galleryPath);
 		}
-		AudioGalleryPath = DownloadScheduler.getSdCardRoot() + "/" + ps1.mediaFolderName;
-		if (!Directory.Exists(AudioGalleryPath)) {
-			Directory.CreateDirectory(AudioGalleryPath);
+		if (Application.platform == RuntimePlatform.Android) {
+			AudioGalleryPath = DownloadScheduler.getSdCardRoot() + "/" + ps1.mediaFolderName;
+			if (!Directory.Exists(AudioGalleryPath)) {
+				Directory.CreateDirectory(AudioGalleryPath);
+			}
 		}
+	}
+
+	void OnDestroy () {
+		ScreenshotManager.ImageFinishedSaving -= ImageAssetSaved;
 	}
 	
 
@@ -197,7 +203,7 @@ else if (audioSavedSuccesfully) {
 			File.WriteAllBytes(path, www_audio.bytes);
 			if (Application.platform == RuntimePlatform.Android) {
 				File.WriteAllBytes(path2, www_audio.bytes);
-				DownloadScheduler.addFileToMediaLibrary(path);
+				DownloadScheduler.addFileToMediaLibrary(path2);
 			}
 			PB.gameObject.GetComponent<UnityEngine.Camera>().depth = -10f;
 			StartCoroutine(SaveSuccessfullyFinished("audio"));
@@ -215,7 +221,7 @@ else if (audioSavedSuccesfully) {
 				File.WriteAllBytes(path, www_audio_wav.bytes);
 				if (Application.platform == RuntimePlatform.Android) {
 					File.WriteAllBytes(path2, www_audio_wav.bytes);
-					DownloadScheduler.addFileToMediaLibrary(path);
+					DownloadScheduler.addFileToMediaLibrary(path2);
 				}
 				PB.gameObject.GetComponent<UnityEngine.Camera>().depth = -10f;
 				StartCoroutine(SaveSuccessfullyFinished("audio"));
@@ -233,7 +239,7 @@ else if (audioSavedSuccesfully) {
 					File.WriteAllBytes(path, www_audio_wave.bytes);
 					if (Application.platform == RuntimePlatform.Android) {
 						File.WriteAllBytes(path2, www_audio_wave.bytes);
-						DownloadScheduler.addFileToMediaLibrary(path);
+						DownloadScheduler.addFileToMediaLibrary(path2);
 					}
 					PB.gameObject.GetComponent<UnityEngine.Camera>().depth = -10f;
 					StartCoroutine(SaveSuccessfullyFinished("audio"));

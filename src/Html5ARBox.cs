@@ -112,13 +112,13 @@ public class Html5ARBox
 		web_view_prefab.GetComponent<Renderer>().material.renderQueue = 4000+(z*2);
 		Color color1 = web_view_prefab.GetComponent<Renderer>().material.color;
 		web_view_prefab.GetComponent<Renderer>().material.color = new Color (color1.r,color1.g,color1.b , 1.0f);
-		color1 = fullWebButton.GetComponent<Renderer>().material.color;
-		fullWebButton.GetComponent<Renderer>().material.color = new Color (color1.r,color1.g,color1.b , 1.0f);
+		Color color2 = fullWebButton.GetComponent<Renderer>().material.color;
+		fullWebButton.GetComponent<Renderer>().material.color = new Color (color2.r,color2.g,color2.b , 1.0f);
 		
-		if( f[15] > 0.5 && f[15] < 1.5 )
+		if( f[11] > 0.5 && f[11] < 1.5 && f[15] > 0.5 && f[15] < 1.5 )
 	    {
 			web_view_prefab.GetComponent<Renderer>().material.color = new Color (color1.r,color1.g,color1.b , 0f);
-			fullWebButton.GetComponent<Renderer>().material.color = new Color (color1.r,color1.g,color1.b , 0f);
+			fullWebButton.GetComponent<Renderer>().material.color = new Color (color2.r,color2.g,color2.b , 0f);
 		}
 		
 		EasyWebViewCtrl wv = web_view_prefab.GetComponent<EasyWebViewCtrl>();
@@ -156,6 +156,7 @@ public class Html5ARBox
 		
 		if( f[12] > 0.5 && f[12] < 1.5 )
 	    {
+			web_view_prefab.AddComponent<MovingFinishedTarget>().movingFinished = MovingFinished;
 			if( f[14] > 0.5 && f[14] < 1.5 )
 		    {
 				iTween.MoveTo(web_view_prefab, iTween.Hash("islocal" , true , "x", f[8], "y", f[9], "delay", f[19], "time", f[20], "easetype" , TranslateEase(s[1]), "oncomplete", "MovingFinished", "oncompletetarget", web_view_prefab));

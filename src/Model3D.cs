@@ -29,6 +29,7 @@ public class Model3D
 	float maxZ;
 	Bounds bnd;
 	Bounds tmpBnd;
+	bool bndSet;
 	static Dictionary<string, int> fh;
 
 	public Model3D (int _num, float _X, float _Y, float _Z, float _W, float _H, int _z, GameObject _model_3d, Texture2D[] _texture, float[] _f, string[] _s, int[] _i, GameObject _parent, float _sheet_width_unit, Vector2 _WH_trackable, string _original_3d_model_name)
@@ -109,6 +110,8 @@ public class Model3D
 				foreach (Collider model_collider in cc0) {
 					model_collider.enabled = false; 
 				}
+			} else {
+				middle_parent1.transform.localPosition = new Vector3 (X + f [4], Y + f [5], Z);
 			}
 		} else { //Move Type 3d Scale
 			middle_parent1.transform.localPosition = new Vector3 (X + f [4], Y + f [5], Z);
@@ -144,7 +147,7 @@ public class Model3D
 			}
 
 			Color color001 = model_3d.GetComponent<Renderer> ().material.color; // ***level0,  color one time /// texture has alpha, so I should apply alpha to color and it does
-			if ((f [15] > 0.5) && (f [15] < 1.5))
+			if ((f [11] > 0.5) && (f [11] < 1.5) && (f [15] > 0.5) && (f [15] < 1.5))
 				model_3d.GetComponent<Renderer> ().material.color = new Color (color001.r, color001.g, color001.b, 0);
 		} else {
 			//hide the model, and show it later. first find renderer children.
@@ -238,7 +241,7 @@ public class Model3D
 					t.GetComponent<Renderer> ().material.shader = Shader.Find ("Diffuse");
 					t.GetComponent<Renderer> ().material.mainTexture = texture [0];
 					Color color001 = t.GetComponent<Renderer> ().material.color;	// ***child, texture has alpha, so I should apply alpha to color and it does
-					if ((f [15] > 0.5) && (f [15] < 1.5))
+					if ((f [11] > 0.5) && (f [11] < 1.5) && (f [15] > 0.5) && (f [15] < 1.5))
 						t.GetComponent<Renderer> ().material.color = new Color (color001.r, color001.g, color001.b, 0);
 				}
 			} else {
@@ -249,7 +252,7 @@ public class Model3D
 						t.GetComponent<Renderer> ().material.color = new Color (1f, 1f, 1f);
 					}
 					Color color001 = t.GetComponent<Renderer> ().material.color;	// no child
-					if ((f [15] > 0.5) && (f [15] < 1.5))
+					if ((f [11] > 0.5) && (f [11] < 1.5) && (f [15] > 0.5) && (f [15] < 1.5))
 						t.GetComponent<Renderer> ().material.color = new Color (color001.r, color001.g, color001.b, 0);
 				}
 			}
@@ -268,7 +271,7 @@ public class Model3D
 				trans.GetComponent<Renderer> ().material.shader = Shader.Find ("Diffuse");
 				trans.GetComponent<Renderer> ().material.mainTexture = texture [0];
 				Color color001 = trans.GetComponent<Renderer> ().material.color; // ***parent, texture has alpha, so I should apply alpha to color and it does
-				if ((f [15] > 0.5) && (f [15] < 1.5))
+				if ((f [11] > 0.5) && (f [11] < 1.5) && (f [15] > 0.5) && (f [15] < 1.5))
 					trans.GetComponent<Renderer> ().material.color = new Color (color001.r, color001.g, color001.b, 0);
 			}
 		} else {
@@ -279,7 +282,7 @@ public class Model3D
 					trans.GetComponent<Renderer> ().material.color = new Color (1f, 1f, 1f);
 				}
 				Color color001 = trans.GetComponent<Renderer> ().material.color;	// no parent
-				if ((f [15] > 0.5) && (f [15] < 1.5))
+				if ((f [11] > 0.5) && (f [11] < 1.5) && (f [15] > 0.5) && (f [15] < 1.5))
 					trans.GetComponent<Renderer> ().material.color = new Color (color001.r, color001.g, color001.b, 0);
 			}
 		}
@@ -318,7 +321,8 @@ public class Model3D
 			for (int i = 0; i < trans.childCount; i++) {
 				if (trans.GetChild (i).GetComponent<Renderer> () != null) {
 					tmpBnd = trans.GetChild (i).GetComponent<Renderer> ().bounds;
-					if (i == 0) {
+					if (!bndSet) {
+						bndSet = true;
 						minX = (tmpBnd.center.x - tmpBnd.extents.x);
 						maxX = (tmpBnd.center.x + tmpBnd.extents.x);
 						minY = (tmpBnd.center.y - tmpBnd.extents.y);

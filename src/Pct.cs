@@ -123,9 +123,9 @@ public class Pct
 
 		pct_cube.GetComponent<Renderer> ().material.color = new Color (cl.r, cl.g, cl.b, 1f);
 
-		// A setting counts as on when its value lies between 0.5 and 1.5, about 1. With fade-in
-		// on, alpha starts at 0 so the fade has something to reveal.
-		if (f [15] > 0.5 && f [15] < 1.5) {
+		// A setting counts as on when its value lies between 0.5 and 1.5, about 1. With the in
+		// phase and its fade-in on, alpha starts at 0 so the fade has something to reveal.
+		if (f [11] > 0.5 && f [11] < 1.5 && f [15] > 0.5 && f [15] < 1.5) {
 			pct_cube.GetComponent<Renderer> ().material.color = new Color (cl.r, cl.g, cl.b, 0f);
 		}
 
@@ -152,12 +152,12 @@ public class Pct
 		// the position and colour captured here before any tween moves the object.
 		if (f [25] > 0.5f && f [25] < 1.5f && f [11] > 0.5f && f [11] < 1.5f && f [12] > 0.5f && f [12] < 1.5f) {
 
-			Hashtable iTween_MovingIn_ht = iTween.Hash ("islocal", true, "x", f [6], "y", f [7], "delay", f [17], "time", f [18],
+			Hashtable iTween_MovingIn_ht = iTween.Hash ("islocal", true, "x", X + f [6], "y", Y + f [7], "delay", f [17], "time", f [18],
 				                              "easetype", TranslateEase (s [0]));
 			Hashtable iTween_FadeIn_ht = iTween.Hash ("islocal", true, "alpha", 1, "delay", f [17], "time", f [18],
 				                             "easetype", TranslateEase (s [0]));
 
-			Hashtable iTween_MovingOut_ht = iTween.Hash ("islocal", true, "x", f [8], "y", f [9], "delay", f [19], "time", f [20],
+			Hashtable iTween_MovingOut_ht = iTween.Hash ("islocal", true, "x", X + f [8], "y", Y + f [9], "delay", f [19], "time", f [20],
 				                               "easetype", TranslateEase (s [1]), "oncomplete", "MovingFinished", "oncompletetarget", pct_cube);
 			Hashtable iTween_FadeOut_ht = iTween.Hash ("alpha", 0, "delay", f [19], "time", f [20],
 				                              "easetype", TranslateEase (s [1]), "oncomplete", "MovingFinished", "oncompletetarget", pct_cube);
@@ -176,7 +176,8 @@ public class Pct
 
 			script.firstTransformLocalPosVector3 = pct_cube.transform.localPosition;
 			script.firstGmColor = pct_cube.GetComponent<Renderer> ().material.color;
-		}
+		} else if (f [12] > 0.5f && f [12] < 1.5f)
+			pct_cube.AddComponent<MovingFinishedTarget> ().movingFinished = MovingFinished;
 		// Both phases start at once; the out phase holds back because of its combined delay.
 		tween_1 ();
 		tween_2 ();
@@ -201,7 +202,8 @@ public class Pct
 	public void tween_2 ()
 	{
 		// The out phase mirrors tween_1, using flags f[12], f[14] and f[16], the out timings and
-		// ease s[1], and naming MovingFinished as the completion call on pct_cube.
+		// ease s[1], and naming MovingFinished as the completion call on pct_cube (its loop helper's, or
+		// this class's through MovingFinishedTarget).
 		if (f [12] > 0.5 && f [12] < 1.5) {
 
 			if (f [14] > 0.5 && f [14] < 1.5)

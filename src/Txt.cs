@@ -169,7 +169,7 @@ public class Txt
         textMeshComponent.GetComponent<Renderer>().material.renderQueue = (4000 + z * 2 + 1);
 
         myTextObject.GetComponent<Renderer>().material.color = (new Color(f[23], f[24], f[25], f[26]));
-        if (f[15] > 0.5 && f[15] < 1.5)
+        if (f[11] > 0.5 && f[11] < 1.5 && f[15] > 0.5 && f[15] < 1.5)
         {
             myTextObject.GetComponent<Renderer>().material.color = (new Color(f[23], f[24], f[25], 0));
         }
@@ -210,7 +210,7 @@ public class Txt
         myBackGroundTextObject.GetComponent<Renderer>().material.renderQueue =  (4000 + z * 2);
 
         myBackGroundTextObject.GetComponent<Renderer>().material.color = (new Color(f[28], f[29], f[30], f[31]));
-        if (f[15] > 0.5 && f[15] < 1.5)
+        if (f[11] > 0.5 && f[11] < 1.5 && f[15] > 0.5 && f[15] < 1.5)
         {
             myBackGroundTextObject.GetComponent<Renderer>().material.color = (new Color(f[28], f[29], f[30], 0));
         }
@@ -275,7 +275,7 @@ public class Txt
         textMeshComponent.GetComponent<Renderer>().material.renderQueue = (4000 + z *2  + 1);
 
         myTextObject.GetComponent<Renderer>().material.color = (new Color(f[23], f[24], f[25], f[26]));
-        if (f[15] > 0.5 && f[15] < 1.5)
+        if (f[11] > 0.5 && f[11] < 1.5 && f[15] > 0.5 && f[15] < 1.5)
         {
             myTextObject.GetComponent<Renderer>().material.color = (new Color(f[23], f[24], f[25], 0));
         }
@@ -315,7 +315,7 @@ public class Txt
         myBackGroundTextObject.GetComponent<Renderer>().material.renderQueue = (4000 + z * 2);
 
         myBackGroundTextObject.GetComponent<Renderer>().material.color = (new Color(f[28], f[29], f[30], f[31]));
-        if (f[15] > 0.5 && f[15] < 1.5)
+        if (f[11] > 0.5 && f[11] < 1.5 && f[15] > 0.5 && f[15] < 1.5)
         {
             myBackGroundTextObject.GetComponent<Renderer>().material.color = (new Color(f[28], f[29], f[30], 0));
         }
@@ -387,6 +387,7 @@ public class Txt
     {
         if (f[12] > 0.5 && f[12] < 1.5)//dar sorati ke animation  dashte bashim
         {
+            myTextObject.AddComponent<MovingFinishedTarget>().movingFinished = MovingFinished;
             if (f[14] > 0.5 && f[14] < 1.5)//dar sorati ke animation morcat dashte bashim
             {
                 iTween.MoveTo(middle_parent1, iTween.Hash("islocal", true, "x", X + f[8] + ((-1) * f[33] + f[34]) / 2, "y", Y + f[9] + ((-1) * f[35] + f[36]) / 2, "delay", f[19], "time", f[20], "easetype", TranslateEase(s[1]), "oncomplete", "MovingFinished", "oncompletetarget", this.myTextObject));
@@ -1124,7 +1125,7 @@ public class Txt
                     }; break;
                 #endregion فاصله
                 #endregion loop == 0
-                default: break;
+                default: tmp_char = cc[loop].ToString(); break;
             }
             result += tmp_char;
 
@@ -1312,5 +1313,7 @@ public class Txt
                 return;
             }
         }
+        // A name in neither list gets the Persian list's default font.
+        fontResource = (Font)Resources.Load("Font/Persian/" + ((f[38] > 0.5f && f[38] < 1.5f) ? "F_nazanin Bold" : "F_nazanin"));
     }
 }

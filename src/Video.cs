@@ -190,7 +190,7 @@ public class Video {
         saveButton.GetComponent<Renderer>().material.color = new Color(vsaveB.r, vsaveB.g, vsaveB.b, 1);
 
 
-        if (f[15] > 0.5 && f[15] < 1.5)
+        if (f[11] > 0.5 && f[11] < 1.5 && f[15] > 0.5 && f[15] < 1.5)
         {
             if (f[24] > -0.5f && f[24] < 0.5f)
             {
@@ -260,6 +260,10 @@ public class Video {
             Debug.Log("abcd: 0 gm " + new_video_prefab.transform.localPosition.x);
 
 
+        }
+        else if (f[12] > 0.5f && f[12] < 1.5f)
+        {
+            new_video_prefab.AddComponent<MovingFinishedTarget>().movingFinished = MovingFinished;
         }
 
         tween_1();

@@ -81,6 +81,17 @@ public class PageTests : IClassFixture<ServerFixture>
 		Assert.Contains("TextMesh [\"³¼w#¸T¶\"", Line(page, "txt_2"));
 	}
 
+	// J10: a font name in neither list gets the Persian default; Latin letters in a Persian text stay themselves (cover2's text changed in the cache).
+	[Fact]
+	public void TextWithAnUnknownFontAndLatinLettersIsBuilt()
+	{
+		Run a = Page("cover2", 2.5f, "", 4);
+		string page = a.File_("persistent/CacheJasonContent/6CF1314700035CB3BDBACAB851C4EFB5.641");
+		File.WriteAllText(page, File.ReadAllText(page).Replace("\"text_content\":\"مجله شماره دو\",\"font\":\"B Nazanin\"", "\"text_content\":\"مجله AB\",\"font\":\"B Unknown\""));
+		Run r = Page("cover2", 1.5f, "", 4, a.Data, "127.0.0.1:1");
+		Assert.Contains("TextMesh [\"BA#¾±\\¶\" font F_nazanin", Line(r.Last, "txt_0"));
+	}
+
 	[Fact]
 	public void MaskPutsFourCubesAroundAHoleOverThePage()
 	{
@@ -99,6 +110,18 @@ public class PageTests : IClassFixture<ServerFixture>
 		Mesh m = GameObject.Find("colored_layer_0").GetComponent<MeshFilter>().mesh;
 		Assert.Equal(new Vector3(100, 60, 0), m.bounds.size);
 		Assert.DoesNotContain(new Vector3(50, 30, 0), m.vertices);
+	}
+
+	// J17: a panel with an exit fade (badge's, turned on in the cache) is gone when the fade ends.
+	[Fact]
+	public void ColouredLayerWithAnExitIsDestroyedWhenItEnds()
+	{
+		Run a = Page("badge", 2.5f, "", 4);
+		string page = a.File_("persistent/CacheJasonContent/DCDD1274F35AC5A8573E07B0582AD92C_1662.641");
+		File.WriteAllText(page, File.ReadAllText(page).Replace("\"twn_2\":0,\"movein\":0,\"moveout\":0,\"fadein\":1,\"fadeout\":0", "\"twn_2\":1,\"movein\":0,\"moveout\":0,\"fadein\":1,\"fadeout\":1"));
+		Run r = Page("badge", 1.5f, "3.6 dump", 4.5f, a.Data, "127.0.0.1:1");
+		Assert.Contains("colored_layer_0", r.At("3.60"));
+		Assert.DoesNotContain("colored_layer_0", r.Last);
 	}
 
 	[Fact]
