@@ -853,7 +853,7 @@ public class MapIconTouched : MonoBehaviour {
 				charPosition = 0;
 				break;
 			default:
-				tmp_char = string.Empty;
+				tmp_char = text_array[i].ToString();
 				break;
 			}
 			new_string += tmp_char;

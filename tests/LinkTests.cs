@@ -107,14 +107,14 @@ public class LinkTests : IClassFixture<ServerFixture>
 		r.Has("OpenURL http://assets.example/page2a\n").Lacks("LoadLevel rotate");
 	}
 
-	// J22 offline from the cache, a point's title with a Latin letter (page2a's, changed in the cache): the letter the glyph table lacks adds nothing, not the glyph before it again.
+	// J22 offline from the cache, a point's title with a Latin letter (page2a's, changed in the cache): the letter the glyph table lacks stays itself (as in Txt, test1 and test_Txt), not the glyph before it again.
 	[Fact]
-	public void MapTitleDropsALetterTheGlyphTableLacks()
+	public void MapTitleKeepsALetterTheGlyphTableLacks()
 	{
 		Run a = Page("page2a", "", "4.5");
 		string page = Directory.GetFiles(a.File_("persistent/CacheJasonContent"), "*.641").Single(f => File.ReadAllText(f).Contains("موزه,پارک"));
 		File.WriteAllText(page, File.ReadAllText(page).Replace("موزه,پارک", "موزه,پارک A"));
 		Run r = new Run("1.5 found page2a; 2 touch tracker_touch_cube; 4.5 touch pct_1; 5.5 touch marker_1; 6 dump", "--scene", "main_test_1", "--seconds", "6", "--server", "127.0.0.1:1", "--data", a.Data);
-		Assert.Contains("TextMesh [\"#¥nIQ\" font F_zar", r.Last);
+		Assert.Contains("TextMesh [\"A#¥nIQ\" font F_zar", r.Last);
 	}
 }
