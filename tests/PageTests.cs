@@ -16,6 +16,14 @@ public class PageTests : IClassFixture<ServerFixture>
 		string touch = string.Format(CultureInfo.InvariantCulture, "{0} found {1}; {2} touch tracker_touch_cube; ", t, p, t + 0.5f);
 		return new Run((data == null ? "0.5 tap 169 1023; 2 tap 540 960; " : "") + touch + input, a.ToArray());
 	}
+	// Page p run once, its cached json (file) edited, then run again offline from the cache.
+	Run Edited(string p, string file, string from, string to, string input, float seconds)
+	{
+		Run a = Page(p, 2.5f, "", 4);
+		string page = a.File_("persistent/CacheJasonContent/" + file);
+		File.WriteAllText(page, File.ReadAllText(page).Replace(from, to));
+		return Page(p, 1.5f, input, seconds, a.Data, "127.0.0.1:1");
+	}
 	static string Line(string dump, string name) { return dump.Split('\n').First(l => l.TrimStart().StartsWith(name + " ")); }
 
 	[Fact]
@@ -58,10 +66,7 @@ public class PageTests : IClassFixture<ServerFixture>
 	[Fact]
 	public void ImageLoopWithMoveOutAndFadeOutKeepsItsTweensOverALongRun()
 	{
-		Run a = Page("cover2", 2.5f, "", 4);
-		string page = a.File_("persistent/CacheJasonContent/6CF1314700035CB3BDBACAB851C4EFB5.641");
-		File.WriteAllText(page, File.ReadAllText(page).Replace("\"moveout\":1,\"fadein\":1,\"fadeout\":0", "\"moveout\":1,\"fadein\":1,\"fadeout\":1"));
-		Run r = Page("cover2", 1.5f, "5 dump", 15, a.Data, "127.0.0.1:1");
+		Run r = Edited("cover2", "6CF1314700035CB3BDBACAB851C4EFB5.641", "\"moveout\":1,\"fadein\":1,\"fadeout\":0", "\"moveout\":1,\"fadein\":1,\"fadeout\":1", "5 dump", 15);
 		Assert.Equal(Line(r.At("5.00"), "pct_0"), Line(r.Last, "pct_0"));
 		Assert.EndsWith("0.713) _MainTex=pic1(Clone)], LinkButton, MovingFinishedLoopPct, iTween, iTween", Line(r.Last, "pct_0"));
 	}
@@ -85,10 +90,7 @@ public class PageTests : IClassFixture<ServerFixture>
 	[Fact]
 	public void TextWithAnUnknownFontAndLatinLettersIsBuilt()
 	{
-		Run a = Page("cover2", 2.5f, "", 4);
-		string page = a.File_("persistent/CacheJasonContent/6CF1314700035CB3BDBACAB851C4EFB5.641");
-		File.WriteAllText(page, File.ReadAllText(page).Replace("\"text_content\":\"مجله شماره دو\",\"font\":\"B Nazanin\"", "\"text_content\":\"مجله AB\",\"font\":\"B Unknown\""));
-		Run r = Page("cover2", 1.5f, "", 4, a.Data, "127.0.0.1:1");
+		Run r = Edited("cover2", "6CF1314700035CB3BDBACAB851C4EFB5.641", "\"text_content\":\"مجله شماره دو\",\"font\":\"B Nazanin\"", "\"text_content\":\"مجله AB\",\"font\":\"B Unknown\"", "", 4);
 		Assert.Contains("TextMesh [\"BA#¾±\\¶\" font F_nazanin", Line(r.Last, "txt_0"));
 	}
 
@@ -116,10 +118,7 @@ public class PageTests : IClassFixture<ServerFixture>
 	[Fact]
 	public void ColouredLayerWithAnExitIsDestroyedWhenItEnds()
 	{
-		Run a = Page("badge", 2.5f, "", 4);
-		string page = a.File_("persistent/CacheJasonContent/DCDD1274F35AC5A8573E07B0582AD92C_1662.641");
-		File.WriteAllText(page, File.ReadAllText(page).Replace("\"twn_2\":0,\"movein\":0,\"moveout\":0,\"fadein\":1,\"fadeout\":0", "\"twn_2\":1,\"movein\":0,\"moveout\":0,\"fadein\":1,\"fadeout\":1"));
-		Run r = Page("badge", 1.5f, "3.6 dump", 4.5f, a.Data, "127.0.0.1:1");
+		Run r = Edited("badge", "DCDD1274F35AC5A8573E07B0582AD92C_1662.641", "\"twn_2\":0,\"movein\":0,\"moveout\":0,\"fadein\":1,\"fadeout\":0", "\"twn_2\":1,\"movein\":0,\"moveout\":0,\"fadein\":1,\"fadeout\":1", "3.6 dump", 4.5f);
 		Assert.Contains("colored_layer_0", r.At("3.60"));
 		Assert.DoesNotContain("colored_layer_0", r.Last);
 	}
