@@ -7,18 +7,16 @@ public static class AndroidRuntimePermissions
 
 	public static Permission[] RequestPermissions(params string[] permissions)
 	{
-		Permission answer = Engine.Setting("permissions", "granted") == "refused" ? Permission.Denied : Permission.Granted;
-		Debug.Log("RequestPermissions " + string.Join(", ", permissions) + ": " + answer);
-		Permission[] result = new Permission[permissions.Length];
-		for (int i = 0; i < result.Length; i++) result[i] = answer;
-		return result;
+		Debug.Log("RequestPermissions " + string.Join(", ", permissions) + ": " + Answer());
+		return CheckPermissions(permissions);
 	}
 
 	public static Permission[] CheckPermissions(params string[] permissions)
 	{
-		Permission answer = Engine.Setting("permissions", "granted") == "refused" ? Permission.Denied : Permission.Granted;
 		Permission[] result = new Permission[permissions.Length];
-		for (int i = 0; i < result.Length; i++) result[i] = answer;
+		for (int i = 0; i < result.Length; i++) result[i] = Answer();
 		return result;
 	}
+
+	static Permission Answer() { return Engine.Setting("permissions", "granted") == "refused" ? Permission.Denied : Permission.Granted; }
 }
