@@ -1108,17 +1108,17 @@ public class ArchiveController : MonoBehaviour {
 		
 		if (Screen.width <= Screen.height)
 		{
-			w = ((float)Screen.width * (float)_rect.width / 2560f);
-			h = ((float)Screen.width * (float)_rect.height / 2560f);
-			X = ((float)Screen.width * (float)_rect.x / 2560f);
-			Y = ((float)Screen.width * (float)_rect.y / 2560f);
+			w = ((float)Screen.width * _rect.width / 2560f);
+			h = ((float)Screen.width * _rect.height / 2560f);
+			X = ((float)Screen.width * _rect.x / 2560f);
+			Y = ((float)Screen.width * _rect.y / 2560f);
 		}
 		else
 		{
-			w = ((float)Screen.height * (float)_rect.width / 1600f);
-			h = ((float)Screen.height * (float)_rect.height / 1600f);
-			X = ((float)Screen.height * (float)_rect.x / 1600f);
-			Y = ((float)Screen.height * (float)_rect.y / 1600f);
+			w = ((float)Screen.height * _rect.width / 1600f);
+			h = ((float)Screen.height * _rect.height / 1600f);
+			X = ((float)Screen.height * _rect.x / 1600f);
+			Y = ((float)Screen.height * _rect.y / 1600f);
 		}
 		
 		if (_type == "lt" || _type == "tl")
