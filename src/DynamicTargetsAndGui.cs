@@ -39,11 +39,10 @@ public class DynamicTargetsAndGui : MonoBehaviour
 		DataSetIsCloud = false;
 		
 		// create data folder:
-		string tempStr = Application.persistentDataPath;
 		// The folder is created only when absent, so later launches reuse it.
-		string tempStr1 = Path.Combine (tempStr, "CacheJasonContent");
-		if (!Directory.Exists (tempStr1)) {
-			Directory.CreateDirectory (tempStr1);
+		string cacheFolder = Path.Combine (Application.persistentDataPath, "CacheJasonContent");
+		if (!Directory.Exists (cacheFolder)) {
+			Directory.CreateDirectory (cacheFolder);
 		}
 	} // End of Start
 

@@ -24,8 +24,7 @@ public class SimpleCellHttp : MonoBehaviour
 		{
 			parent = (GameObject)GameObject.FindObjectOfType(typeof(GameObject));
 		}
-		SimpleCellHttp t = parent.AddComponent<SimpleCellHttp>();
-		return t;
+		return parent.AddComponent<SimpleCellHttp>();
 	}
 	
 	public void SendServer(string parm, string args)
