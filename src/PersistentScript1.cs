@@ -76,9 +76,9 @@ public class PersistentScript1 : MonoBehaviour {
 	public WWW[] 			www_dataset_list = new WWW[50];
 	public WWW[] 			www_pattern_dataset_list = new WWW[50];
 
-    private string[]        array_Of_String = new string[3] {"persian_name", "version", "id"};
+    private string[]        layerKeys = new string[3] {"persian_name", "version", "id"};
 
-	private string[]        array_Of_String2 = new string[3] {"persian_name", "version", "id"};
+	private string[]        layer2Keys = new string[3] {"persian_name", "version", "id"};
 
 	public  List<List<string>> layer  = new List<List<string>>();
 	public  List<List<string>> layer2 = new List<List<string>>();
@@ -143,7 +143,7 @@ public class PersistentScript1 : MonoBehaviour {
 		trackableNumberLimit = 30;
 		serverURL = "http://" + domain + "/asset/dataset/";
 		magazineIDNumbers = new int[] {166,48,39,40,41,42,43,44,45,24,25,26,27,28,29,30,31,32,33,34,35,36,37,38};
-		newDataset = new string[array_Of_String.Length];
+		newDataset = new string[layerKeys.Length];
 		firstTime = true;
 		archiveFirstRun = new bool[50];
 		for(int i=0; i<archiveFirstRun.Length; i++){
@@ -247,15 +247,15 @@ public class PersistentScript1 : MonoBehaviour {
 				if(layer_size != 0){
 					for(int j=0; j<layer_size; j++){
 						layer.Add(new List<string>());
-						for(int k=0; k<array_Of_String.Length; k++){
+						for(int k=0; k<layerKeys.Length; k++){
 							layer[j].Add("Nand");
 						}
 					}
 					for(int j=0; j<layer_size; j++){
 						inStream.Start("layer_" + (j+1).ToString());
-						for(int k=0; k<array_Of_String.Length; k++){
+						for(int k=0; k<layerKeys.Length; k++){
 							string value;
-							inStream.Content(array_Of_String[k], out value);
+							inStream.Content(layerKeys[k], out value);
 							layer[j][k] = value;
 						}
 						inStream.End();
@@ -263,8 +263,8 @@ public class PersistentScript1 : MonoBehaviour {
 					hasNewMainDataSetInCache = false;
 					hasNewMainDataSetInCache_2 = false;
 					inStream.Start("layer_1");
-					for(int j=0; j<array_Of_String.Length; j++){
-						inStream.Content(array_Of_String[j], out newDataset[j]);
+					for(int j=0; j<layerKeys.Length; j++){
+						inStream.Content(layerKeys[j], out newDataset[j]);
 					}
 					inStream.End();
 					if(layer_size >= 2){if(File.Exists(Path.Combine(CacheFolderPath,layer[1][2] + "_" + layer[1][1] + ".dat")) && File.Exists(Path.Combine(CacheFolderPath,layer[1][2] + "_" + layer[1][1] + ".xml"))){hasNewMainDataSetInCache_2 = true;}}
@@ -272,7 +272,7 @@ public class PersistentScript1 : MonoBehaviour {
 				}
 				for(int j = 0; j<layer_size2; j++){
 					layer2.Add(new List<string>());
-					for(int k=0; k<array_Of_String2.Length; k++){
+					for(int k=0; k<layer2Keys.Length; k++){
 						layer2[j].Add("Nand");
 					}
 				}
@@ -280,10 +280,10 @@ public class PersistentScript1 : MonoBehaviour {
 				for(int j=0; j<layer_size2; j++){
 					print("layer_size2: " + layer_size2);
 					inStream2.Start("layer_" + (j+1).ToString());
-					for(int k=0; k<array_Of_String2.Length; k++){
+					for(int k=0; k<layer2Keys.Length; k++){
 						print("j: " + k);
 						string value;
-						inStream2.Content(array_Of_String2[k], out value);
+						inStream2.Content(layer2Keys[k], out value);
 						layer2[j][k] = value;
 					}
 					inStream2.End();
@@ -348,15 +348,15 @@ public class PersistentScript1 : MonoBehaviour {
 					if(layer_size != 0){
 						for(int j=0; j<layer_size; j++){
 							layer.Add(new List<string>());
-							for(int k=0; k<array_Of_String.Length; k++){
+							for(int k=0; k<layerKeys.Length; k++){
 								layer[j].Add("Nand");
 							}
 						}
 						for(int j=0; j<layer_size; j++){
 							inStream.Start("layer_" + (j+1).ToString());
-							for(int k=0; k<array_Of_String.Length; k++){
+							for(int k=0; k<layerKeys.Length; k++){
 								string value;
-								inStream.Content(array_Of_String[k], out value);
+								inStream.Content(layerKeys[k], out value);
 								layer[j][k] = value;
 							}
 							inStream.End();
@@ -364,15 +364,15 @@ public class PersistentScript1 : MonoBehaviour {
 					}
 					for(int j = 0; j<layer_size2; j++){
 						layer2.Add(new List<string>());
-						for(int k=0; k<array_Of_String2.Length; k++){
+						for(int k=0; k<layer2Keys.Length; k++){
 							layer2[j].Add("Nand");
 						}
 					}
 					for(int j=0; j<layer_size2; j++){
 						inStream2.Start("layer_" + (j+1).ToString());
-						for(int k=0; k<array_Of_String2.Length; k++){
+						for(int k=0; k<layer2Keys.Length; k++){
 							string value;
-							inStream2.Content(array_Of_String2[k], out value);
+							inStream2.Content(layer2Keys[k], out value);
 							layer2[j][k] = value;
 						}
 						inStream2.End();
