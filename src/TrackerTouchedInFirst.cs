@@ -26,7 +26,7 @@ public class TrackerTouchedInFirst:MonoBehaviour{
 			GameObject.Find("CameraContainer").GetComponent<CameraContainer>()._cam[3].depth = 10;
 			ps1.Main_Camera_Above = true;
 			Main_Camera_ProgressBar.ShowVirtualLoadProgressBar(virtual_load_time);
-			StartCoroutine(func2());
+			StartCoroutine(CreatePageAfterVirtualLoad());
 		}
 	}
 
@@ -67,14 +67,13 @@ public class TrackerTouchedInFirst:MonoBehaviour{
 				if (gesture.pickObject == this.gameObject && !ps1.Main_Camera_Above ) {
 						print ("------------------------4");
 
-						main1[] main1_array = FindObjectsOfType<main1> ();
-						foreach (main1 main1_m in main1_array) {
+						foreach (main1 main1_m in FindObjectsOfType<main1> ()) {
 								Destroy (main1_m.gameObject);
 						}
 
 			GameObject.Find("CameraContainer").GetComponent<CameraContainer>()._cam[3].depth = 10;
 						ps1.Main_Camera_Above = true;
-						StartCoroutine (func1 ());
+						StartCoroutine (DownloadJsonAndCreatePage ());
 				}
 		}
 
@@ -87,7 +86,7 @@ public class TrackerTouchedInFirst:MonoBehaviour{
 		
 	}
 	
-	IEnumerator func1(){
+	IEnumerator DownloadJsonAndCreatePage(){
 	Debug.Log("******tracker_name: "+tracker_name);
 		www = new WWW("http://" + ps1.domain + "/asset/json/" + tracker_name + ".php?udid=" + SystemInfo.deviceUniqueIdentifier + "&cid=" + ps1.DataSetID[ps1.DataSetID.Count - 1] + "&rand=" + Random.Range(1,10000));
 		Main_Camera_ProgressBar.ShowNormalDownloadProgressBar(www, "trackable_touched_in_first_id");
@@ -136,11 +135,9 @@ public class TrackerTouchedInFirst:MonoBehaviour{
 								}
 								yield return xml_www;
 								if (xml_www.error == null) {
-									bool isPattern =xml_www.text.Contains(tracker_name);
-
 									WWW jsonInCache_www;
 
-									if (isPattern) {  //Does AR Happen in this time?
+									if (xml_www.text.Contains(tracker_name)) {  //Does AR Happen in this time?
 										if(Application.platform==RuntimePlatform.OSXWebPlayer || Application.platform==RuntimePlatform.WindowsWebPlayer)
 										{
 											jsonInCache_www = new WWW ("file:///" + Application.persistentDataPath+ "/CacheJasonContent/" + md5+"_"+v+ps1.cacheExtention);
@@ -193,8 +190,7 @@ public class TrackerTouchedInFirst:MonoBehaviour{
 			print ("------------------------6");
 			print ("------------------------7");
 			string md5 = CalculateMD5Hash(tracker_name);
-			string RootFolderPath = Application.persistentDataPath;
-			string CacheFolderPath = System.IO.Path.Combine(RootFolderPath, "CacheJasonContent");
+			string CacheFolderPath = System.IO.Path.Combine(Application.persistentDataPath, "CacheJasonContent");
 			if(!System.IO.Directory.Exists(CacheFolderPath)) {
 				System.IO.Directory.CreateDirectory(CacheFolderPath);
 			}
@@ -211,9 +207,7 @@ public class TrackerTouchedInFirst:MonoBehaviour{
 										}
 									yield return xml_www;
 									if (xml_www.error == null) {
-										bool isPattern =xml_www.text.Contains(tracker_name);
-
-										if (isPattern) {  //Does AR Happen in this time?
+										if (xml_www.text.Contains(tracker_name)) {  //Does AR Happen in this time?
 											File.WriteAllBytes (Application.persistentDataPath + "/CacheJasonContent/" + md5 + "_" + v + ps1.cacheExtention, www.bytes);
 												} else {
 													File.WriteAllBytes (Application.persistentDataPath + "/CacheJasonContent/" + md5+ps1.cacheExtention, www.bytes);
@@ -246,7 +240,7 @@ public class TrackerTouchedInFirst:MonoBehaviour{
 		}
 	}
 
-	IEnumerator func2(){
+	IEnumerator CreatePageAfterVirtualLoad(){
 		yield return new WaitForSeconds(virtual_load_time);
 		GameObject.Find("Main1_Container_"+tracker_name).GetComponent<main1>().Befor_creat_elements_And_creat_elements(false);
 				Destroy (this.gameObject);
