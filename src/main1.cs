@@ -713,8 +713,7 @@ public class main1:MonoBehaviour {
 							if (i==3 || i==4) {//sound
 								GameObject ad_gm= (GameObject)Instantiate(web_obj[i][j][k].assetBundle.mainAsset);
 								string[] trackable_ref_name=gameObject.name.Split('_',3);
-								GameObject tmp_gm0 = GameObject.Find("Main1_Container_"+trackable_ref_name[trackable_ref_name.Length-1]);
-								ad_gm.transform.parent=tmp_gm0.transform;
+								ad_gm.transform.parent=GameObject.Find("Main1_Container_"+trackable_ref_name[trackable_ref_name.Length-1]).transform;
 								AudioSource auds =ad_gm.GetComponent<AudioSource>();	
 								auds.Stop ();
 								AudioClip audioTmp=auds.clip;
@@ -738,8 +737,7 @@ public class main1:MonoBehaviour {
 									original_model_3d.Add(gmo_tmpppp.gameObject );
 									DontDestroyOnLoad(original_model_3d[j]); 
 									string[] trackable_ref_name=gameObject.name.Split('_',3);
-									GameObject tmp_gm = GameObject.Find("Main1_Container_"+trackable_ref_name[trackable_ref_name.Length-1]);
-									original_model_3d[j].transform.parent=tmp_gm.transform;
+									original_model_3d[j].transform.parent=GameObject.Find("Main1_Container_"+trackable_ref_name[trackable_ref_name.Length-1]).transform;
 
 									//##########
 									Renderer[] rendererComponents =original_model_3d[j].GetComponentsInChildren<Renderer>(true);
@@ -837,32 +835,27 @@ public class main1:MonoBehaviour {
 		UnityEngine.Resources.UnloadUnusedAssets();
 
 		for (int i = 0; i < instance_num [0]; i++) {
-			List<List<Texture2D>> _texture_obj = this.texture_obj[0];
-			Pct _pct = new Pct(i, X, Y, Z, W, H, layer_number[0][i], _texture_obj[i].ToArray (), f_obj[0][i].ToArray (), s_obj[0][i].ToArray (), i_obj[0][i].ToArray (), parent_cube );
+			Pct _pct = new Pct(i, X, Y, Z, W, H, layer_number[0][i], texture_obj[0][i].ToArray (), f_obj[0][i].ToArray (), s_obj[0][i].ToArray (), i_obj[0][i].ToArray (), parent_cube );
 			pct.Add (_pct);
 		}	
 
 		for (int i = 0; i < instance_num [9]; i++) {
-			List<List<Texture2D>> _texture_obj = this.texture_obj[9];
-			Colored_Layer _colored_layer = new Colored_Layer(i, X, Y, Z, W, H, layer_number[9][i], _texture_obj[i].ToArray (), f_obj[9][i].ToArray (), s_obj[9][i].ToArray (), i_obj[9][i].ToArray (), parent_cube );
+			Colored_Layer _colored_layer = new Colored_Layer(i, X, Y, Z, W, H, layer_number[9][i], texture_obj[9][i].ToArray (), f_obj[9][i].ToArray (), s_obj[9][i].ToArray (), i_obj[9][i].ToArray (), parent_cube );
 			colored_layer.Add (_colored_layer);
 		}	
 
 		for (int i = 0; i < instance_num [1]; i++) {
-			List<List<Texture2D>> _texture_obj = this.texture_obj[1];
-			Txt _txt = new Txt(i, X, Y, Z, W, H, layer_number[1][i], _texture_obj[i].ToArray (),  f_obj[1][i].ToArray (), s_obj[1][i].ToArray (), i_obj[1][i].ToArray (), parent_cube, gmobj);
+			Txt _txt = new Txt(i, X, Y, Z, W, H, layer_number[1][i], texture_obj[1][i].ToArray (),  f_obj[1][i].ToArray (), s_obj[1][i].ToArray (), i_obj[1][i].ToArray (), parent_cube, gmobj);
 			txt.Add (_txt);
 		}
 
 		for (int i = 0; i < instance_num [5]; i++) {
-			List<List<Texture2D>> _texture_obj = this.texture_obj[5];
-			SlideShow _slideShow= new SlideShow(i, X, Y, Z, W, H, layer_number[5][i], _texture_obj[i].ToArray (), f_obj[5][i].ToArray (), s_obj[5][i].ToArray (), i_obj[5][i].ToArray (), parent_cube);
+			SlideShow _slideShow= new SlideShow(i, X, Y, Z, W, H, layer_number[5][i], texture_obj[5][i].ToArray (), f_obj[5][i].ToArray (), s_obj[5][i].ToArray (), i_obj[5][i].ToArray (), parent_cube);
 			slideShow.Add (_slideShow);
 		}
 
 		for (int i = 0; i < instance_num [6]; i++) {
-			List<List<Texture2D>> _texture_obj = this.texture_obj[6];
-			Video _video= new Video(i, X, Y, Z, W, H, layer_number[6][i], _texture_obj[i].ToArray (), f_obj[6][i].ToArray (), s_obj[6][i].ToArray (), parent_cube, w_s_obj[6][i][1]);
+			Video _video= new Video(i, X, Y, Z, W, H, layer_number[6][i], texture_obj[6][i].ToArray (), f_obj[6][i].ToArray (), s_obj[6][i].ToArray (), parent_cube, w_s_obj[6][i][1]);
 			video.Add (_video);
 		}
 
@@ -871,9 +864,8 @@ public class main1:MonoBehaviour {
 			if(model3d_null_problem){
 				FindObjectOfType<Interface_1>().ShowPopUP("model3d_popup_1");
 			}else{
-				List<List<Texture2D>> _texture_obj = this.texture_obj[7];
-				tmp_original_model_3d[i]= (GameObject)GameObject.Instantiate(original_model_3d[i]);
-				Model3D _Model3D= new Model3D(i, X, Y, Z, W, H, layer_number[7][i], tmp_original_model_3d[i].gameObject, _texture_obj[i].ToArray (), f_obj[7][i].ToArray (), s_obj[7][i].ToArray (), i_obj[7][i].ToArray (), parent_cube,sheet_width_unit,gm_size,original_model_3d[i].name);
+				tmp_original_model_3d[i]= GameObject.Instantiate(original_model_3d[i]);
+				Model3D _Model3D= new Model3D(i, X, Y, Z, W, H, layer_number[7][i], tmp_original_model_3d[i].gameObject, texture_obj[7][i].ToArray (), f_obj[7][i].ToArray (), s_obj[7][i].ToArray (), i_obj[7][i].ToArray (), parent_cube,sheet_width_unit,gm_size,original_model_3d[i].name);
 				model3D.Add (_Model3D);
 			}
 
@@ -889,14 +881,12 @@ public class main1:MonoBehaviour {
 		}
 
 		for (int i = 0; i < instance_num [3]; i++) {
-			List<List<AudioClip>> _audio_obj =  this.audio_obj[3];
-			Audio _audio= new Audio(i, X, Y, Z, W, H, layer_number[3][i], _audio_obj[i][0], f_obj[3][i].ToArray (), s_obj[3][i].ToArray (), i_obj[3][i].ToArray (), parent_cube, audio_is_current);
+			Audio _audio= new Audio(i, X, Y, Z, W, H, layer_number[3][i], audio_obj[3][i][0], f_obj[3][i].ToArray (), s_obj[3][i].ToArray (), i_obj[3][i].ToArray (), parent_cube, audio_is_current);
 			this._audio.Add (_audio);
 		}
 
 		for (int i = 0; i < instance_num [4]; i++) {
-			List<List<AudioClip>> _audio_obj =  this.audio_obj[4];
-			sound_box _sound_box= new sound_box(i, X, Y, Z, W, H, layer_number[4][i], _audio_obj[i][0], f_obj[4][i].ToArray (), s_obj[4][i].ToArray (), i_obj[4][i].ToArray (), parent_cube);
+			sound_box _sound_box= new sound_box(i, X, Y, Z, W, H, layer_number[4][i], audio_obj[4][i][0], f_obj[4][i].ToArray (), s_obj[4][i].ToArray (), i_obj[4][i].ToArray (), parent_cube);
 			this._sound_box.Add (_sound_box);
 		}
 
@@ -904,8 +894,7 @@ public class main1:MonoBehaviour {
         {
             for (int i = 0; i < instance_num[10]; i++)
             {
-                List<List<Texture2D>> _texture_obj = this.texture_obj[10];
-                Html5ARBox _Html5ARBox = new Html5ARBox(i, X, Y, Z, W, H, layer_number[10][i], _texture_obj[i].ToArray(), f_obj[10][i].ToArray(), s_obj[10][i].ToArray(), i_obj[10][i].ToArray(), parent_cube);
+                Html5ARBox _Html5ARBox = new Html5ARBox(i, X, Y, Z, W, H, layer_number[10][i], texture_obj[10][i].ToArray(), f_obj[10][i].ToArray(), s_obj[10][i].ToArray(), i_obj[10][i].ToArray(), parent_cube);
                 this.html5ARBox.Add(_Html5ARBox);
             }
 
@@ -1015,15 +1004,15 @@ public class main1:MonoBehaviour {
 			if (!GameObject.Find ("PersistentObject").GetComponent<PersistentScript1> ().jsonInRamDic.ContainsKey (nameOfTrackable)) {
 				GameObject.Find ("PersistentObject").GetComponent<PersistentScript1> ().jsonInRamDic.Add (nameOfTrackable, serialized);
 }	
-			aa ();
+			StartCreatingElements ();
 		}
 	}
 
-	public void aa(){
-		StartCoroutine(bb());
+	public void StartCreatingElements(){
+		StartCoroutine(CreateElementsAfterDelay());
 	}
 
-	private IEnumerator bb(){
+	private IEnumerator CreateElementsAfterDelay(){
 		print ("------------------------9.5");
 		Destroy (GameObject.Find("tracker_touch_cube"));
 		if(DataSetIsCloud){
