@@ -169,8 +169,7 @@ else if (audioSavedSuccesfully) {
 		}
 		else if (Application.platform == RuntimePlatform.Android) {
 			print ("Android");
-			AndroidJavaClass javaClass = new AndroidJavaClass("ir.evlarix.syvanix.MainActivity");
-			javaClass.CallStatic<bool>("addVideoToGallery", path);
+			new AndroidJavaClass("ir.evlarix.syvanix.MainActivity").CallStatic<bool>("addVideoToGallery", path);
 			StartCoroutine(SaveSuccessfullyFinished("unknown"));
 		}
 		else {
@@ -281,30 +280,30 @@ else if (audioSavedSuccesfully) {
 				}
 			}
 			else {
-				WWW www_audio_jpeg = new WWW("http://" + ps1.domain + "/asset/" + ps1.serverAccessKey + "/" + m1.w_s_obj[element][instantNum][6+i] +".jpeg");
+				WWW www_pct_jpeg = new WWW("http://" + ps1.domain + "/asset/" + ps1.serverAccessKey + "/" + m1.w_s_obj[element][instantNum][6+i] +".jpeg");
 
-				PB.ShowStandardMultiDownloadProgressBar(www_audio_jpeg,SlidShowSize,(i+1),"other");
-				yield return www_audio_jpeg;
-				if (www_audio_jpeg.error == null) {
+				PB.ShowStandardMultiDownloadProgressBar(www_pct_jpeg,SlidShowSize,(i+1),"other");
+				yield return www_pct_jpeg;
+				if (www_pct_jpeg.error == null) {
 					print ("save file");
 					path = galleryPath + "/" + name + ".jpeg";
-					File.WriteAllBytes(path, www_audio_jpeg.bytes);
-					StartCoroutine(ScreenshotManager.SaveExisting(www_audio_jpeg.bytes, name, ".jpeg", galleryPath, true));
+					File.WriteAllBytes(path, www_pct_jpeg.bytes);
+					StartCoroutine(ScreenshotManager.SaveExisting(www_pct_jpeg.bytes, name, ".jpeg", galleryPath, true));
 					if (i == SlidShowSize - 1) {
 						PB.gameObject.GetComponent<UnityEngine.Camera>().depth = -10f;
 						StartCoroutine(SaveSuccessfullyFinished("unknown"));
 					}
 				}
 				else {
-					WWW www_audio_png = new WWW("http://" + ps1.domain + "/asset/" + ps1.serverAccessKey + "/" + m1.w_s_obj[element][instantNum][6+i] +".png");
+					WWW www_pct_png = new WWW("http://" + ps1.domain + "/asset/" + ps1.serverAccessKey + "/" + m1.w_s_obj[element][instantNum][6+i] +".png");
 
-					PB.ShowStandardMultiDownloadProgressBar(www_audio_png,SlidShowSize,(i+1),"other");
-					yield return www_audio_png;
-					if (www_audio_png.error == null) {
+					PB.ShowStandardMultiDownloadProgressBar(www_pct_png,SlidShowSize,(i+1),"other");
+					yield return www_pct_png;
+					if (www_pct_png.error == null) {
 						print ("save file");
 						path = galleryPath + "/" + name + ".png";
-						File.WriteAllBytes(path, www_audio_png.bytes);
-						StartCoroutine(ScreenshotManager.SaveExisting(www_audio_png.bytes, name, ".png", galleryPath, true));
+						File.WriteAllBytes(path, www_pct_png.bytes);
+						StartCoroutine(ScreenshotManager.SaveExisting(www_pct_png.bytes, name, ".png", galleryPath, true));
 						if (i == SlidShowSize - 1) {
 							PB.gameObject.GetComponent<UnityEngine.Camera>().depth = -10f;
 							StartCoroutine(SaveSuccessfullyFinished("unknown"));
