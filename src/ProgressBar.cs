@@ -50,7 +50,7 @@ public class ProgressBar : MonoBehaviour {
 	WWW WWW_normal_download = null;
 	WWW www_standard_multi;
 	GameObject itween_container;
-	float x_new=0;
+	float virtual_load_progress=0;
 	bool prev_audio_gui_is_enable;
 
 	PersistentScript1 ps1;
@@ -325,7 +325,7 @@ public class ProgressBar : MonoBehaviour {
 			case "has_virtual_load":
 				GUI.DrawTexture(ResizeGUI(new Rect(0,y1,585,45),"cc")	 , loading_text);
 				GUI.DrawTexture(ResizeGUI(new Rect(0, y2, 582, 90),"cc"), empty_box1);
-				GUI.DrawTexture(ResizeGUI(new Rect(1*(w1 - x_new*w1), y2, 582, 90),"cc"), full_box);
+				GUI.DrawTexture(ResizeGUI(new Rect(1*(w1 - virtual_load_progress*w1), y2, 582, 90),"cc"), full_box);
 				break;
 
 
@@ -689,7 +689,7 @@ public class ProgressBar : MonoBehaviour {
 
     void tweenOnUpdateCallBack(float newValue)
     {
-    	x_new = newValue;
+    	virtual_load_progress = newValue;
     }
 
     public static Rect ResizeGUI(Rect _rect, string _type) 
