@@ -1108,14 +1108,14 @@ public class main1:MonoBehaviour {
 			var di = new DirectoryInfo(path);
 			var fiArr = di.GetFiles();
 
-			FileInfo[] sortedByCreationTime = fiArr.OrderBy(f => f.LastAccessTime).ToArray();
+			FileInfo[] sortedByLastAccessTime = fiArr.OrderBy(f => f.LastAccessTime).ToArray();
 
-			print ("dffdf df d f  d f fd ffffffff    kkkkkkkkkkkkkkkkkkkkk       fffffffffffffffffff     "+sortedByCreationTime[0]);
+			print ("dffdf df d f  d f fd ffffffff    kkkkkkkkkkkkkkkkkkkkk       fffffffffffffffffff     "+sortedByLastAccessTime[0]);
 
-			for (int i = 0; i < sortedByCreationTime.Length; i++) {
+			for (int i = 0; i < sortedByLastAccessTime.Length; i++) {
 					
-				deleted_size += sortedByCreationTime [i].Length/1000f;   //convert file.length size from bytes to kbytes
-				File.Delete(sortedByCreationTime[i].FullName); 
+				deleted_size += sortedByLastAccessTime [i].Length/1000f;   //convert file.length size from bytes to kbytes
+				File.Delete(sortedByLastAccessTime[i].FullName); 
 				if(deleted_size >= delete_size_kbytes ){ //delete only the desireable size in kBytes
 					break;
 				}
