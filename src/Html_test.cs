@@ -166,7 +166,7 @@ public class Html_test : MonoBehaviour
 		// Same teardown as "close", but it first lowers the ProgressBar camera depth to -10.
 		if(string.Equals(message.path, "close_archive")) {
 
-			((MonoBehaviour)FindObjectOfType<ProgressBar>()).gameObject.GetComponent<Camera> ().depth = -10;
+			FindObjectOfType<ProgressBar>().gameObject.GetComponent<Camera> ().depth = -10;
 			
 			GetComponent<Interface_1> ().contactus_is_open = false;
 			GetComponent<Interface_1> ().archive_is_open = false;
@@ -183,17 +183,17 @@ public class Html_test : MonoBehaviour
 
 			print("message.args[\"dataset_number\"]: " + message.args["dataset_number"]);
 
-			int tmp = 0;
+			int dataset_number = 0;
 			// A dataset_number that is not an integer starts no load; it only lowers the
 			// ProgressBar camera depth, and the view is then closed as in the other cases.
-			if(int.TryParse(message.args["dataset_number"], out tmp)) {
-				print("parse success, dataset_number: " + tmp);
+			if(int.TryParse(message.args["dataset_number"], out dataset_number)) {
+				print("parse success, dataset_number: " + dataset_number);
 
-				StartCoroutine(FindObjectOfType<ArchiveController>().LoadDownloadSelectedDataSet(tmp));
+				StartCoroutine(FindObjectOfType<ArchiveController>().LoadDownloadSelectedDataSet(dataset_number));
 
 			} else {
 				print("error: can not parse dataset_number");
-				((MonoBehaviour)FindObjectOfType<ProgressBar>()).gameObject.GetComponent<Camera> ().depth = -10;
+				FindObjectOfType<ProgressBar>().gameObject.GetComponent<Camera> ().depth = -10;
 			}
 
 			GetComponent<Interface_1> ().contactus_is_open = false;
@@ -217,37 +217,34 @@ public class Html_test : MonoBehaviour
 	/// </summary>
 	IEnumerator sendContactInfo(string url_b)
 	{
-		WWW wcliamlocation_tempurl = new WWW(url_b);
-		yield return wcliamlocation_tempurl;
+		WWW wwwSendContactInfo = new WWW(url_b);
+		yield return wwwSendContactInfo;
 		if (_webView == null) {
-			wcliamlocation_tempurl.Dispose();
+			wwwSendContactInfo.Dispose();
 			yield break;
 		}
 		
-		if (wcliamlocation_tempurl.error == null)
+		if (wwwSendContactInfo.error == null)
 		{
-			print("-------------"+wcliamlocation_tempurl.text+"//url : "+wcliamlocation_tempurl.url);
+			print("-------------"+wwwSendContactInfo.text+"//url : "+wwwSendContactInfo.url);
 
-			if(wcliamlocation_tempurl.text == "OK" || wcliamlocation_tempurl.text == "ok"){
+			if(wwwSendContactInfo.text == "OK" || wwwSendContactInfo.text == "ok"){
 
-				string method = "sendok_contactus(1)";
-				_webView.EvaluatingJavaScript(method);
+				_webView.EvaluatingJavaScript("sendok_contactus(1)");
 			}
 			
 			else{
 
-				string method = "sendfaild_contactus(1)";
-				_webView.EvaluatingJavaScript(method);
+				_webView.EvaluatingJavaScript("sendfaild_contactus(1)");
 			}
 		}
 		else{
 
-			print ("--------------- errore sending error: " + wcliamlocation_tempurl.error);
+			print ("--------------- errore sending error: " + wwwSendContactInfo.error);
 			
-				string method = "nointernet_contactus(1)";
-			_webView.EvaluatingJavaScript(method);
+			_webView.EvaluatingJavaScript("nointernet_contactus(1)");
 		}
-		wcliamlocation_tempurl.Dispose();
+		wwwSendContactInfo.Dispose();
 	}
 
 	void OnEvalJavaScriptFinished(UniWebView webView, string result) {
@@ -267,7 +264,7 @@ public class Html_test : MonoBehaviour
 			// the close_archive path.
 			if(GetComponent<Interface_1>().archive_is_open){
 
-				((MonoBehaviour)FindObjectOfType<ProgressBar>()).gameObject.GetComponent<Camera> ().depth = -10;
+				FindObjectOfType<ProgressBar>().gameObject.GetComponent<Camera> ().depth = -10;
 
 			}
 			GetComponent<Interface_1> ().contactus_is_open = false;
