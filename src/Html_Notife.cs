@@ -62,8 +62,7 @@ public class Html_Notife : MonoBehaviour
         if (loadCmp)
         {
             print("_webView 0");
-            string js_testString = EscapeForJavaScript(data);
-            _webView.EvaluatingJavaScript("get_content(\"" + js_testString + "\")");
+            _webView.EvaluatingJavaScript("get_content(\"" + EscapeForJavaScript(data) + "\")");
 
             if (isOflline) { _webView.EvaluatingJavaScript("offline()"); }
         }
@@ -111,8 +110,7 @@ public class Html_Notife : MonoBehaviour
             loadCmp = true;
             webView.Show();
             print("_webView 1");
-            string js_testString = EscapeForJavaScript(data);
-            _webView.EvaluatingJavaScript("get_content(\"" + js_testString + "\")");
+            _webView.EvaluatingJavaScript("get_content(\"" + EscapeForJavaScript(data) + "\")");
 
             if (isOflline) { _webView.EvaluatingJavaScript("offline()"); }
         }
@@ -204,20 +202,17 @@ public class Html_Notife : MonoBehaviour
             print("-------------" + wwwSendContactInfo.text + "//url : " + wwwSendContactInfo.url);
             if (wwwSendContactInfo.text == "OK" || wwwSendContactInfo.text == "ok")
             {
-                string method = "sendok_contactus(1)";
-                _webView.EvaluatingJavaScript(method);                
+                _webView.EvaluatingJavaScript("sendok_contactus(1)");                
             }
             else
             {
-                string method = "sendfaild_contactus(1)";
-                _webView.EvaluatingJavaScript(method);
+                _webView.EvaluatingJavaScript("sendfaild_contactus(1)");
             }
         }
         else
         {
             print("--------------- errore sending error: " + wwwSendContactInfo.error);
-            string method = "nointernet_contactus(1)";
-            _webView.EvaluatingJavaScript(method);
+            _webView.EvaluatingJavaScript("nointernet_contactus(1)");
         }
         wwwSendContactInfo.Dispose();
 
