@@ -66,7 +66,7 @@ public class Html_test2 : MonoBehaviour
                 _webView.OnEvalJavaScriptFinished += OnEvalJavaScriptFinished;
 			}
         
-			Rect rect = new Rect(0f, 0f, (float)Screen.width, (float)Screen.height);
+			Rect rect = new Rect(0f, 0f, Screen.width, Screen.height);
 			
 			_webView.insets = new UniWebViewEdgeInsets((int)(rect.y), (int)(rect.x), (Screen.height - (int)(rect.y + rect.height)), (Screen.width - (int)(rect.x + rect.width)));			
 			
@@ -292,7 +292,7 @@ public class Html_test2 : MonoBehaviour
 			_webView_back_btn.OnWebViewShouldClose += OnWebViewShouldClose_back_btn;
 			_webView_back_btn.OnEvalJavaScriptFinished += OnEvalJavaScriptFinished_back_btn;
 		}
-		Rect rect = new Rect(70f, (float)(Screen.height - 70 - 150), 150f, 150f);
+		Rect rect = new Rect(70f, Screen.height - 70 - 150, 150f, 150f);
 		
 		_webView_back_btn.insets = new UniWebViewEdgeInsets((int)(rect.y), (int)(rect.x), (Screen.height - (int)(rect.y + rect.height)), (Screen.width - (int)(rect.x + rect.width)));						
 		_webView_back_btn.SetSpinnerLabelText("در حال بارگذاری");
@@ -308,7 +308,7 @@ public class Html_test2 : MonoBehaviour
 	
 	public static Rect ResizeGUI(Rect _rect , string _type)
 	{
-		Rect gg = new Rect(0 , 0 , 0, 0);
+		Rect resultRect = new Rect(0 , 0 , 0, 0);
 		
 		float WW;
         float HH;
@@ -340,6 +340,6 @@ public class Html_test2 : MonoBehaviour
         else if (_type == "lc" || _type == "cl") return new Rect((0 + XX), ((Screen.height / 2) - (YY / 2) - (HH / 2)), WW, HH);
         else if (_type == "rc" || _type == "cr") return new Rect((Screen.width - XX - WW), ((Screen.height / 2) - (YY / 2) - (HH / 2)), WW, HH);
         else if (_type == "free") return new Rect(XX, YY, WW, HH);
-        else return gg;;	
+        else return resultRect;	
 	}
 }
