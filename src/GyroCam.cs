@@ -78,7 +78,7 @@ public class GyroCam : MonoBehaviour
 		iTween.ValueTo (cube, iTween.Hash ("from", 0, "to", 1010, "time", 4.0f, "easetype", iTween.EaseType.easeOutQuad, "onupdatetarget", gameObject, "onupdate", "HelpShow",
 			"oncomplete", "HelpShowEnd", "oncompletetarget", gameObject));
 		
-		Transform componamke = transform.parent;
+		Transform originalParent = transform.parent;
 		GameObject CameraYawHolder = new GameObject ("GyroCamParent");
 		CameraYawHolder.transform.position = transform.position;			// Position holder at camera position
 		transform.parent = CameraYawHolder.transform;						// Make camera child of holder
@@ -87,7 +87,7 @@ public class GyroCam : MonoBehaviour
 		GameObject CameraHolder = new GameObject ("GyroCamGrandParent");
 		CameraHolder.transform.position = transform.position;
 		CameraYawHolder.transform.parent = CameraHolder.transform;
-		CameraHolder.transform.parent = componamke;
+		CameraHolder.transform.parent = originalParent;
 		
 		gyroBool = SystemInfo.supportsGyroscope;
 
