@@ -125,7 +125,7 @@ public class PanoramaSetData : MonoBehaviour {
 		}
 	}
 	public Rect ResizeGUI (Rect _rect, string _type) {    	
-		Rect r4 = new Rect (0, 0, 0, 0);
+		Rect resultRect = new Rect (0, 0, 0, 0);
 		float x_temp, y_temp, w_temp, h_temp=0f;
 		
 		if (Screen.width <= Screen.height) {           
@@ -140,33 +140,33 @@ public class PanoramaSetData : MonoBehaviour {
 			y_temp = ((Screen.height *  _rect.y ) /  1536f);
 		}
 		if (_type == "lt" || _type == "tl") {
-			r4 = new Rect (0+ x_temp, 0 + y_temp, w_temp, h_temp);
+			resultRect = new Rect (0+ x_temp, 0 + y_temp, w_temp, h_temp);
 			
 		}
 		else if (_type == "lb" || _type == "bl") {      
-			r4 =  new Rect (0+ x_temp,Screen.height - y_temp - h_temp, w_temp, h_temp);
+			resultRect =  new Rect (0+ x_temp,Screen.height - y_temp - h_temp, w_temp, h_temp);
 		}
 		else if (_type == "rt" || _type == "tr") {
-			r4 = new Rect(Screen.width- x_temp - w_temp,0+ y_temp, w_temp, h_temp);
+			resultRect = new Rect(Screen.width- x_temp - w_temp,0+ y_temp, w_temp, h_temp);
 		}
 		else if (_type == "rb" || _type =="br") {        	         
-			r4 = new Rect((Screen.width - x_temp - w_temp), (Screen.height - y_temp - h_temp), w_temp, h_temp);
+			resultRect = new Rect((Screen.width - x_temp - w_temp), (Screen.height - y_temp - h_temp), w_temp, h_temp);
 		}
 		else if (_type == "cb" || _type =="bc") {
-			r4 = new Rect((Screen.width /2) - x_temp/2 - w_temp/2,Screen.height - y_temp - h_temp, w_temp, h_temp);
+			resultRect = new Rect((Screen.width /2) - x_temp/2 - w_temp/2,Screen.height - y_temp - h_temp, w_temp, h_temp);
 		}else if (_type == "cc") {
-			r4 = new Rect((Screen.width /2) - x_temp/2 - w_temp/2,(Screen.height /2) - y_temp/2 - h_temp/2, w_temp, h_temp);
+			resultRect = new Rect((Screen.width /2) - x_temp/2 - w_temp/2,(Screen.height /2) - y_temp/2 - h_temp/2, w_temp, h_temp);
 		}else if (_type == "ct" || _type == "tc") {
-			r4 = new Rect((Screen.width /2) - x_temp/2 - w_temp/2,0 + y_temp, w_temp, h_temp);
+			resultRect = new Rect((Screen.width /2) - x_temp/2 - w_temp/2,0 + y_temp, w_temp, h_temp);
 		}else if (_type == "lc" || _type == "cl") {
-			r4 = new Rect(0 + x_temp, (Screen.height/2) - y_temp/2 - h_temp/2, w_temp, h_temp);
+			resultRect = new Rect(0 + x_temp, (Screen.height/2) - y_temp/2 - h_temp/2, w_temp, h_temp);
 		}
 		else if (_type == "rc" || _type == "cr") {
-			r4 = new Rect(Screen.width - x_temp - w_temp, (Screen.height/2) - y_temp/2 - h_temp/2, w_temp, h_temp);
+			resultRect = new Rect(Screen.width - x_temp - w_temp, (Screen.height/2) - y_temp/2 - h_temp/2, w_temp, h_temp);
 		}
 		else if (_type == "free") {
-			r4 = new Rect(x_temp, y_temp, w_temp, h_temp);
+			resultRect = new Rect(x_temp, y_temp, w_temp, h_temp);
 		}
-		return r4;
+		return resultRect;
 	}
 }
