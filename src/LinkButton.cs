@@ -106,9 +106,7 @@ public class LinkButton : MonoBehaviour
        	{
 			print(" 77777777777777777777777 %%%%%%%%%%%%%%%%");
 
-	        int link_type_int = (int)link_type;
-
-	        switch(link_type_int)
+	        switch((int)link_type)
 	        {
 	        	case 0:
 	        		print(link_url);
