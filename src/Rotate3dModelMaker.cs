@@ -10,7 +10,7 @@ public class Rotate3dModelMaker : MonoBehaviour {
 	void Start () {
 		persistobj = GameObject.Find("PersistentObject");
 		persistscr1 = (PersistentScript1)persistobj.GetComponent("PersistentScript1");
-		model_3d = (GameObject)Instantiate(GameObject.Find(persistscr1.org_model_3d_name));
+		model_3d = Instantiate(GameObject.Find(persistscr1.org_model_3d_name));
 		Renderer[] rs = model_3d.GetComponentsInChildren<Renderer>(true);
 		Collider[] cs = model_3d.GetComponentsInChildren<Collider>(true);
 		
