@@ -13,9 +13,8 @@ public class main_tmp:MonoBehaviour {
 		
 		string s;
 		StreamReader sr = new StreamReader( Application.dataPath + "/jsn.txt");
-		string tt = sr.ReadToEnd();
+		s = sr.ReadToEnd();
 		sr.Close();
-		s = tt;
 		MonoBehaviour.print(s);
 
 

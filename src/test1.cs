@@ -52,11 +52,10 @@ public class test1 : MonoBehaviour {
 		string fileContents = sr.ReadToEnd();
 		sr.Close();
 
-		string txt_sample,ss;
-		ss = fileContents;
+		string txt_sample;
 
-		print(ss);
-		JSONInStream json = new JSONInStream(ss);
+		print(fileContents);
+		JSONInStream json = new JSONInStream(fileContents);
 
 		json.Content ("txt_sample", out txt_sample);
 

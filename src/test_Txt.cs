@@ -113,8 +113,7 @@ public class test_Txt : MonoBehaviour
 
             myBackGroundTextObject = new GameObject("Back_Ground_txt_" + num);
             myBackGroundTextObject.AddComponent<MeshFilter>();
-            Mesh msh_circle = new Mesh();
-            myBackGroundTextObject.GetComponent<MeshFilter>().mesh = msh_circle;
+            myBackGroundTextObject.GetComponent<MeshFilter>().mesh = new Mesh();
             myBackGroundTextObject.GetComponent<MeshFilter>().mesh.Clear();
             CreatMesh();
             myBackGroundTextObject.AddComponent<MeshRenderer>();
