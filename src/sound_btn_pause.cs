@@ -25,8 +25,7 @@ public class sound_btn_pause : MonoBehaviour
         GameObject mybox = GameObject.Find("sound_box_" + num.ToString() + "_bg");
         GameObject mybtn_play = GameObject.Find("sound_box_" + num.ToString() + "_play");
         GameObject mybtn_pause = GameObject.Find("sound_box_" + num.ToString() + "_pause");
-        sound_assistant_var my = (sound_assistant_var)mybox.GetComponent("sound_assistant_var");
-        my.play_flag = false;
+        ((sound_assistant_var)mybox.GetComponent("sound_assistant_var")).play_flag = false;
         print("pause");
         ((MeshRenderer)mybtn_pause.GetComponent(typeof(MeshRenderer))).enabled=false;
         ((MeshRenderer)mybtn_play.GetComponent(typeof(MeshRenderer))).enabled = true;

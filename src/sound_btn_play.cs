@@ -26,8 +26,7 @@ public class sound_btn_play : MonoBehaviour
         GameObject mybtn_play = GameObject.Find("sound_box_" + num.ToString() + "_play");
         GameObject mybtn_pause = GameObject.Find("sound_box_" + num.ToString() + "_pause");
         
-        sound_assistant_var my = (sound_assistant_var)mybox.GetComponent("sound_assistant_var");
-        my.play_flag = true;
+        ((sound_assistant_var)mybox.GetComponent("sound_assistant_var")).play_flag = true;
         print("play");
         print(mybtn_pause);
         ((MeshRenderer)mybtn_pause.GetComponent(typeof(MeshRenderer))).enabled = true;

@@ -49,8 +49,7 @@ public class test_bench_sound : MonoBehaviour
         obj[4].GetComponent<Renderer>().material.mainTexture = texTmp[4];
         obj[4].GetComponent<Renderer>().material.mainTextureScale = new Vector2(-1, -1);
         obj[0].AddComponent<sound_assistant_var>();
-        sound_assistant_var mybox = (sound_assistant_var)obj[0].GetComponent("sound_assistant_var");
-        mybox.play_flag = false;
+        ((sound_assistant_var)obj[0].GetComponent("sound_assistant_var")).play_flag = false;
         a = obj[0].AddComponent<AudioSource>();
         a.GetComponent<AudioSource>().clip = ac;
         a.volume = 1.0f;
