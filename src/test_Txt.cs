@@ -237,7 +237,7 @@ public class test_Txt : MonoBehaviour
 
         char[] myCharArray = text.ToCharArray();
         string out_text = string.Empty;
-        int auto_increment = 0;
+        int prev_joins = 0;
         int before = 0;
         for (int i = myCharArray.Length - 1; i > -1; i--)
         {
@@ -256,207 +256,207 @@ public class test_Txt : MonoBehaviour
             {
                 case '0':
                     tmp_char = "0";
-                    auto_increment = 0;
+                    prev_joins = 0;
                     break;
                 case '1':
                     tmp_char = "1";
-                    auto_increment = 0;
+                    prev_joins = 0;
                     break;
                 case '2':
                     tmp_char = "2";
-                    auto_increment = 0;
+                    prev_joins = 0;
                     break;
                 case '3':
                     tmp_char = "3";
-                    auto_increment = 0;
+                    prev_joins = 0;
                     break;
                 case '4':
                     tmp_char = "4";
-                    auto_increment = 0;
+                    prev_joins = 0;
                     break;
                 case '5':
                     tmp_char = "5";
-                    auto_increment = 0;
+                    prev_joins = 0;
                     break;
                 case '6':
                     tmp_char = "6";
-                    auto_increment = 0;
+                    prev_joins = 0;
                     break;
                 case '7':
                     tmp_char = "7";
-                    auto_increment = 0;
+                    prev_joins = 0;
                     break;
                 case '8':
                     tmp_char = "8";
-                    auto_increment = 0;
+                    prev_joins = 0;
                     break;
                 case '9':
                     tmp_char = "9";
-                    auto_increment = 0;
+                    prev_joins = 0;
                     break;
                 case '؛':
                     tmp_char = ";";
-                    auto_increment = 0;
+                    prev_joins = 0;
                     break;
                 case '،':
                     tmp_char = ",";
-                    auto_increment = 0;
+                    prev_joins = 0;
                     break;
                 case '_':
                     tmp_char = "@";
-                    auto_increment = 0;
+                    prev_joins = 0;
                     break;
                 case '؟':
                     tmp_char = "?";
-                    auto_increment = 0;
+                    prev_joins = 0;
                     break;
                 case '.':
                     tmp_char = ".";
-                    auto_increment = 0;
+                    prev_joins = 0;
                     break;
                 case '/':
                     tmp_char = "/";
-                    auto_increment = 0;
+                    prev_joins = 0;
                     break;
                 case '-':
                     tmp_char = "-";
-                    auto_increment = 0;
+                    prev_joins = 0;
                     break;
                 case '=':
                     tmp_char = "=";
-                    auto_increment = 0;
+                    prev_joins = 0;
                     break;
                 case '!':
                     tmp_char = "!";
-                    auto_increment = 0;
+                    prev_joins = 0;
                     break;
                 case '(':
                     tmp_char = ")";
-                    auto_increment = 0;
+                    prev_joins = 0;
                     break;
                 case ')':
                     tmp_char = "(";
-                    auto_increment = 0;
+                    prev_joins = 0;
                     break;
                 case '*':
                     tmp_char = "*";
-                    auto_increment = 0;
+                    prev_joins = 0;
                     break;
                 case '+':
                     tmp_char = "+";
-                    auto_increment = 0;
+                    prev_joins = 0;
                     break;
                 case '%':
                     tmp_char = "%";
-                    auto_increment = 0;
+                    prev_joins = 0;
                     break;
                 case '<':
                     tmp_char = "<";
-                    auto_increment = 0;
+                    prev_joins = 0;
                     break;
                 case '>':
                     tmp_char = ">";
-                    auto_increment = 0;
+                    prev_joins = 0;
                     break;
                 case '^':
                     tmp_char = ":";
-                    auto_increment = 0;
+                    prev_joins = 0;
                     break;
                 case '&':
                     tmp_char = "\"";
-                    auto_increment = 0;
+                    prev_joins = 0;
                     break;
 
                 case 'ئ':
-                    if (auto_increment == 0 && before == 0)
+                    if (prev_joins == 0 && before == 0)
                     {
                         tmp_char = "E";
                     }
-                    if (auto_increment == 0 && before == 1)
+                    if (prev_joins == 0 && before == 1)
                     {
                         tmp_char = "G";
                     }
-                    if (auto_increment == 1 && before == 0)
+                    if (prev_joins == 1 && before == 0)
                     {
                         tmp_char = "E";
                     }
-                    if (auto_increment == 1 && before == 1)
+                    if (prev_joins == 1 && before == 1)
                     {
                         tmp_char = "F";
                     }
-                    if (auto_increment == 2 && before == 0)
+                    if (prev_joins == 2 && before == 0)
                     {
                         tmp_char = "E";
                     }
-                    if (auto_increment == 2 && before == 1)
+                    if (prev_joins == 2 && before == 1)
                     {
                         tmp_char = "G";
                     }
-                    auto_increment = 1;
+                    prev_joins = 1;
                     break;
                 case 'ء':
                     tmp_char = "E";
-                    auto_increment = 0;
+                    prev_joins = 0;
                     break;
                 case 'آ':
-                    if (auto_increment == 0)
+                    if (prev_joins == 0)
                     {
                         tmp_char = "A";
                     }
-                    if (auto_increment == 1)
+                    if (prev_joins == 1)
                     {
                         tmp_char = "B";
                     }
-                    if (auto_increment == 2)
+                    if (prev_joins == 2)
                     {
                         tmp_char = "A";
                     }
-                    auto_increment = 0;
+                    prev_joins = 0;
                     break;
                 case 'ا':
-                    if (auto_increment == 0)
+                    if (prev_joins == 0)
                     {
                         tmp_char = "H";
                     }
-                    if (auto_increment == 1)
+                    if (prev_joins == 1)
                     {
                         tmp_char = "I";
                     }
-                    if (auto_increment == 2)
+                    if (prev_joins == 2)
                     {
                         tmp_char = "H";
                     }
-                    auto_increment = 0;
+                    prev_joins = 0;
                     break;
                 //  ************* b **********************
 
                 case 'ب':
 
-                    if (auto_increment == 0 && before == 0)
+                    if (prev_joins == 0 && before == 0)
                     {
                         tmp_char = "J";
                     }
-                    if (auto_increment == 0 && before == 1)
+                    if (prev_joins == 0 && before == 1)
                     {
                         tmp_char = "M";
                     }
-                    if (auto_increment == 1 && before == 0)
+                    if (prev_joins == 1 && before == 0)
                     {
                         tmp_char = "K";
                     }
-                    if (auto_increment == 1 && before == 1)
+                    if (prev_joins == 1 && before == 1)
                     {
                         tmp_char = "L";
                     }
-                    if (auto_increment == 2 && before == 0)
+                    if (prev_joins == 2 && before == 0)
                     {
                         tmp_char = "J";
                     }
-                    if (auto_increment == 2 && before == 1)
+                    if (prev_joins == 2 && before == 1)
                     {
                         tmp_char = "M";
                     }
-                    auto_increment = 1;
+                    prev_joins = 1;
                     break;
 
 
@@ -465,31 +465,31 @@ public class test_Txt : MonoBehaviour
 
 
                 case 'پ':
-                    if (auto_increment == 0 && before == 0)
+                    if (prev_joins == 0 && before == 0)
                     {
                         tmp_char = "N";
                     }
-                    if (auto_increment == 0 && before == 1)
+                    if (prev_joins == 0 && before == 1)
                     {
                         tmp_char = "Q";
                     }
-                    if (auto_increment == 1 && before == 0)
+                    if (prev_joins == 1 && before == 0)
                     {
                         tmp_char = "O";
                     }
-                    if (auto_increment == 1 && before == 1)
+                    if (prev_joins == 1 && before == 1)
                     {
                         tmp_char = "P";
                     }
-                    if (auto_increment == 2 && before == 0)
+                    if (prev_joins == 2 && before == 0)
                     {
                         tmp_char = "N";
                     }
-                    if (auto_increment == 2 && before == 1)
+                    if (prev_joins == 2 && before == 1)
                     {
                         tmp_char = "Q";
                     }
-                    auto_increment = 1;
+                    prev_joins = 1;
                     break;
 
 
@@ -497,31 +497,31 @@ public class test_Txt : MonoBehaviour
 
                 case 'ت':
 
-                    if (auto_increment == 0 && before == 0)
+                    if (prev_joins == 0 && before == 0)
                     {
                         tmp_char = "R";
                     }
-                    if (auto_increment == 0 && before == 1)
+                    if (prev_joins == 0 && before == 1)
                     {
                         tmp_char = "U";
                     }
-                    if (auto_increment == 1 && before == 0)
+                    if (prev_joins == 1 && before == 0)
                     {
                         tmp_char = "S";
                     }
-                    if (auto_increment == 1 && before == 1)
+                    if (prev_joins == 1 && before == 1)
                     {
                         tmp_char = "T";
                     }
-                    if (auto_increment == 2 && before == 0)
+                    if (prev_joins == 2 && before == 0)
                     {
                         tmp_char = "R";
                     }
-                    if (auto_increment == 2 && before == 1)
+                    if (prev_joins == 2 && before == 1)
                     {
                         tmp_char = "U";
                     }
-                    auto_increment = 1;
+                    prev_joins = 1;
                     break;
 
 
@@ -529,763 +529,763 @@ public class test_Txt : MonoBehaviour
 
                 case 'ث':
 
-                    if (auto_increment == 0 && before == 0)
+                    if (prev_joins == 0 && before == 0)
                     {
                         tmp_char = "V";
                     }
-                    if (auto_increment == 0 && before == 1)
+                    if (prev_joins == 0 && before == 1)
                     {
                         tmp_char = "Y";
                     }
-                    if (auto_increment == 1 && before == 0)
+                    if (prev_joins == 1 && before == 0)
                     {
                         tmp_char = "W";
                     }
-                    if (auto_increment == 1 && before == 1)
+                    if (prev_joins == 1 && before == 1)
                     {
                         tmp_char = "X";
                     }
-                    if (auto_increment == 2 && before == 0)
+                    if (prev_joins == 2 && before == 0)
                     {
                         tmp_char = "V";
                     }
-                    if (auto_increment == 2 && before == 1)
+                    if (prev_joins == 2 && before == 1)
                     {
                         tmp_char = "Y";
                     }
-                    auto_increment = 1;
+                    prev_joins = 1;
                     break;
 
                 // ********************** j ***********************
 
                 case 'ج':
 
-                    if (auto_increment == 0 && before == 0)
+                    if (prev_joins == 0 && before == 0)
                     {
                         tmp_char = "Z";
                     }
-                    if (auto_increment == 0 && before == 1)
+                    if (prev_joins == 0 && before == 1)
                     {
                         tmp_char = "]";
                     }
-                    if (auto_increment == 1 && before == 0)
+                    if (prev_joins == 1 && before == 0)
                     {
                         tmp_char = "[";
                     }
-                    if (auto_increment == 1 && before == 1)
+                    if (prev_joins == 1 && before == 1)
                     {
                         tmp_char = "\\";
                     }
-                    if (auto_increment == 2 && before == 0)
+                    if (prev_joins == 2 && before == 0)
                     {
                         tmp_char = "Z";
                     }
-                    if (auto_increment == 2 && before == 1)
+                    if (prev_joins == 2 && before == 1)
                     {
                         tmp_char = "]";
                     }
-                    auto_increment = 1;
+                    prev_joins = 1;
                     break;
                 // ************** ch ***************
                 case 'چ':
 
-                    if (auto_increment == 0 && before == 0)
+                    if (prev_joins == 0 && before == 0)
                     {
                         tmp_char = "^";
                     }
-                    if (auto_increment == 0 && before == 1)
+                    if (prev_joins == 0 && before == 1)
                     {
                         tmp_char = "a";
                     }
-                    if (auto_increment == 1 && before == 0)
+                    if (prev_joins == 1 && before == 0)
                     {
                         tmp_char = "_";
                     }
-                    if (auto_increment == 1 && before == 1)
+                    if (prev_joins == 1 && before == 1)
                     {
                         tmp_char = "`";
                     }
-                    if (auto_increment == 2 && before == 0)
+                    if (prev_joins == 2 && before == 0)
                     {
                         tmp_char = "^";
                     }
-                    if (auto_increment == 2 && before == 1)
+                    if (prev_joins == 2 && before == 1)
                     {
                         tmp_char = "a";
                     }
-                    auto_increment = 1;
+                    prev_joins = 1;
                     break;
                 // ************ h *****************
                 case 'ح':
 
-                    if (auto_increment == 0 && before == 0)
+                    if (prev_joins == 0 && before == 0)
                     {
                         tmp_char = "b";
                     }
-                    if (auto_increment == 0 && before == 1)
+                    if (prev_joins == 0 && before == 1)
                     {
                         tmp_char = "e";
                     }
-                    if (auto_increment == 1 && before == 0)
+                    if (prev_joins == 1 && before == 0)
                     {
                         tmp_char = "c";
                     }
-                    if (auto_increment == 1 && before == 1)
+                    if (prev_joins == 1 && before == 1)
                     {
                         tmp_char = "d";
                     }
-                    if (auto_increment == 2 && before == 0)
+                    if (prev_joins == 2 && before == 0)
                     {
                         tmp_char = "b";
                     }
-                    if (auto_increment == 2 && before == 1)
+                    if (prev_joins == 2 && before == 1)
                     {
                         tmp_char = "e";
                     }
-                    auto_increment = 1;
+                    prev_joins = 1;
                     break;
                 // ************** kh ***************
                 case 'خ':
 
-                    if (auto_increment == 0 && before == 0)
+                    if (prev_joins == 0 && before == 0)
                     {
                         tmp_char = "f";
                     }
-                    if (auto_increment == 0 && before == 1)
+                    if (prev_joins == 0 && before == 1)
                     {
                         tmp_char = "i";
                     }
-                    if (auto_increment == 1 && before == 0)
+                    if (prev_joins == 1 && before == 0)
                     {
                         tmp_char = "g";
                     }
-                    if (auto_increment == 1 && before == 1)
+                    if (prev_joins == 1 && before == 1)
                     {
                         tmp_char = "h";
                     }
-                    if (auto_increment == 2 && before == 0)
+                    if (prev_joins == 2 && before == 0)
                     {
                         tmp_char = "f";
                     }
-                    if (auto_increment == 2 && before == 1)
+                    if (prev_joins == 2 && before == 1)
                     {
                         tmp_char = "i";
                     }
-                    auto_increment = 1;
+                    prev_joins = 1;
                     break;
                 // ************ *** dal دال
                 case 'د':
-                    if (auto_increment == 0)
+                    if (prev_joins == 0)
                     {
                         tmp_char = "j";
                     }
-                    if (auto_increment == 1)
+                    if (prev_joins == 1)
                     {
                         tmp_char = "k";
                     }
-                    if (auto_increment == 2)
+                    if (prev_joins == 2)
                     {
                         tmp_char = "j";
                     }
-                    auto_increment = 0;
+                    prev_joins = 0;
                     break;
                 // ********** *** zal ذال
                 case 'ذ':
-                    if (auto_increment == 0)
+                    if (prev_joins == 0)
                     {
                         tmp_char = "l";
                     }
-                    if (auto_increment == 1)
+                    if (prev_joins == 1)
                     {
                         tmp_char = "m";
                     }
-                    if (auto_increment == 2)
+                    if (prev_joins == 2)
                     {
                         tmp_char = "l";
                     }
-                    auto_increment = 0;
+                    prev_joins = 0;
                     break;
                 // ************** *** re ره
                 case 'ر':
-                    if (auto_increment == 0)
+                    if (prev_joins == 0)
                     {
                         tmp_char = "n";
                     }
-                    if (auto_increment == 1)
+                    if (prev_joins == 1)
                     {
                         tmp_char = "o";
                     }
-                    if (auto_increment == 2)
+                    if (prev_joins == 2)
                     {
                         tmp_char = "n";
                     }
-                    auto_increment = 0;
+                    prev_joins = 0;
                     break;
                 // ********** *** ze زه
                 case 'ز':
-                    if (auto_increment == 0)
+                    if (prev_joins == 0)
                     {
                         tmp_char = "p";
                     }
-                    if (auto_increment == 1)
+                    if (prev_joins == 1)
                     {
                         tmp_char = "q";
                     }
-                    if (auto_increment == 2)
+                    if (prev_joins == 2)
                     {
                         tmp_char = "p";
                     }
-                    auto_increment = 0;
+                    prev_joins = 0;
                     break;
                 // ************** *** zhe ژه
                 case 'ژ':
-                    if (auto_increment == 0)
+                    if (prev_joins == 0)
                     {
                         tmp_char = "r";
                     }
-                    if (auto_increment == 1)
+                    if (prev_joins == 1)
                     {
                         tmp_char = "s";
                     }
-                    if (auto_increment == 2)
+                    if (prev_joins == 2)
                     {
                         tmp_char = "r";
                     }
-                    auto_increment = 0;
+                    prev_joins = 0;
                     break;
                 // ********** *** sin سين
                 case 'س':
 
-                    if (auto_increment == 0 && before == 0)
+                    if (prev_joins == 0 && before == 0)
                     {
                         tmp_char = "t";
                     }
-                    if (auto_increment == 0 && before == 1)
+                    if (prev_joins == 0 && before == 1)
                     {
                         tmp_char = "w";
                     }
-                    if (auto_increment == 1 && before == 0)
+                    if (prev_joins == 1 && before == 0)
                     {
                         tmp_char = "u";
                     }
-                    if (auto_increment == 1 && before == 1)
+                    if (prev_joins == 1 && before == 1)
                     {
                         tmp_char = "v";
                     }
-                    if (auto_increment == 2 && before == 0)
+                    if (prev_joins == 2 && before == 0)
                     {
                         tmp_char = "t";
                     }
-                    if (auto_increment == 2 && before == 1)
+                    if (prev_joins == 2 && before == 1)
                     {
                         tmp_char = "w";
                     }
-                    auto_increment = 1;
+                    prev_joins = 1;
                     break;
                 // ************** *** shin شين
                 case 'ش':
 
-                    if (auto_increment == 0 && before == 0)
+                    if (prev_joins == 0 && before == 0)
                     {
                         tmp_char = "x";
                     }
-                    if (auto_increment == 0 && before == 1)
+                    if (prev_joins == 0 && before == 1)
                     {
                         tmp_char = "{";
                     }
-                    if (auto_increment == 1 && before == 0)
+                    if (prev_joins == 1 && before == 0)
                     {
                         tmp_char = "y";
                     }
-                    if (auto_increment == 1 && before == 1)
+                    if (prev_joins == 1 && before == 1)
                     {
                         tmp_char = "z";
                     }
-                    if (auto_increment == 2 && before == 0)
+                    if (prev_joins == 2 && before == 0)
                     {
                         tmp_char = "x";
                     }
-                    if (auto_increment == 2 && before == 1)
+                    if (prev_joins == 2 && before == 1)
                     {
                         tmp_char = "{";
                     }
-                    auto_increment = 1;
+                    prev_joins = 1;
                     break;
                 //  *********** *** s صاد
                 case 'ص':
 
-                    if (auto_increment == 0 && before == 0)
+                    if (prev_joins == 0 && before == 0)
                     {
                         tmp_char = "|";
                     }
-                    if (auto_increment == 0 && before == 1)
+                    if (prev_joins == 0 && before == 1)
                     {
                         tmp_char = "‚";
                     }
-                    if (auto_increment == 1 && before == 0)
+                    if (prev_joins == 1 && before == 0)
                     {
                         tmp_char = "}";
                     }
-                    if (auto_increment == 1 && before == 1)
+                    if (prev_joins == 1 && before == 1)
                     {
                         tmp_char = "~";
                     }
-                    if (auto_increment == 2 && before == 0)
+                    if (prev_joins == 2 && before == 0)
                     {
                         tmp_char = "|";
                     }
-                    if (auto_increment == 2 && before == 1)
+                    if (prev_joins == 2 && before == 1)
                     {
                         tmp_char = "‚";
                     }
-                    auto_increment = 1;
+                    prev_joins = 1;
                     break;
                 // ************* *** d ضاد
                 case 'ض':
 
-                    if (auto_increment == 0 && before == 0)
+                    if (prev_joins == 0 && before == 0)
                     {
                         tmp_char = "ƒ";
                     }
-                    if (auto_increment == 0 && before == 1)
+                    if (prev_joins == 0 && before == 1)
                     {
                         tmp_char = "†";
                     }
-                    if (auto_increment == 1 && before == 0)
+                    if (prev_joins == 1 && before == 0)
                     {
                         tmp_char = "„";
                     }
-                    if (auto_increment == 1 && before == 1)
+                    if (prev_joins == 1 && before == 1)
                     {
                         tmp_char = "…";
                     }
-                    if (auto_increment == 2 && before == 0)
+                    if (prev_joins == 2 && before == 0)
                     {
                         tmp_char = "ƒ";
                     }
-                    if (auto_increment == 2 && before == 1)
+                    if (prev_joins == 2 && before == 1)
                     {
                         tmp_char = "†";
                     }
-                    auto_increment = 1;
+                    prev_joins = 1;
                     break;
                 // ************* *** t طاء
                 case 'ط':
 
-                    if (auto_increment == 0 && before == 0)
+                    if (prev_joins == 0 && before == 0)
                     {
                         tmp_char = "‡";
                     }
-                    if (auto_increment == 0 && before == 1)
+                    if (prev_joins == 0 && before == 1)
                     {
                         tmp_char = "Š";
                     }
-                    if (auto_increment == 1 && before == 0)
+                    if (prev_joins == 1 && before == 0)
                     {
                         tmp_char = "ˆ";
                     }
-                    if (auto_increment == 1 && before == 1)
+                    if (prev_joins == 1 && before == 1)
                     {
                         tmp_char = "‰";
                     }
-                    if (auto_increment == 2 && before == 0)
+                    if (prev_joins == 2 && before == 0)
                     {
                         tmp_char = "‡";
                     }
-                    if (auto_increment == 2 && before == 1)
+                    if (prev_joins == 2 && before == 1)
                     {
                         tmp_char = "Š";
                     }
-                    auto_increment = 1;
+                    prev_joins = 1;
                     break;
                 // ************** *** th ظاء
                 case 'ظ':
 
-                    if (auto_increment == 0 && before == 0)
+                    if (prev_joins == 0 && before == 0)
                     {
                         tmp_char = "‹";
                     }
-                    if (auto_increment == 0 && before == 1)
+                    if (prev_joins == 0 && before == 1)
                     {
                         tmp_char = "Ë";
                     }
-                    if (auto_increment == 1 && before == 0)
+                    if (prev_joins == 1 && before == 0)
                     {
                         tmp_char = "Œ";
                     }
-                    if (auto_increment == 1 && before == 1)
+                    if (prev_joins == 1 && before == 1)
                     {
                         tmp_char = "Ê";
                     }
-                    if (auto_increment == 2 && before == 0)
+                    if (prev_joins == 2 && before == 0)
                     {
                         tmp_char = "‹";
                     }
-                    if (auto_increment == 2 && before == 1)
+                    if (prev_joins == 2 && before == 1)
                     {
                         tmp_char = "Ë";
                     }
-                    auto_increment = 1;
+                    prev_joins = 1;
                     break;
                 // ************* * عين
                 case 'ع':
-                    if (auto_increment == 0 && before == 0)
+                    if (prev_joins == 0 && before == 0)
                     {
                         tmp_char = "“";
                     }
-                    if (auto_increment == 0 && before == 1)
+                    if (prev_joins == 0 && before == 1)
                     {
                         tmp_char = "–";
                     }
-                    if (auto_increment == 1 && before == 0)
+                    if (prev_joins == 1 && before == 0)
                     {
                         tmp_char = "”";
                     }
-                    if (auto_increment == 1 && before == 1)
+                    if (prev_joins == 1 && before == 1)
                     {
                         tmp_char = "•";
                     }
-                    if (auto_increment == 2 && before == 0)
+                    if (prev_joins == 2 && before == 0)
                     {
                         tmp_char = "“";
                     }
-                    if (auto_increment == 2 && before == 1)
+                    if (prev_joins == 2 && before == 1)
                     {
                         tmp_char = "–";
                     }
-                    auto_increment = 1;
+                    prev_joins = 1;
                     break;
                 // ********** *** gh غين
                 case 'غ':
 
-                    if (auto_increment == 0 && before == 0)
+                    if (prev_joins == 0 && before == 0)
                     {
                         tmp_char = "—";
                     }
-                    if (auto_increment == 0 && before == 1)
+                    if (prev_joins == 0 && before == 1)
                     {
                         tmp_char = "š";
                     }
-                    if (auto_increment == 1 && before == 0)
+                    if (prev_joins == 1 && before == 0)
                     {
                         tmp_char = "";
                     }
-                    if (auto_increment == 1 && before == 1)
+                    if (prev_joins == 1 && before == 1)
                     {
                         tmp_char = "™";
                     }
-                    if (auto_increment == 2 && before == 0)
+                    if (prev_joins == 2 && before == 0)
                     {
                         tmp_char = "—";
                     }
-                    if (auto_increment == 2 && before == 1)
+                    if (prev_joins == 2 && before == 1)
                     {
                         tmp_char = "š";
                     }
-                    auto_increment = 1;
+                    prev_joins = 1;
                     break;
                 // ********** *** f فاء
                 case 'ف':
 
-                    if (auto_increment == 0 && before == 0)
+                    if (prev_joins == 0 && before == 0)
                     {
                         tmp_char = "›";
                     }
-                    if (auto_increment == 0 && before == 1)
+                    if (prev_joins == 0 && before == 1)
                     {
                         tmp_char = "Î";
                     }
-                    if (auto_increment == 1 && before == 0)
+                    if (prev_joins == 1 && before == 0)
                     {
                         tmp_char = "œ";
                     }
-                    if (auto_increment == 1 && before == 1)
+                    if (prev_joins == 1 && before == 1)
                     {
                         tmp_char = "Ÿ";
                     }
-                    if (auto_increment == 2 && before == 0)
+                    if (prev_joins == 2 && before == 0)
                     {
                         tmp_char = "›";
                     }
-                    if (auto_increment == 2 && before == 1)
+                    if (prev_joins == 2 && before == 1)
                     {
                         tmp_char = "Î";
                     }
-                    auto_increment = 1;
+                    prev_joins = 1;
                     break;
                 // ************* *** q قاف
                 case 'ق':
-                    if (auto_increment == 0 && before == 0)
+                    if (prev_joins == 0 && before == 0)
                     {
                         tmp_char = "¡";
                     }
-                    if (auto_increment == 0 && before == 1)
+                    if (prev_joins == 0 && before == 1)
                     {
                         tmp_char = "¤";
                     }
-                    if (auto_increment == 1 && before == 0)
+                    if (prev_joins == 1 && before == 0)
                     {
                         tmp_char = "¢";
                     }
-                    if (auto_increment == 1 && before == 1)
+                    if (prev_joins == 1 && before == 1)
                     {
                         tmp_char = "£";
                     }
-                    if (auto_increment == 2 && before == 0)
+                    if (prev_joins == 2 && before == 0)
                     {
                         tmp_char = "¡";
                     }
-                    if (auto_increment == 2 && before == 1)
+                    if (prev_joins == 2 && before == 1)
                     {
                         tmp_char = "¤";
                     }
-                    auto_increment = 1;
+                    prev_joins = 1;
                     break;
                 // ************* *** k كاف
                 case 'ک':
-                    if (auto_increment == 0 && before == 0)
+                    if (prev_joins == 0 && before == 0)
                     {
                         tmp_char = "¥";
                     }
-                    if (auto_increment == 0 && before == 1)
+                    if (prev_joins == 0 && before == 1)
                     {
                         tmp_char = "¨";
                     }
-                    if (auto_increment == 1 && before == 0)
+                    if (prev_joins == 1 && before == 0)
                     {
                         tmp_char = "¦";
                     }
-                    if (auto_increment == 1 && before == 1)
+                    if (prev_joins == 1 && before == 1)
                     {
                         tmp_char = "§";
                     }
-                    if (auto_increment == 2 && before == 0)
+                    if (prev_joins == 2 && before == 0)
                     {
                         tmp_char = "¥";
                     }
-                    if (auto_increment == 2 && before == 1)
+                    if (prev_joins == 2 && before == 1)
                     {
                         tmp_char = "¨";
                     }
-                    auto_increment = 1;
+                    prev_joins = 1;
                     break;
                 // ************** *** gu"G" گاف
                 case 'گ':
-                    if (auto_increment == 0 && before == 0)
+                    if (prev_joins == 0 && before == 0)
                     {
                         tmp_char = "©";
                     }
-                    if (auto_increment == 0 && before == 1)
+                    if (prev_joins == 0 && before == 1)
                     {
                         tmp_char = "¬";
                     }
-                    if (auto_increment == 1 && before == 0)
+                    if (prev_joins == 1 && before == 0)
                     {
                         tmp_char = "ª";
                     }
-                    if (auto_increment == 1 && before == 1)
+                    if (prev_joins == 1 && before == 1)
                     {
                         tmp_char = "«";
                     }
-                    if (auto_increment == 2 && before == 0)
+                    if (prev_joins == 2 && before == 0)
                     {
                         tmp_char = "©";
                     }
-                    if (auto_increment == 2 && before == 1)
+                    if (prev_joins == 2 && before == 1)
                     {
                         tmp_char = "¬";
                     }
-                    auto_increment = 1;
+                    prev_joins = 1;
                     break;
                 // ************** *** l لام
                 case 'ل':
-                    if (auto_increment == 0 && before == 0)
+                    if (prev_joins == 0 && before == 0)
                     {
                         tmp_char = "Ï";
                     }
-                    if (auto_increment == 0 && before == 1)
+                    if (prev_joins == 0 && before == 1)
                     {
                         tmp_char = "²";
                     }
-                    if (auto_increment == 1 && before == 0)
+                    if (prev_joins == 1 && before == 0)
                     {
                         tmp_char = "®";
                     }
-                    if (auto_increment == 1 && before == 1)
+                    if (prev_joins == 1 && before == 1)
                     {
                         tmp_char = "±";
                     }
-                    if (auto_increment == 2 && before == 0)
+                    if (prev_joins == 2 && before == 0)
                     {
                         tmp_char = "Ï";
                     }
-                    if (auto_increment == 2 && before == 1)
+                    if (prev_joins == 2 && before == 1)
                     {
                         tmp_char = "²";
                     }
-                    auto_increment = 1;
+                    prev_joins = 1;
                     break;
                 // ******************** *** m ميم
                 case 'م':
 
-                    if (auto_increment == 0 && before == 0)
+                    if (prev_joins == 0 && before == 0)
                     {
                         tmp_char = "³";
                     }
-                    if (auto_increment == 0 && before == 1)
+                    if (prev_joins == 0 && before == 1)
                     {
                         tmp_char = "¶";
                     }
-                    if (auto_increment == 1 && before == 0)
+                    if (prev_joins == 1 && before == 0)
                     {
                         tmp_char = "´";
                     }
-                    if (auto_increment == 1 && before == 1)
+                    if (prev_joins == 1 && before == 1)
                     {
                         tmp_char = "µ";
                     }
-                    if (auto_increment == 2 && before == 0)
+                    if (prev_joins == 2 && before == 0)
                     {
                         tmp_char = "³";
                     }
-                    if (auto_increment == 2 && before == 1)
+                    if (prev_joins == 2 && before == 1)
                     {
                         tmp_char = "¶";
                     }
-                    auto_increment = 1;
+                    prev_joins = 1;
                     break;
                 // ************** *** n نون
                 case 'ن':
-                    if (auto_increment == 0 && before == 0)
+                    if (prev_joins == 0 && before == 0)
                     {
                         tmp_char = "·";
                     }
-                    if (auto_increment == 0 && before == 1)
+                    if (prev_joins == 0 && before == 1)
                     {
                         tmp_char = "º";
                     }
-                    if (auto_increment == 1 && before == 0)
+                    if (prev_joins == 1 && before == 0)
                     {
                         tmp_char = "¸";
                     }
-                    if (auto_increment == 1 && before == 1)
+                    if (prev_joins == 1 && before == 1)
                     {
                         tmp_char = "¹";
                     }
-                    if (auto_increment == 2 && before == 0)
+                    if (prev_joins == 2 && before == 0)
                     {
                         tmp_char = "·";
                     }
-                    if (auto_increment == 2 && before == 1)
+                    if (prev_joins == 2 && before == 1)
                     {
                         tmp_char = "º";
                     }
-                    auto_increment = 1;
+                    prev_joins = 1;
                     break;
                 // ************** *** v واو
                 case 'و':
-                    if (auto_increment == 0)
+                    if (prev_joins == 0)
                     {
                         tmp_char = "»";
                     }
-                    if (auto_increment == 1)
+                    if (prev_joins == 1)
                     {
                         tmp_char = "¼";
                     }
-                    if (auto_increment == 2)
+                    if (prev_joins == 2)
                     {
                         tmp_char = "»";
                     }
-                    auto_increment = 0;
+                    prev_joins = 0;
                     break;
                 // ************** *** h هاء
                 case 'ه':
-                    if (auto_increment == 0 && before == 0)
+                    if (prev_joins == 0 && before == 0)
                     {
                         tmp_char = "½";
                     }
-                    if (auto_increment == 0 && before == 1)
+                    if (prev_joins == 0 && before == 1)
                     {
                         tmp_char = "À";
                     }
-                    if (auto_increment == 1 && before == 0)
+                    if (prev_joins == 1 && before == 0)
                     {
                         tmp_char = "¾";
                     }
-                    if (auto_increment == 1 && before == 1)
+                    if (prev_joins == 1 && before == 1)
                     {
                         tmp_char = "¿";
                     }
-                    if (auto_increment == 2 && before == 0)
+                    if (prev_joins == 2 && before == 0)
                     {
                         tmp_char = "½";
                     }
-                    if (auto_increment == 2 && before == 1)
+                    if (prev_joins == 2 && before == 1)
                     {
                         tmp_char = "À";
                     }
-                    auto_increment = 1;
+                    prev_joins = 1;
                     break;
                 case 'ی':
-                    if (auto_increment == 0 && before == 0)
+                    if (prev_joins == 0 && before == 0)
                     {
                         tmp_char = "Á";
                     }
-                    if (auto_increment == 0 && before == 1)
+                    if (prev_joins == 0 && before == 1)
                     {
                         tmp_char = "Ä";
                     }
-                    if (auto_increment == 1 && before == 0)
+                    if (prev_joins == 1 && before == 0)
                     {
                         tmp_char = "Â";
                     }
-                    if (auto_increment == 1 && before == 1)
+                    if (prev_joins == 1 && before == 1)
                     {
                         tmp_char = "Ã";
                     }
-                    if (auto_increment == 2 && before == 0)
+                    if (prev_joins == 2 && before == 0)
                     {
                         tmp_char = "Á";
                     }
-                    if (auto_increment == 2 && before == 1)
+                    if (prev_joins == 2 && before == 1)
                     {
                         tmp_char = "Ä";
                     }
-                    auto_increment = 1;
+                    prev_joins = 1;
                     break;
                 case 'ي':
-                    if (auto_increment == 0 && before == 0)
+                    if (prev_joins == 0 && before == 0)
                     {
                         tmp_char = "Á";
                     }
-                    if (auto_increment == 0 && before == 1)
+                    if (prev_joins == 0 && before == 1)
                     {
                         tmp_char = "Ä";
                     }
-                    if (auto_increment == 1 && before == 0)
+                    if (prev_joins == 1 && before == 0)
                     {
                         tmp_char = "Â";
                     }
-                    if (auto_increment == 1 && before == 1)
+                    if (prev_joins == 1 && before == 1)
                     {
                         tmp_char = "Ã";
                     }
-                    if (auto_increment == 2 && before == 0)
+                    if (prev_joins == 2 && before == 0)
                     {
                         tmp_char = "Á";
                     }
-                    if (auto_increment == 2 && before == 1)
+                    if (prev_joins == 2 && before == 1)
                     {
                         tmp_char = "Ä";
                     }
-                    auto_increment = 1;
+                    prev_joins = 1;
                     break;
 
 
 
                 case ' ':
                     tmp_char = "#";
-                    auto_increment = 0;
+                    prev_joins = 0;
                     break;
 
 
