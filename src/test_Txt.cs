@@ -238,7 +238,7 @@ public class test_Txt : MonoBehaviour
         char[] myCharArray = text.ToCharArray();
         string out_text = string.Empty;
         int prev_joins = 0;
-        int before = 0;
+        int next_is_letter = 0;
         for (int i = myCharArray.Length - 1; i > -1; i--)
         {
             if (i - 1 < 0 || myCharArray[i - 1] == ' ' || myCharArray[i - 1] == '0' || myCharArray[i - 1] == '1' || myCharArray[i - 1] == '2' || myCharArray[i - 1] == '3' || myCharArray[i - 1] == '4' || myCharArray[i - 1] == '5' || myCharArray[i - 1] == '6' || myCharArray[i - 1] == '7' || myCharArray[i - 1] == '8' || myCharArray[i - 1] == '9' || myCharArray[i - 1] == '؛' || myCharArray[i - 1] == '،' || myCharArray[i - 1] == '_' || myCharArray[i - 1] == '؟' || myCharArray[i - 1] == '.' || myCharArray[i - 1] == '/' || myCharArray[i - 1] == '-'
@@ -246,11 +246,11 @@ public class test_Txt : MonoBehaviour
                                           || myCharArray[i - 1] == '^' || myCharArray[i - 1] == '&'
                                           )
             {
-                before = 0;
+                next_is_letter = 0;
             }
             else
             {
-                before = 1;
+                next_is_letter = 1;
             }
             switch (myCharArray[i])
             {
@@ -368,27 +368,27 @@ public class test_Txt : MonoBehaviour
                     break;
 
                 case 'ئ':
-                    if (prev_joins == 0 && before == 0)
+                    if (prev_joins == 0 && next_is_letter == 0)
                     {
                         tmp_char = "E";
                     }
-                    if (prev_joins == 0 && before == 1)
+                    if (prev_joins == 0 && next_is_letter == 1)
                     {
                         tmp_char = "G";
                     }
-                    if (prev_joins == 1 && before == 0)
+                    if (prev_joins == 1 && next_is_letter == 0)
                     {
                         tmp_char = "E";
                     }
-                    if (prev_joins == 1 && before == 1)
+                    if (prev_joins == 1 && next_is_letter == 1)
                     {
                         tmp_char = "F";
                     }
-                    if (prev_joins == 2 && before == 0)
+                    if (prev_joins == 2 && next_is_letter == 0)
                     {
                         tmp_char = "E";
                     }
-                    if (prev_joins == 2 && before == 1)
+                    if (prev_joins == 2 && next_is_letter == 1)
                     {
                         tmp_char = "G";
                     }
@@ -432,27 +432,27 @@ public class test_Txt : MonoBehaviour
 
                 case 'ب':
 
-                    if (prev_joins == 0 && before == 0)
+                    if (prev_joins == 0 && next_is_letter == 0)
                     {
                         tmp_char = "J";
                     }
-                    if (prev_joins == 0 && before == 1)
+                    if (prev_joins == 0 && next_is_letter == 1)
                     {
                         tmp_char = "M";
                     }
-                    if (prev_joins == 1 && before == 0)
+                    if (prev_joins == 1 && next_is_letter == 0)
                     {
                         tmp_char = "K";
                     }
-                    if (prev_joins == 1 && before == 1)
+                    if (prev_joins == 1 && next_is_letter == 1)
                     {
                         tmp_char = "L";
                     }
-                    if (prev_joins == 2 && before == 0)
+                    if (prev_joins == 2 && next_is_letter == 0)
                     {
                         tmp_char = "J";
                     }
-                    if (prev_joins == 2 && before == 1)
+                    if (prev_joins == 2 && next_is_letter == 1)
                     {
                         tmp_char = "M";
                     }
@@ -465,27 +465,27 @@ public class test_Txt : MonoBehaviour
 
 
                 case 'پ':
-                    if (prev_joins == 0 && before == 0)
+                    if (prev_joins == 0 && next_is_letter == 0)
                     {
                         tmp_char = "N";
                     }
-                    if (prev_joins == 0 && before == 1)
+                    if (prev_joins == 0 && next_is_letter == 1)
                     {
                         tmp_char = "Q";
                     }
-                    if (prev_joins == 1 && before == 0)
+                    if (prev_joins == 1 && next_is_letter == 0)
                     {
                         tmp_char = "O";
                     }
-                    if (prev_joins == 1 && before == 1)
+                    if (prev_joins == 1 && next_is_letter == 1)
                     {
                         tmp_char = "P";
                     }
-                    if (prev_joins == 2 && before == 0)
+                    if (prev_joins == 2 && next_is_letter == 0)
                     {
                         tmp_char = "N";
                     }
-                    if (prev_joins == 2 && before == 1)
+                    if (prev_joins == 2 && next_is_letter == 1)
                     {
                         tmp_char = "Q";
                     }
@@ -497,27 +497,27 @@ public class test_Txt : MonoBehaviour
 
                 case 'ت':
 
-                    if (prev_joins == 0 && before == 0)
+                    if (prev_joins == 0 && next_is_letter == 0)
                     {
                         tmp_char = "R";
                     }
-                    if (prev_joins == 0 && before == 1)
+                    if (prev_joins == 0 && next_is_letter == 1)
                     {
                         tmp_char = "U";
                     }
-                    if (prev_joins == 1 && before == 0)
+                    if (prev_joins == 1 && next_is_letter == 0)
                     {
                         tmp_char = "S";
                     }
-                    if (prev_joins == 1 && before == 1)
+                    if (prev_joins == 1 && next_is_letter == 1)
                     {
                         tmp_char = "T";
                     }
-                    if (prev_joins == 2 && before == 0)
+                    if (prev_joins == 2 && next_is_letter == 0)
                     {
                         tmp_char = "R";
                     }
-                    if (prev_joins == 2 && before == 1)
+                    if (prev_joins == 2 && next_is_letter == 1)
                     {
                         tmp_char = "U";
                     }
@@ -529,27 +529,27 @@ public class test_Txt : MonoBehaviour
 
                 case 'ث':
 
-                    if (prev_joins == 0 && before == 0)
+                    if (prev_joins == 0 && next_is_letter == 0)
                     {
                         tmp_char = "V";
                     }
-                    if (prev_joins == 0 && before == 1)
+                    if (prev_joins == 0 && next_is_letter == 1)
                     {
                         tmp_char = "Y";
                     }
-                    if (prev_joins == 1 && before == 0)
+                    if (prev_joins == 1 && next_is_letter == 0)
                     {
                         tmp_char = "W";
                     }
-                    if (prev_joins == 1 && before == 1)
+                    if (prev_joins == 1 && next_is_letter == 1)
                     {
                         tmp_char = "X";
                     }
-                    if (prev_joins == 2 && before == 0)
+                    if (prev_joins == 2 && next_is_letter == 0)
                     {
                         tmp_char = "V";
                     }
-                    if (prev_joins == 2 && before == 1)
+                    if (prev_joins == 2 && next_is_letter == 1)
                     {
                         tmp_char = "Y";
                     }
@@ -560,27 +560,27 @@ public class test_Txt : MonoBehaviour
 
                 case 'ج':
 
-                    if (prev_joins == 0 && before == 0)
+                    if (prev_joins == 0 && next_is_letter == 0)
                     {
                         tmp_char = "Z";
                     }
-                    if (prev_joins == 0 && before == 1)
+                    if (prev_joins == 0 && next_is_letter == 1)
                     {
                         tmp_char = "]";
                     }
-                    if (prev_joins == 1 && before == 0)
+                    if (prev_joins == 1 && next_is_letter == 0)
                     {
                         tmp_char = "[";
                     }
-                    if (prev_joins == 1 && before == 1)
+                    if (prev_joins == 1 && next_is_letter == 1)
                     {
                         tmp_char = "\\";
                     }
-                    if (prev_joins == 2 && before == 0)
+                    if (prev_joins == 2 && next_is_letter == 0)
                     {
                         tmp_char = "Z";
                     }
-                    if (prev_joins == 2 && before == 1)
+                    if (prev_joins == 2 && next_is_letter == 1)
                     {
                         tmp_char = "]";
                     }
@@ -589,27 +589,27 @@ public class test_Txt : MonoBehaviour
                 // ************** ch ***************
                 case 'چ':
 
-                    if (prev_joins == 0 && before == 0)
+                    if (prev_joins == 0 && next_is_letter == 0)
                     {
                         tmp_char = "^";
                     }
-                    if (prev_joins == 0 && before == 1)
+                    if (prev_joins == 0 && next_is_letter == 1)
                     {
                         tmp_char = "a";
                     }
-                    if (prev_joins == 1 && before == 0)
+                    if (prev_joins == 1 && next_is_letter == 0)
                     {
                         tmp_char = "_";
                     }
-                    if (prev_joins == 1 && before == 1)
+                    if (prev_joins == 1 && next_is_letter == 1)
                     {
                         tmp_char = "`";
                     }
-                    if (prev_joins == 2 && before == 0)
+                    if (prev_joins == 2 && next_is_letter == 0)
                     {
                         tmp_char = "^";
                     }
-                    if (prev_joins == 2 && before == 1)
+                    if (prev_joins == 2 && next_is_letter == 1)
                     {
                         tmp_char = "a";
                     }
@@ -618,27 +618,27 @@ public class test_Txt : MonoBehaviour
                 // ************ h *****************
                 case 'ح':
 
-                    if (prev_joins == 0 && before == 0)
+                    if (prev_joins == 0 && next_is_letter == 0)
                     {
                         tmp_char = "b";
                     }
-                    if (prev_joins == 0 && before == 1)
+                    if (prev_joins == 0 && next_is_letter == 1)
                     {
                         tmp_char = "e";
                     }
-                    if (prev_joins == 1 && before == 0)
+                    if (prev_joins == 1 && next_is_letter == 0)
                     {
                         tmp_char = "c";
                     }
-                    if (prev_joins == 1 && before == 1)
+                    if (prev_joins == 1 && next_is_letter == 1)
                     {
                         tmp_char = "d";
                     }
-                    if (prev_joins == 2 && before == 0)
+                    if (prev_joins == 2 && next_is_letter == 0)
                     {
                         tmp_char = "b";
                     }
-                    if (prev_joins == 2 && before == 1)
+                    if (prev_joins == 2 && next_is_letter == 1)
                     {
                         tmp_char = "e";
                     }
@@ -647,27 +647,27 @@ public class test_Txt : MonoBehaviour
                 // ************** kh ***************
                 case 'خ':
 
-                    if (prev_joins == 0 && before == 0)
+                    if (prev_joins == 0 && next_is_letter == 0)
                     {
                         tmp_char = "f";
                     }
-                    if (prev_joins == 0 && before == 1)
+                    if (prev_joins == 0 && next_is_letter == 1)
                     {
                         tmp_char = "i";
                     }
-                    if (prev_joins == 1 && before == 0)
+                    if (prev_joins == 1 && next_is_letter == 0)
                     {
                         tmp_char = "g";
                     }
-                    if (prev_joins == 1 && before == 1)
+                    if (prev_joins == 1 && next_is_letter == 1)
                     {
                         tmp_char = "h";
                     }
-                    if (prev_joins == 2 && before == 0)
+                    if (prev_joins == 2 && next_is_letter == 0)
                     {
                         tmp_char = "f";
                     }
-                    if (prev_joins == 2 && before == 1)
+                    if (prev_joins == 2 && next_is_letter == 1)
                     {
                         tmp_char = "i";
                     }
@@ -756,27 +756,27 @@ public class test_Txt : MonoBehaviour
                 // ********** *** sin سين
                 case 'س':
 
-                    if (prev_joins == 0 && before == 0)
+                    if (prev_joins == 0 && next_is_letter == 0)
                     {
                         tmp_char = "t";
                     }
-                    if (prev_joins == 0 && before == 1)
+                    if (prev_joins == 0 && next_is_letter == 1)
                     {
                         tmp_char = "w";
                     }
-                    if (prev_joins == 1 && before == 0)
+                    if (prev_joins == 1 && next_is_letter == 0)
                     {
                         tmp_char = "u";
                     }
-                    if (prev_joins == 1 && before == 1)
+                    if (prev_joins == 1 && next_is_letter == 1)
                     {
                         tmp_char = "v";
                     }
-                    if (prev_joins == 2 && before == 0)
+                    if (prev_joins == 2 && next_is_letter == 0)
                     {
                         tmp_char = "t";
                     }
-                    if (prev_joins == 2 && before == 1)
+                    if (prev_joins == 2 && next_is_letter == 1)
                     {
                         tmp_char = "w";
                     }
@@ -785,27 +785,27 @@ public class test_Txt : MonoBehaviour
                 // ************** *** shin شين
                 case 'ش':
 
-                    if (prev_joins == 0 && before == 0)
+                    if (prev_joins == 0 && next_is_letter == 0)
                     {
                         tmp_char = "x";
                     }
-                    if (prev_joins == 0 && before == 1)
+                    if (prev_joins == 0 && next_is_letter == 1)
                     {
                         tmp_char = "{";
                     }
-                    if (prev_joins == 1 && before == 0)
+                    if (prev_joins == 1 && next_is_letter == 0)
                     {
                         tmp_char = "y";
                     }
-                    if (prev_joins == 1 && before == 1)
+                    if (prev_joins == 1 && next_is_letter == 1)
                     {
                         tmp_char = "z";
                     }
-                    if (prev_joins == 2 && before == 0)
+                    if (prev_joins == 2 && next_is_letter == 0)
                     {
                         tmp_char = "x";
                     }
-                    if (prev_joins == 2 && before == 1)
+                    if (prev_joins == 2 && next_is_letter == 1)
                     {
                         tmp_char = "{";
                     }
@@ -814,27 +814,27 @@ public class test_Txt : MonoBehaviour
                 //  *********** *** s صاد
                 case 'ص':
 
-                    if (prev_joins == 0 && before == 0)
+                    if (prev_joins == 0 && next_is_letter == 0)
                     {
                         tmp_char = "|";
                     }
-                    if (prev_joins == 0 && before == 1)
+                    if (prev_joins == 0 && next_is_letter == 1)
                     {
                         tmp_char = "‚";
                     }
-                    if (prev_joins == 1 && before == 0)
+                    if (prev_joins == 1 && next_is_letter == 0)
                     {
                         tmp_char = "}";
                     }
-                    if (prev_joins == 1 && before == 1)
+                    if (prev_joins == 1 && next_is_letter == 1)
                     {
                         tmp_char = "~";
                     }
-                    if (prev_joins == 2 && before == 0)
+                    if (prev_joins == 2 && next_is_letter == 0)
                     {
                         tmp_char = "|";
                     }
-                    if (prev_joins == 2 && before == 1)
+                    if (prev_joins == 2 && next_is_letter == 1)
                     {
                         tmp_char = "‚";
                     }
@@ -843,27 +843,27 @@ public class test_Txt : MonoBehaviour
                 // ************* *** d ضاد
                 case 'ض':
 
-                    if (prev_joins == 0 && before == 0)
+                    if (prev_joins == 0 && next_is_letter == 0)
                     {
                         tmp_char = "ƒ";
                     }
-                    if (prev_joins == 0 && before == 1)
+                    if (prev_joins == 0 && next_is_letter == 1)
                     {
                         tmp_char = "†";
                     }
-                    if (prev_joins == 1 && before == 0)
+                    if (prev_joins == 1 && next_is_letter == 0)
                     {
                         tmp_char = "„";
                     }
-                    if (prev_joins == 1 && before == 1)
+                    if (prev_joins == 1 && next_is_letter == 1)
                     {
                         tmp_char = "…";
                     }
-                    if (prev_joins == 2 && before == 0)
+                    if (prev_joins == 2 && next_is_letter == 0)
                     {
                         tmp_char = "ƒ";
                     }
-                    if (prev_joins == 2 && before == 1)
+                    if (prev_joins == 2 && next_is_letter == 1)
                     {
                         tmp_char = "†";
                     }
@@ -872,27 +872,27 @@ public class test_Txt : MonoBehaviour
                 // ************* *** t طاء
                 case 'ط':
 
-                    if (prev_joins == 0 && before == 0)
+                    if (prev_joins == 0 && next_is_letter == 0)
                     {
                         tmp_char = "‡";
                     }
-                    if (prev_joins == 0 && before == 1)
+                    if (prev_joins == 0 && next_is_letter == 1)
                     {
                         tmp_char = "Š";
                     }
-                    if (prev_joins == 1 && before == 0)
+                    if (prev_joins == 1 && next_is_letter == 0)
                     {
                         tmp_char = "ˆ";
                     }
-                    if (prev_joins == 1 && before == 1)
+                    if (prev_joins == 1 && next_is_letter == 1)
                     {
                         tmp_char = "‰";
                     }
-                    if (prev_joins == 2 && before == 0)
+                    if (prev_joins == 2 && next_is_letter == 0)
                     {
                         tmp_char = "‡";
                     }
-                    if (prev_joins == 2 && before == 1)
+                    if (prev_joins == 2 && next_is_letter == 1)
                     {
                         tmp_char = "Š";
                     }
@@ -901,27 +901,27 @@ public class test_Txt : MonoBehaviour
                 // ************** *** th ظاء
                 case 'ظ':
 
-                    if (prev_joins == 0 && before == 0)
+                    if (prev_joins == 0 && next_is_letter == 0)
                     {
                         tmp_char = "‹";
                     }
-                    if (prev_joins == 0 && before == 1)
+                    if (prev_joins == 0 && next_is_letter == 1)
                     {
                         tmp_char = "Ë";
                     }
-                    if (prev_joins == 1 && before == 0)
+                    if (prev_joins == 1 && next_is_letter == 0)
                     {
                         tmp_char = "Œ";
                     }
-                    if (prev_joins == 1 && before == 1)
+                    if (prev_joins == 1 && next_is_letter == 1)
                     {
                         tmp_char = "Ê";
                     }
-                    if (prev_joins == 2 && before == 0)
+                    if (prev_joins == 2 && next_is_letter == 0)
                     {
                         tmp_char = "‹";
                     }
-                    if (prev_joins == 2 && before == 1)
+                    if (prev_joins == 2 && next_is_letter == 1)
                     {
                         tmp_char = "Ë";
                     }
@@ -929,27 +929,27 @@ public class test_Txt : MonoBehaviour
                     break;
                 // ************* * عين
                 case 'ع':
-                    if (prev_joins == 0 && before == 0)
+                    if (prev_joins == 0 && next_is_letter == 0)
                     {
                         tmp_char = "“";
                     }
-                    if (prev_joins == 0 && before == 1)
+                    if (prev_joins == 0 && next_is_letter == 1)
                     {
                         tmp_char = "–";
                     }
-                    if (prev_joins == 1 && before == 0)
+                    if (prev_joins == 1 && next_is_letter == 0)
                     {
                         tmp_char = "”";
                     }
-                    if (prev_joins == 1 && before == 1)
+                    if (prev_joins == 1 && next_is_letter == 1)
                     {
                         tmp_char = "•";
                     }
-                    if (prev_joins == 2 && before == 0)
+                    if (prev_joins == 2 && next_is_letter == 0)
                     {
                         tmp_char = "“";
                     }
-                    if (prev_joins == 2 && before == 1)
+                    if (prev_joins == 2 && next_is_letter == 1)
                     {
                         tmp_char = "–";
                     }
@@ -958,27 +958,27 @@ public class test_Txt : MonoBehaviour
                 // ********** *** gh غين
                 case 'غ':
 
-                    if (prev_joins == 0 && before == 0)
+                    if (prev_joins == 0 && next_is_letter == 0)
                     {
                         tmp_char = "—";
                     }
-                    if (prev_joins == 0 && before == 1)
+                    if (prev_joins == 0 && next_is_letter == 1)
                     {
                         tmp_char = "š";
                     }
-                    if (prev_joins == 1 && before == 0)
+                    if (prev_joins == 1 && next_is_letter == 0)
                     {
                         tmp_char = "";
                     }
-                    if (prev_joins == 1 && before == 1)
+                    if (prev_joins == 1 && next_is_letter == 1)
                     {
                         tmp_char = "™";
                     }
-                    if (prev_joins == 2 && before == 0)
+                    if (prev_joins == 2 && next_is_letter == 0)
                     {
                         tmp_char = "—";
                     }
-                    if (prev_joins == 2 && before == 1)
+                    if (prev_joins == 2 && next_is_letter == 1)
                     {
                         tmp_char = "š";
                     }
@@ -987,27 +987,27 @@ public class test_Txt : MonoBehaviour
                 // ********** *** f فاء
                 case 'ف':
 
-                    if (prev_joins == 0 && before == 0)
+                    if (prev_joins == 0 && next_is_letter == 0)
                     {
                         tmp_char = "›";
                     }
-                    if (prev_joins == 0 && before == 1)
+                    if (prev_joins == 0 && next_is_letter == 1)
                     {
                         tmp_char = "Î";
                     }
-                    if (prev_joins == 1 && before == 0)
+                    if (prev_joins == 1 && next_is_letter == 0)
                     {
                         tmp_char = "œ";
                     }
-                    if (prev_joins == 1 && before == 1)
+                    if (prev_joins == 1 && next_is_letter == 1)
                     {
                         tmp_char = "Ÿ";
                     }
-                    if (prev_joins == 2 && before == 0)
+                    if (prev_joins == 2 && next_is_letter == 0)
                     {
                         tmp_char = "›";
                     }
-                    if (prev_joins == 2 && before == 1)
+                    if (prev_joins == 2 && next_is_letter == 1)
                     {
                         tmp_char = "Î";
                     }
@@ -1015,27 +1015,27 @@ public class test_Txt : MonoBehaviour
                     break;
                 // ************* *** q قاف
                 case 'ق':
-                    if (prev_joins == 0 && before == 0)
+                    if (prev_joins == 0 && next_is_letter == 0)
                     {
                         tmp_char = "¡";
                     }
-                    if (prev_joins == 0 && before == 1)
+                    if (prev_joins == 0 && next_is_letter == 1)
                     {
                         tmp_char = "¤";
                     }
-                    if (prev_joins == 1 && before == 0)
+                    if (prev_joins == 1 && next_is_letter == 0)
                     {
                         tmp_char = "¢";
                     }
-                    if (prev_joins == 1 && before == 1)
+                    if (prev_joins == 1 && next_is_letter == 1)
                     {
                         tmp_char = "£";
                     }
-                    if (prev_joins == 2 && before == 0)
+                    if (prev_joins == 2 && next_is_letter == 0)
                     {
                         tmp_char = "¡";
                     }
-                    if (prev_joins == 2 && before == 1)
+                    if (prev_joins == 2 && next_is_letter == 1)
                     {
                         tmp_char = "¤";
                     }
@@ -1043,27 +1043,27 @@ public class test_Txt : MonoBehaviour
                     break;
                 // ************* *** k كاف
                 case 'ک':
-                    if (prev_joins == 0 && before == 0)
+                    if (prev_joins == 0 && next_is_letter == 0)
                     {
                         tmp_char = "¥";
                     }
-                    if (prev_joins == 0 && before == 1)
+                    if (prev_joins == 0 && next_is_letter == 1)
                     {
                         tmp_char = "¨";
                     }
-                    if (prev_joins == 1 && before == 0)
+                    if (prev_joins == 1 && next_is_letter == 0)
                     {
                         tmp_char = "¦";
                     }
-                    if (prev_joins == 1 && before == 1)
+                    if (prev_joins == 1 && next_is_letter == 1)
                     {
                         tmp_char = "§";
                     }
-                    if (prev_joins == 2 && before == 0)
+                    if (prev_joins == 2 && next_is_letter == 0)
                     {
                         tmp_char = "¥";
                     }
-                    if (prev_joins == 2 && before == 1)
+                    if (prev_joins == 2 && next_is_letter == 1)
                     {
                         tmp_char = "¨";
                     }
@@ -1071,27 +1071,27 @@ public class test_Txt : MonoBehaviour
                     break;
                 // ************** *** gu"G" گاف
                 case 'گ':
-                    if (prev_joins == 0 && before == 0)
+                    if (prev_joins == 0 && next_is_letter == 0)
                     {
                         tmp_char = "©";
                     }
-                    if (prev_joins == 0 && before == 1)
+                    if (prev_joins == 0 && next_is_letter == 1)
                     {
                         tmp_char = "¬";
                     }
-                    if (prev_joins == 1 && before == 0)
+                    if (prev_joins == 1 && next_is_letter == 0)
                     {
                         tmp_char = "ª";
                     }
-                    if (prev_joins == 1 && before == 1)
+                    if (prev_joins == 1 && next_is_letter == 1)
                     {
                         tmp_char = "«";
                     }
-                    if (prev_joins == 2 && before == 0)
+                    if (prev_joins == 2 && next_is_letter == 0)
                     {
                         tmp_char = "©";
                     }
-                    if (prev_joins == 2 && before == 1)
+                    if (prev_joins == 2 && next_is_letter == 1)
                     {
                         tmp_char = "¬";
                     }
@@ -1099,27 +1099,27 @@ public class test_Txt : MonoBehaviour
                     break;
                 // ************** *** l لام
                 case 'ل':
-                    if (prev_joins == 0 && before == 0)
+                    if (prev_joins == 0 && next_is_letter == 0)
                     {
                         tmp_char = "Ï";
                     }
-                    if (prev_joins == 0 && before == 1)
+                    if (prev_joins == 0 && next_is_letter == 1)
                     {
                         tmp_char = "²";
                     }
-                    if (prev_joins == 1 && before == 0)
+                    if (prev_joins == 1 && next_is_letter == 0)
                     {
                         tmp_char = "®";
                     }
-                    if (prev_joins == 1 && before == 1)
+                    if (prev_joins == 1 && next_is_letter == 1)
                     {
                         tmp_char = "±";
                     }
-                    if (prev_joins == 2 && before == 0)
+                    if (prev_joins == 2 && next_is_letter == 0)
                     {
                         tmp_char = "Ï";
                     }
-                    if (prev_joins == 2 && before == 1)
+                    if (prev_joins == 2 && next_is_letter == 1)
                     {
                         tmp_char = "²";
                     }
@@ -1128,27 +1128,27 @@ public class test_Txt : MonoBehaviour
                 // ******************** *** m ميم
                 case 'م':
 
-                    if (prev_joins == 0 && before == 0)
+                    if (prev_joins == 0 && next_is_letter == 0)
                     {
                         tmp_char = "³";
                     }
-                    if (prev_joins == 0 && before == 1)
+                    if (prev_joins == 0 && next_is_letter == 1)
                     {
                         tmp_char = "¶";
                     }
-                    if (prev_joins == 1 && before == 0)
+                    if (prev_joins == 1 && next_is_letter == 0)
                     {
                         tmp_char = "´";
                     }
-                    if (prev_joins == 1 && before == 1)
+                    if (prev_joins == 1 && next_is_letter == 1)
                     {
                         tmp_char = "µ";
                     }
-                    if (prev_joins == 2 && before == 0)
+                    if (prev_joins == 2 && next_is_letter == 0)
                     {
                         tmp_char = "³";
                     }
-                    if (prev_joins == 2 && before == 1)
+                    if (prev_joins == 2 && next_is_letter == 1)
                     {
                         tmp_char = "¶";
                     }
@@ -1156,27 +1156,27 @@ public class test_Txt : MonoBehaviour
                     break;
                 // ************** *** n نون
                 case 'ن':
-                    if (prev_joins == 0 && before == 0)
+                    if (prev_joins == 0 && next_is_letter == 0)
                     {
                         tmp_char = "·";
                     }
-                    if (prev_joins == 0 && before == 1)
+                    if (prev_joins == 0 && next_is_letter == 1)
                     {
                         tmp_char = "º";
                     }
-                    if (prev_joins == 1 && before == 0)
+                    if (prev_joins == 1 && next_is_letter == 0)
                     {
                         tmp_char = "¸";
                     }
-                    if (prev_joins == 1 && before == 1)
+                    if (prev_joins == 1 && next_is_letter == 1)
                     {
                         tmp_char = "¹";
                     }
-                    if (prev_joins == 2 && before == 0)
+                    if (prev_joins == 2 && next_is_letter == 0)
                     {
                         tmp_char = "·";
                     }
-                    if (prev_joins == 2 && before == 1)
+                    if (prev_joins == 2 && next_is_letter == 1)
                     {
                         tmp_char = "º";
                     }
@@ -1200,81 +1200,81 @@ public class test_Txt : MonoBehaviour
                     break;
                 // ************** *** h هاء
                 case 'ه':
-                    if (prev_joins == 0 && before == 0)
+                    if (prev_joins == 0 && next_is_letter == 0)
                     {
                         tmp_char = "½";
                     }
-                    if (prev_joins == 0 && before == 1)
+                    if (prev_joins == 0 && next_is_letter == 1)
                     {
                         tmp_char = "À";
                     }
-                    if (prev_joins == 1 && before == 0)
+                    if (prev_joins == 1 && next_is_letter == 0)
                     {
                         tmp_char = "¾";
                     }
-                    if (prev_joins == 1 && before == 1)
+                    if (prev_joins == 1 && next_is_letter == 1)
                     {
                         tmp_char = "¿";
                     }
-                    if (prev_joins == 2 && before == 0)
+                    if (prev_joins == 2 && next_is_letter == 0)
                     {
                         tmp_char = "½";
                     }
-                    if (prev_joins == 2 && before == 1)
+                    if (prev_joins == 2 && next_is_letter == 1)
                     {
                         tmp_char = "À";
                     }
                     prev_joins = 1;
                     break;
                 case 'ی':
-                    if (prev_joins == 0 && before == 0)
+                    if (prev_joins == 0 && next_is_letter == 0)
                     {
                         tmp_char = "Á";
                     }
-                    if (prev_joins == 0 && before == 1)
+                    if (prev_joins == 0 && next_is_letter == 1)
                     {
                         tmp_char = "Ä";
                     }
-                    if (prev_joins == 1 && before == 0)
+                    if (prev_joins == 1 && next_is_letter == 0)
                     {
                         tmp_char = "Â";
                     }
-                    if (prev_joins == 1 && before == 1)
+                    if (prev_joins == 1 && next_is_letter == 1)
                     {
                         tmp_char = "Ã";
                     }
-                    if (prev_joins == 2 && before == 0)
+                    if (prev_joins == 2 && next_is_letter == 0)
                     {
                         tmp_char = "Á";
                     }
-                    if (prev_joins == 2 && before == 1)
+                    if (prev_joins == 2 && next_is_letter == 1)
                     {
                         tmp_char = "Ä";
                     }
                     prev_joins = 1;
                     break;
                 case 'ي':
-                    if (prev_joins == 0 && before == 0)
+                    if (prev_joins == 0 && next_is_letter == 0)
                     {
                         tmp_char = "Á";
                     }
-                    if (prev_joins == 0 && before == 1)
+                    if (prev_joins == 0 && next_is_letter == 1)
                     {
                         tmp_char = "Ä";
                     }
-                    if (prev_joins == 1 && before == 0)
+                    if (prev_joins == 1 && next_is_letter == 0)
                     {
                         tmp_char = "Â";
                     }
-                    if (prev_joins == 1 && before == 1)
+                    if (prev_joins == 1 && next_is_letter == 1)
                     {
                         tmp_char = "Ã";
                     }
-                    if (prev_joins == 2 && before == 0)
+                    if (prev_joins == 2 && next_is_letter == 0)
                     {
                         tmp_char = "Á";
                     }
-                    if (prev_joins == 2 && before == 1)
+                    if (prev_joins == 2 && next_is_letter == 1)
                     {
                         tmp_char = "Ä";
                     }
