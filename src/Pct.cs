@@ -58,28 +58,28 @@ public class Pct
 		}
 
 		// s needs at least seven entries and f at least twenty-six, or the indexing below throws.
-		string[] _str_scale;
-		string[] _str_down_right_pos;
+		string[] s_x_point_map;
+		string[] s_y_point_map;
 		// s[3] and s[4] hold comma-separated numbers; TryParse leaves 0 in any part it cannot read
 		// instead of throwing.
-		_str_scale = s [3].Split (',');
-		_str_down_right_pos = s [4].Split (',');
-		float[] scale;
-		float[] down_right_pos;
-		scale = new float[_str_scale.Length];
-		down_right_pos = new float[_str_down_right_pos.Length];
-		for (int i = 0; i < _str_scale.Length; i++) {
-			float.TryParse (_str_scale [i], out scale [i]);
+		s_x_point_map = s [3].Split (',');
+		s_y_point_map = s [4].Split (',');
+		float[] x_point_map;
+		float[] y_point_map;
+		x_point_map = new float[s_x_point_map.Length];
+		y_point_map = new float[s_y_point_map.Length];
+		for (int i = 0; i < s_x_point_map.Length; i++) {
+			float.TryParse (s_x_point_map [i], out x_point_map [i]);
 		}
 
-		for (int i = 0; i < _str_down_right_pos.Length; i++) {
-			float.TryParse (_str_down_right_pos [i], out down_right_pos [i]);
+		for (int i = 0; i < s_y_point_map.Length; i++) {
+			float.TryParse (s_y_point_map [i], out y_point_map [i]);
 		}
 
-		string[] s_move_in;
-		string[] s_move_out;
-		s_move_in = s [5].Split (',');
-		s_move_out = s [6].Split (',');
+		string[] point_icon_map;
+		string[] point_title_map;
+		point_icon_map = s [5].Split (',');
+		point_title_map = s [6].Split (',');
 
 		Texture2D[] tex = new Texture2D[6];
 		//orthography is rotated by 270 degrees I have to convert positation datat to work well
@@ -96,8 +96,7 @@ public class Pct
 		f [19] = f [19] + f [17] + f [18];
 		pct_cube = new GameObject ("pct_" + num.ToString ());
 
-		Sprite35 fsprite = pct_cube.AddComponent<Sprite35> ();
-		fsprite.BuildSprite35 ();
+		pct_cube.AddComponent<Sprite35> ().BuildSprite35 ();
 		pct_cube.GetComponent<BoxCollider> ().size = new Vector3 (1f, 1f, z * 0.02f);
 
 		pct_cube.GetComponent<Renderer> ().material.renderQueue = 4000 + z * 2 + 1;
@@ -140,7 +139,7 @@ public class Pct
 				s [2] += "Nand";
 
 			((LinkButton)pct_cube.GetComponent ("LinkButton")).SetParameter (f [21], s [2], tex, f [22], middle_parent1, new float[4], f [23], 
-				scale, down_right_pos, s_move_out, s_move_in);
+				x_point_map, y_point_map, point_title_map, point_icon_map);
 
 			((LinkButton)pct_cube.GetComponent ("LinkButton")).instantNumber = num;
 
