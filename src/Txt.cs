@@ -137,13 +137,11 @@ public class Txt
 
         if (f[40] > 0.5 && f[40] < 1.5)
         {
-            TextIsInUrl txt = myTextObject.AddComponent<TextIsInUrl>();
-            txt.ReadURL(this);
+            myTextObject.AddComponent<TextIsInUrl>().ReadURL(this);
         }
         else
         {
-            string text = s[2];
-            ContinueCreatTextNormal(text);
+            ContinueCreatTextNormal(s[2]);
         }
     }
 
@@ -194,10 +192,8 @@ public class Txt
 
         myBackGroundTextObject = new GameObject("Back_Ground_txt_" + num);
         myBackGroundTextObject.AddComponent<MeshFilter>();
-        BoxCollider BC = myBackGroundTextObject.AddComponent<BoxCollider>();
-        BC.size = new Vector3(f[2], f[3], z * 0.02f);
-        Mesh mesh = new Mesh();
-        myBackGroundTextObject.GetComponent<MeshFilter>().mesh = mesh;
+        myBackGroundTextObject.AddComponent<BoxCollider>().size = new Vector3(f[2], f[3], z * 0.02f);
+        myBackGroundTextObject.GetComponent<MeshFilter>().mesh = new Mesh();
 
         myBackGroundTextObject.GetComponent<MeshFilter>().mesh.Clear();
 
@@ -299,10 +295,8 @@ public class Txt
 
         myBackGroundTextObject = new GameObject("Back_Ground_txt_" + num);
         myBackGroundTextObject.AddComponent<MeshFilter>();
-        BoxCollider BC = myBackGroundTextObject.AddComponent<BoxCollider>();
-        BC.size = new Vector3(f[2], f[3], z * 0.02f);
-        Mesh mesh = new Mesh();
-        myBackGroundTextObject.GetComponent<MeshFilter>().mesh = mesh;
+        myBackGroundTextObject.AddComponent<BoxCollider>().size = new Vector3(f[2], f[3], z * 0.02f);
+        myBackGroundTextObject.GetComponent<MeshFilter>().mesh = new Mesh();
 
         myBackGroundTextObject.GetComponent<MeshFilter>().mesh.Clear();
 
@@ -1177,9 +1171,7 @@ public class Txt
                 }
             }
         }
-        string fix_number = new string(cc2);
-
-        return fix_number;
+        return new string(cc2);
     }
 
     public string Reverse(String text)
