@@ -58,32 +58,32 @@ public class Colored_Layer
 
 		MAIN_PARENT = _parent;
 
-		// string transformatinMinEnd, string transformatinMaxSt:
-		string[] transformatinMinEnd = s [5].Split (','); // stret in portrait , end in landscape
-		string[] transformatinMaxSt = s [6].Split (','); // end msg in portrait, st in landscape
+		// string s_x_point_map, string s_y_point_map:
+		string[] s_x_point_map = s [5].Split (',');
+		string[] s_y_point_map = s [6].Split (',');
 
-		// float transformatinMinEndX, transformatinMaxStX
-		float[] transformatinMinEndX = new float[transformatinMinEnd.Length];
-		float[] transformatinMaxStX = new float[transformatinMaxSt.Length];
+		// float x_point_map, y_point_map
+		float[] x_point_map = new float[s_x_point_map.Length];
+		float[] y_point_map = new float[s_y_point_map.Length];
 
 		// Each comma-separated entry becomes one float, and an entry that fails to parse leaves 0
 		// in its slot. s[7] and s[8] below stay raw strings.
-		for (int i = 0; i < transformatinMinEnd.Length; i++)
+		for (int i = 0; i < s_x_point_map.Length; i++)
 		{
 			// for each tempPos
-			float.TryParse(transformatinMinEnd[i], out transformatinMinEndX[i]); // convert to float
+			float.TryParse(s_x_point_map[i], out x_point_map[i]); // convert to float
 		}
-		for (int i = 0; i < transformatinMaxSt.Length; i++)
+		for (int i = 0; i < s_y_point_map.Length; i++)
 		{
 			// for each tempPos
-			float.TryParse(transformatinMaxSt[i], out transformatinMaxStX[i]); // convert to float
+			float.TryParse(s_y_point_map[i], out y_point_map[i]); // convert to float
 		}
 
 		//========================================================================
 
-		// string transformatinMaxEnd, string transformatinMinSt:
-		string[] transformatinMaxEnd = s [7].Split (','); // stret in portrait , end in landscape
-		string[] transformatinMinSt = s [8].Split (','); // end msg in portrait, st in landscape
+		// string point_icon_map, string point_title_map:
+		string[] point_icon_map = s [7].Split (',');
+		string[] point_title_map = s [8].Split (',');
 
 		Texture2D[] buttonTexturePassed = new Texture2D[6];
 		for (int i=0; i<6; ++i) {
@@ -113,13 +113,11 @@ public class Colored_Layer
 
 		myBackGroundTextObject = new GameObject ("colored_layer_" + num.ToString ());
 		myBackGroundTextObject.AddComponent<MeshFilter> ();
-		BoxCollider meshCollider = myBackGroundTextObject.AddComponent<BoxCollider> ();
-		meshCollider.size = new Vector3 (f [2], f [3], (z*0.02f));
+		myBackGroundTextObject.AddComponent<BoxCollider> ().size = new Vector3 (f [2], f [3], (z*0.02f));
 
 		// The mesh must be assigned before CreatMesh, which writes vertices and triangles through
 		// this MeshFilter.
-		Mesh objmesh = new Mesh ();
-		myBackGroundTextObject.GetComponent<MeshFilter> ().mesh = objmesh;
+		myBackGroundTextObject.GetComponent<MeshFilter> ().mesh = new Mesh ();
 		myBackGroundTextObject.GetComponent<MeshFilter> ().mesh.Clear ();
 
 		CreatMesh();
@@ -154,7 +152,7 @@ public class Colored_Layer
 				s[3] += "Nand";
 			}
 			lb.SetParameter (f [21], s[3], buttonTexturePassed, f [22], middle_parent1,
-				new float[] {0, 0, 0, 0}, f [39], transformatinMinEndX, transformatinMaxStX, transformatinMinSt, transformatinMaxEnd);
+				new float[] {0, 0, 0, 0}, f [39], x_point_map, y_point_map, point_title_map, point_icon_map);
 			lb.instantNumber = num;
 			lb.pctOrTxt = 9;
 		}

@@ -40,27 +40,27 @@ public class Html5ARBox
 		iii.AddRange(_i);
 		MAIN_PARENT = _parent;
 		
-		string[] ss1 = s[5].Split (new char[]{','});
-		string[] ss2 = s[6].Split (new char[]{','});
-		float[] mm1 = new float[ss1.Length];
-		float[] mm2 = new float[ss2.Length];
-		for (int i = 0 ; i < ss1.Length ; ++i)
+		string[] s_x_point_map = s[5].Split (new char[]{','});
+		string[] s_y_point_map = s[6].Split (new char[]{','});
+		float[] x_point_map = new float[s_x_point_map.Length];
+		float[] y_point_map = new float[s_y_point_map.Length];
+		for (int i = 0 ; i < s_x_point_map.Length ; ++i)
 		{
-			float.TryParse(ss1[i], out mm1[i]);
+			float.TryParse(s_x_point_map[i], out x_point_map[i]);
 			
 		}
-		for (int i = 0 ; i < ss2.Length ; ++i)
+		for (int i = 0 ; i < s_y_point_map.Length ; ++i)
 		{
-			float.TryParse(ss2[i], out mm2[i]);
+			float.TryParse(s_y_point_map[i], out y_point_map[i]);
 			
 		}
-		string[] cc1 = s[7].Split (new char[]{','});
-		string[] cc2 = s[8].Split (new char[]{','});
+		string[] point_icon_map = s[7].Split (new char[]{','});
+		string[] point_title_map = s[8].Split (new char[]{','});
 		
-		Texture2D[] text = new Texture2D[6];
+		Texture2D[] pano_img = new Texture2D[6];
 		for (int i = 0 ; i < 6 ; ++i)
 		{
-			text[i] = texture[i];
+			pano_img[i] = texture[i];
 		}
 		
 		// different source to work on position ...
@@ -80,14 +80,12 @@ public class Html5ARBox
 		
 		
 		fullWebButton = new GameObject("Html5_ar_box"+num+"_fullWebButton");
-		Sprite35 spr = fullWebButton.AddComponent<Sprite35>();
-		spr.BuildSprite35();
+		fullWebButton.AddComponent<Sprite35>().BuildSprite35();
 		float _size = 3;
 		fullWebButton.GetComponent<BoxCollider>().size = new Vector3 ( 1.5f , 1.5f , (z*0.02f)+0.2f);
 	    fullWebButton.transform.parent = MAIN_PARENT.transform;
 		
-		Texture2D fullImg = Resources.Load("Images/fullScreenWeb") as Texture2D;
-		fullWebButton.GetComponent<Renderer>().material.mainTexture = fullImg;
+		fullWebButton.GetComponent<Renderer>().material.mainTexture = Resources.Load("Images/fullScreenWeb") as Texture2D;
 		fullWebButton.GetComponent<Renderer>().material.renderQueue = 4000+(z*2);
 		
 		
@@ -97,8 +95,7 @@ public class Html5ARBox
 		
 		
 		
-		FullWebButtonTouched fullWebButtonTouched = fullWebButton.AddComponent<FullWebButtonTouched>();
-		fullWebButtonTouched.url = s[9];
+		fullWebButton.AddComponent<FullWebButtonTouched>().url = s[9];
 		
 		web_view_prefab.name = "Html5_ar_box_"+num;
 	    web_view_prefab.transform.parent = MAIN_PARENT.transform;
@@ -266,75 +263,75 @@ public class Html5ARBox
 		Vector3 cc3 = new Vector3(2,1,0);
 		Vector3 cc4 = new Vector3(0,0,0);
 		
-		float __f2 = f[2]/2;
-		float __f3 = f[3]/2;
-		float rect_z = 0;
+		float half_width = f[2]/2;
+		float half_height = f[3]/2;
+		float radius = 0;
 
         float x2, y2;
 		float counter = 30f;
 		List<Vector3> _vectorList = new List<Vector3>();
 
 		
-		if(__f2 < __f3)
+		if(half_width < half_height)
 		{
-	      if(rect_z > __f2) 
-			  rect_z = __f2;
+	      if(radius > half_width) 
+			  radius = half_width;
 		}
 		else
 		{
-	      if(rect_z > __f3)
-			  rect_z = __f3;	
+	      if(radius > half_height)
+			  radius = half_height;	
 		}
 		_vectorList.Add(cc4);
 
-        _vectorList.Add(new Vector3(__f2, (-1f) * (__f3 - rect_z), 0));
+        _vectorList.Add(new Vector3(half_width, (-1f) * (half_height - radius), 0));
 
         float angle = 0;
         while (angle < 1.57f)
         {
-          y2 = rect_z * Mathf.Sin(angle);
-          x2 = rect_z * Mathf.Cos(angle);
+          y2 = radius * Mathf.Sin(angle);
+          x2 = radius * Mathf.Cos(angle);
 
-          _vectorList.Add(new Vector3((__f2 - rect_z) + x2, (__f3 - rect_z) + y2, 0));
+          _vectorList.Add(new Vector3((half_width - radius) + x2, (half_height - radius) + y2, 0));
 
           angle = angle + (1.57f / counter);
         }
 
-        _vectorList.Add(new Vector3(__f2 - rect_z, __f3, 0));
+        _vectorList.Add(new Vector3(half_width - radius, half_height, 0));
 
         angle = 1.57f;
         while (angle > 0f)
         {
-          y2 = rect_z * Mathf.Sin(angle);
-          x2 = rect_z * Mathf.Cos(angle);
+          y2 = radius * Mathf.Sin(angle);
+          x2 = radius * Mathf.Cos(angle);
 
-          _vectorList.Add(new Vector3((-1f) * (__f2 - rect_z) - x2, (__f3 - rect_z) + y2, 0));
+          _vectorList.Add(new Vector3((-1f) * (half_width - radius) - x2, (half_height - radius) + y2, 0));
 
           angle = angle - (1.57f / counter);
         }
 
-        _vectorList.Add(new Vector3((-1f) * (__f2), __f3 - rect_z, 0));
+        _vectorList.Add(new Vector3((-1f) * (half_width), half_height - radius, 0));
 
         angle = 0;
         while (angle < 1.57f)
         {
-          y2 = rect_z * Mathf.Sin(angle);
-          x2 = rect_z * Mathf.Cos(angle);
+          y2 = radius * Mathf.Sin(angle);
+          x2 = radius * Mathf.Cos(angle);
 
-          _vectorList.Add(new Vector3((-1f) * (__f2 - rect_z) - x2, (-1f) * (__f3 - rect_z) - y2, 0));
+          _vectorList.Add(new Vector3((-1f) * (half_width - radius) - x2, (-1f) * (half_height - radius) - y2, 0));
 
           angle = angle + (1.57f / counter);
         }
 
-        _vectorList.Add(new Vector3((-1f) * (__f2 - rect_z), (-1f) * (__f3), 0));
+        _vectorList.Add(new Vector3((-1f) * (half_width - radius), (-1f) * (half_height), 0));
 
         angle = 1.57f;
         while (angle > 0f)
         {
-          y2 = rect_z * Mathf.Sin(angle);
-          x2 = rect_z * Mathf.Cos(angle);
+          y2 = radius * Mathf.Sin(angle);
+          x2 = radius * Mathf.Cos(angle);
 
-          _vectorList.Add(new Vector3((__f2 - rect_z) + x2, (-1f) * (__f3 - rect_z) - y2, 0));
+          _vectorList.Add(new Vector3((half_width - radius) + x2, (-1f) * (half_height - radius) - y2, 0));
 
           angle = angle - (1.57f / counter);
         }

@@ -53,22 +53,22 @@ public class Model3D
 		sheet_width_unit = _sheet_width_unit;
 		WH_trackable = _WH_trackable;
 
-		string[] aaa = s [3].Split (',');
-		string[] bbb = s [4].Split (',');
-		float[] LLLL = new float[aaa.Length];
-		float[] UUUU = new float[bbb.Length];
-		for (int kk = 0; kk < aaa.Length; kk++) {
-			float.TryParse (aaa [kk], out LLLL [kk]);
+		string[] s_x_point_map = s [3].Split (',');
+		string[] s_y_point_map = s [4].Split (',');
+		float[] x_point_map = new float[s_x_point_map.Length];
+		float[] y_point_map = new float[s_y_point_map.Length];
+		for (int kk = 0; kk < s_x_point_map.Length; kk++) {
+			float.TryParse (s_x_point_map [kk], out x_point_map [kk]);
 		}
-		for (int kk = 0; kk < bbb.Length; kk++) {
-			float.TryParse (bbb [kk], out UUUU [kk]);
+		for (int kk = 0; kk < s_y_point_map.Length; kk++) {
+			float.TryParse (s_y_point_map [kk], out y_point_map [kk]);
 		}
 
-		string[] mmm = s [5].Split (',');
-		string[] nnn = s [6].Split (',');
-		Texture2D[] lll = new Texture2D[6];
+		string[] point_icon_map = s [5].Split (',');
+		string[] point_title_map = s [6].Split (',');
+		Texture2D[] pano_img = new Texture2D[6];
 		for (int kk = 0; kk < 6; kk++) {
-			lll [kk] = texture [kk + 1];
+			pano_img [kk] = texture [kk + 1];
 		}
 
 		f [5] *= -1f; // 5:erYB     	7:erYF          	 13:Link_yes_direction
@@ -162,8 +162,7 @@ public class Model3D
 				s [2] += "Nand";
 			linkbutton001.org_model_3d_name = _original_3d_model_name;
 			linkbutton001.model_3d_texture = texture [0];
-			float[] q = {f [40], f [41], f [42], f [43]};
-			linkbutton001.SetParameter (f [21], s [2], lll, f [22], model_3d_box_collider, q, f [39], LLLL, UUUU, nnn, mmm);
+			linkbutton001.SetParameter (f [21], s [2], pano_img, f [22], model_3d_box_collider, new float[] {f [40], f [41], f [42], f [43]}, f [39], x_point_map, y_point_map, point_title_map, point_icon_map);
 		}
 
 

@@ -19,14 +19,14 @@ public class SlideShow
 	{		num = _num;						X = _X;							Y = _Y;							Z = _Z;							W = _W;								H = _H;							z = _z + 1;
 		s.AddRange(_s);					texture.AddRange(_texture);		f.AddRange(_f);					iii.AddRange(_i);
 		MAIN_PARENT = _parent;
-		string[] movePara = s[3].Split(',');
-		string[] fadePara = s[4].Split(',');
-		float[] mp = new float[movePara.Length];
-		float[] fp = new float[fadePara.Length];
-		for (int i = 0; i < movePara.Length; i++) { float.TryParse(movePara[i],out mp[i]); }
-		for (int i = 0; i < fadePara.Length; i++) { float.TryParse(fadePara[i],out fp[i]); }
-		string[] timePara = s[5].Split(',');
-		string[] noUse = s[6].Split(',');
+		string[] s_x_point_map = s[3].Split(',');
+		string[] s_y_point_map = s[4].Split(',');
+		float[] x_point_map = new float[s_x_point_map.Length];
+		float[] y_point_map = new float[s_y_point_map.Length];
+		for (int i = 0; i < s_x_point_map.Length; i++) { float.TryParse(s_x_point_map[i],out x_point_map[i]); }
+		for (int i = 0; i < s_y_point_map.Length; i++) { float.TryParse(s_y_point_map[i],out y_point_map[i]); }
+		string[] point_icon_map = s[5].Split(',');
+		string[] point_title_map = s[6].Split(',');
 		Texture2D[] tex = new Texture2D[6];
 		for(int i=0;i<6;i++){tex[i]=texture[i];}
 		f[5] *= -1f;
