@@ -5,9 +5,9 @@ using UnityEngine;
 public class GUITimebarController : MonoBehaviour {
 
 
-	private int bg_height = (int)(94);
-	private int line_height = (int)(7);
-	private int hand_height = (int)(35);
+	private int bg_height = 94;
+	private int line_height = 7;
+	private int hand_height = 35;
 
 
 
@@ -51,8 +51,8 @@ public class GUITimebarController : MonoBehaviour {
 	//--------------------------------------------------
 	void OnGUI (){
 		GUI.depth = -1;
-		GUI.DrawTexture(new Rect(0.0f,(Screen.height-bg_height),Screen.width,(float)bg_height), bg_texture);
-		GUI.DrawTexture(new Rect(bg_height*RLDivWHRate,(Screen.height-bg_height/2-line_height/2),Screen.width-2*rDive_Width,(float)line_height), line_texture);
+		GUI.DrawTexture(new Rect(0.0f,(Screen.height-bg_height),Screen.width,bg_height), bg_texture);
+		GUI.DrawTexture(new Rect(bg_height*RLDivWHRate,(Screen.height-bg_height/2-line_height/2),Screen.width-2*rDive_Width,line_height), line_texture);
 
 		if(ad != null){
 			if(!is_moving){
@@ -60,17 +60,17 @@ public class GUITimebarController : MonoBehaviour {
 				hand_x = (int)(ad.time/ad.clip.length*(Screen.width-bg_height*RLDivWHRate-rDive_Width-hand_height)+bg_height*RLDivWHRate);
 			}
 
-			GUI.DrawTexture(new Rect(bg_height*RLDivWHRate,(Screen.height-bg_height/2-line_height/2),prgBar_Width,(float)line_height), progress_line_texture);
-			GUI.DrawTexture(new Rect(hand_x,(Screen.height-bg_height/2-hand_height/2),(float)hand_height,(float)hand_height), hand_texture);
+			GUI.DrawTexture(new Rect(bg_height*RLDivWHRate,(Screen.height-bg_height/2-line_height/2),prgBar_Width,line_height), progress_line_texture);
+			GUI.DrawTexture(new Rect(hand_x,(Screen.height-bg_height/2-hand_height/2),hand_height,hand_height), hand_texture);
 		}
 
-		GUI.DrawTexture(new Rect(Screen.width-rDive_Width,(Screen.height-bg_height),bg_height*RLDivWHRate,(float)bg_height), RDive_texture);
+		GUI.DrawTexture(new Rect(Screen.width-rDive_Width,(Screen.height-bg_height),bg_height*RLDivWHRate,bg_height), RDive_texture);
 
 		if(!play_flag){
-			GUI.DrawTexture(new Rect(0.0f,(Screen.height-bg_height),bg_height*RLDivWHRate,(float)bg_height), play_texture);
+			GUI.DrawTexture(new Rect(0.0f,(Screen.height-bg_height),bg_height*RLDivWHRate,bg_height), play_texture);
 		}
 		else{
-			GUI.DrawTexture(new Rect(0.0f,(Screen.height-bg_height),bg_height*RLDivWHRate,(float)bg_height), pause_texture);
+			GUI.DrawTexture(new Rect(0.0f,(Screen.height-bg_height),bg_height*RLDivWHRate,bg_height), pause_texture);
 		}
 	}
 	//--------------------------------------------------
@@ -118,11 +118,11 @@ public class GUITimebarController : MonoBehaviour {
 		if((!is_moving)&&(gesture.touchCount == 1)&&(gesture.position.y < bg_height)&&(gesture.position.x > bg_height*RLDivWHRate)&&(gesture.position.x < Screen.width-rDive_Width-hand_height)){
 			is_moving = true;
 
-			float LLL = (gesture.position.x - bg_height*RLDivWHRate)/(Screen.width-rDive_Width-hand_height-bg_height*RLDivWHRate);
-			ad.time = ad.clip.length*LLL;
+			float seek_rate = (gesture.position.x - bg_height*RLDivWHRate)/(Screen.width-rDive_Width-hand_height-bg_height*RLDivWHRate);
+			ad.time = ad.clip.length*seek_rate;
 
 			iTween.ValueTo(gameObject, iTween.Hash("from", (float)hand_x, "to", gesture.position.x, "time", 0.5, "onupdatetarget", gameObject, "onupdate", "tweenOnUpdateCallBack", "easetype",iTween.EaseType.easeInOutQuad, "oncomplete", "MovingFinished","oncompletetarget",gameObject));
-			iTween.ValueTo(gameObject, iTween.Hash("from", prgBar_Width, "to", LLL*(Screen.width-2*rDive_Width-hand_height), "time", 0.5,"onupdatetarget",gameObject, "onupdate", "tweenOnUpdateCallBack2", "easetype",iTween.EaseType.easeInOutQuad));
+			iTween.ValueTo(gameObject, iTween.Hash("from", prgBar_Width, "to", seek_rate*(Screen.width-2*rDive_Width-hand_height), "time", 0.5,"onupdatetarget",gameObject, "onupdate", "tweenOnUpdateCallBack2", "easetype",iTween.EaseType.easeInOutQuad));
 		}
 	}
 	//--------------------------------------------------
