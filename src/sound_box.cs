@@ -88,12 +88,11 @@ public class sound_box
                 obj[i] = new GameObject("sound_box_" + num.ToString() + "_" + str_name[i]);
                 if (i == 0)
                 {
-                    CraeteBgMusic(obj[i]);
+                    CreateBgMusic(obj[i]);
                 }
                 else
                 {
-                    Sprite35 sp = obj[i].AddComponent<Sprite35>();
-                    sp.BuildSprite35();
+                    obj[i].AddComponent<Sprite35>().BuildSprite35();
                 }
                 obj[i].GetComponent<Renderer>().material.shader = Shader.Find("Custom/newTransparentDiffuse");
                 obj[i].GetComponent<Renderer>().material.renderQueue = 4000 + z * 2 + Render_Queue[i];
@@ -202,8 +201,7 @@ public class sound_box
             tct.PPBT = sbp;
 
             
-            RDivTouched sbtnp = obj[2].AddComponent<RDivTouched>();
-            sbtnp.num = num;
+            obj[2].AddComponent<RDivTouched>().num = num;
             if (Application.platform == RuntimePlatform.IPhonePlayer)
             {
                 obj[2].GetComponent<MeshRenderer>().enabled = false;
@@ -227,12 +225,11 @@ public class sound_box
         }
     }
 
-    void CraeteBgMusic(GameObject _bgMusic)
+    void CreateBgMusic(GameObject _bgMusic)
     {
         bgMusic = _bgMusic;
         bgMusic.AddComponent<MeshFilter>();
-        Mesh mesh = new Mesh();
-        bgMusic.GetComponent<MeshFilter>().mesh = mesh;
+        bgMusic.GetComponent<MeshFilter>().mesh = new Mesh();
         bgMusic.GetComponent<MeshFilter>().mesh.Clear();
         CreatMesh();
         bgMusic.AddComponent<MeshRenderer>();
