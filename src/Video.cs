@@ -80,14 +80,13 @@ public class Video {
         new_video_prefab = (GameObject)Object.Instantiate(video_prefab_resource, new Vector3(0, 0, 0), Quaternion.identity);
         saveButton = new GameObject("Video_Save_Button" + num + "_saveButton");
 
-        var savebuttonSprite35 = saveButton.AddComponent<Sprite35>();
-        savebuttonSprite35.BuildSprite35();
+        saveButton.AddComponent<Sprite35>().BuildSprite35();
         saveButton.GetComponent<BoxCollider>().size = new Vector3(1, 1, z * 0.02f + 0.2f);
 
         var savebuttonSprite = Resources.Load("Images/SaveButtonGalleryVideo") as Texture2D;
         saveButton.GetComponent<Renderer>().material = new Material(Shader.Find("Legacy Shaders/Transparent/Diffuse"));  
         saveButton.GetComponent<Renderer>().material.renderQueue = 4099;
-        saveButton.GetComponent<Renderer>().material.mainTexture = (Texture)savebuttonSprite;
+        saveButton.GetComponent<Renderer>().material.mainTexture = savebuttonSprite;
         saveButton.GetComponent<Renderer>().material.mainTextureScale = new Vector2(-1, 1);
 
         new_video_prefab.name = "new_video_prefab_" + num;
@@ -105,8 +104,7 @@ public class Video {
         new_video_prefab.transform.localPosition = new Vector3(f[4], f[5], Z);
         saveButton.transform.localPosition = new Vector3(X + f[4] - f[2] / 2 - (f[3] / iconWidthHeight) / 2, Y + f[5] - f[3] / 2 + (f[3] / iconWidthHeight) / 2, Z);
 
-        SaveVideo saveimage = saveButton.AddComponent<SaveVideo>();
-        saveimage.num = num;
+        saveButton.AddComponent<SaveVideo>().num = num;
 
         new_video_prefab.transform.Rotate(f[23] * -1, 0, 0);
         new_video_prefab.transform.Rotate(0, f[10], 0);
@@ -149,8 +147,7 @@ public class Video {
         if (f[21] > 0.5f && f[21] < 1.5f)
         {
             ((VideoPlaybackBehaviour)new_video_prefab.GetComponent("VideoPlaybackBehaviour")).m_autoPlay = true;
-            FENNERENVideoAutoPlay vautoplay = new_video_prefab.AddComponent<FENNERENVideoAutoPlay>();
-            vautoplay.new_video_prefab = new_video_prefab;
+            new_video_prefab.AddComponent<FENNERENVideoAutoPlay>().new_video_prefab = new_video_prefab;
         }
         else
         {
@@ -161,8 +158,7 @@ public class Video {
         {
             Object.FindObjectOfType<PersistentScript1>().video_loop = true;
 
-            FENNERENVideoLoop vloop = new_video_prefab.AddComponent<FENNERENVideoLoop>();
-            vloop.new_video_prefab = new_video_prefab;
+            new_video_prefab.AddComponent<FENNERENVideoLoop>().new_video_prefab = new_video_prefab;
         }
         else
         {
