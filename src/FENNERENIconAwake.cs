@@ -13,8 +13,7 @@ public class FENNERENIconAwake : MonoBehaviour
     private void Awake()
     {
         print("2121 Awake FENNERENIcovnAwake FENNERENIcovnAwake FENNERENIcovnAwake ");
-        PersistentScript1 ps = FindObjectOfType<PersistentScript1>();
-        if (ps.diactive_icon_renderer)
+        if (FindObjectOfType<PersistentScript1>().diactive_icon_renderer)
         {
             GetComponent<Renderer>().enabled = false;
         }

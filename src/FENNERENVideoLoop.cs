@@ -7,7 +7,7 @@ public class FENNERENVideoLoop : MonoBehaviour
     public GameObject new_video_prefab;
     int counter;
     VideoPlaybackBehaviour video_playbehave;
-    bool flag1;
+    bool restarted;
 
     void Start()
     {
@@ -19,13 +19,13 @@ public class FENNERENVideoLoop : MonoBehaviour
         if (new_video_prefab != null && video_playbehave != null && video_playbehave.mVideoPlayer != null && video_playbehave.mVideoPlayer.IsPlayableOnTexture())
         {
             VideoPlayerHelper.MediaState state = video_playbehave.VideoPlayer.GetStatus();
-            if (state == VideoPlayerHelper.MediaState.REACHED_END && flag1 == false)
+            if (state == VideoPlayerHelper.MediaState.REACHED_END && restarted == false)
             {
                 Debug.Log("f [22] VIDEO REACHED_END");
-                flag1 = true;
+                restarted = true;
                 PauseOtherVideos(video_playbehave);
                 video_playbehave.mVideoPlayer.Play(false, 0);
-                StartCoroutine(SetFlag1False());
+                StartCoroutine(ClearRestarted());
             }
         }
         else
@@ -33,10 +33,10 @@ public class FENNERENVideoLoop : MonoBehaviour
         }
     }
 
-    IEnumerator SetFlag1False()
+    IEnumerator ClearRestarted()
     {
         yield return new WaitForSeconds(2f);
-        flag1 = false;
+        restarted = false;
     }
 
     void PauseOtherVideos(VideoPlaybackBehaviour currentVideo)
