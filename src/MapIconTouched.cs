@@ -211,12 +211,12 @@ public class MapIconTouched : MonoBehaviour {
 		char[] text_array = text.ToCharArray();
 		string new_string = string.Empty;
 		int charPosition = 0;
-		int joinsNext = 0;
+		int next_is_letter = 0;
 		for(int i = text_array.Length-1; i>=0; i--){
 			if(((i-1) < 0) || text_array[i-1] == ' ' || text_array[i-1] == '0' || text_array[i-1] == '1'  || text_array[i-1] == '2'  || text_array[i-1] == '3'  || text_array[i-1] == '4'  || text_array[i-1] == '5' || text_array[i-1] == '6'  || text_array[i-1] == '7'  || text_array[i-1] == '8'  || text_array[i-1] == '9' || text_array[i-1] == '؛' || text_array[i-1] == '،' || text_array[i-1] == '_' || text_array[i-1] == '؟' || text_array[i-1] == '.' || text_array[i-1] == '/' || text_array[i-1] == '-' || text_array[i-1] == '=' || text_array[i-1] == '!' || text_array[i-1] == '(' || text_array[i-1] == ')' || text_array[i-1] == '*' || text_array[i-1] == '+' || text_array[i-1] == '%' || text_array[i-1] == '<' || text_array[i-1] == '>' || text_array[i-1] == '^' || text_array[i-1] == '&'){
-				joinsNext = 0;
+				next_is_letter = 0;
 			}else{
-				joinsNext = 1;
+				next_is_letter = 1;
 			}
 			switch (text_array[i]) {
 			case '0':
@@ -332,17 +332,17 @@ public class MapIconTouched : MonoBehaviour {
 				charPosition = 0;
 				break;
 			case 'ئ':
-				if(charPosition == 0 && joinsNext == 0){
+				if(charPosition == 0 && next_is_letter == 0){
 					tmp_char = "E";
-				}else if(charPosition == 0 && joinsNext == 1){
+				}else if(charPosition == 0 && next_is_letter == 1){
 					tmp_char = "G";
-				}else if(charPosition == 1 && joinsNext == 0){
+				}else if(charPosition == 1 && next_is_letter == 0){
 					tmp_char = "E";
-				}else if(charPosition == 1 && joinsNext == 1){
+				}else if(charPosition == 1 && next_is_letter == 1){
 					tmp_char = "F";
-				}else if(charPosition == 2 && joinsNext == 0){
+				}else if(charPosition == 2 && next_is_letter == 0){
 					tmp_char = "E";
-				}else if(charPosition == 2 && joinsNext == 1){
+				}else if(charPosition == 2 && next_is_letter == 1){
 					tmp_char = "G";
 				}
 				charPosition = 1;
@@ -372,129 +372,129 @@ public class MapIconTouched : MonoBehaviour {
 				charPosition = 0;
 				break;
 			case 'ب':
-				if(charPosition == 0 && joinsNext == 0){
+				if(charPosition == 0 && next_is_letter == 0){
 					tmp_char = "J";
-				}else if(charPosition == 0 && joinsNext == 1){
+				}else if(charPosition == 0 && next_is_letter == 1){
 					tmp_char = "M";
-				}else if(charPosition == 1 && joinsNext == 0){
+				}else if(charPosition == 1 && next_is_letter == 0){
 					tmp_char = "K";
-				}else if(charPosition == 1 && joinsNext == 1){
+				}else if(charPosition == 1 && next_is_letter == 1){
 					tmp_char = "L";
-				}else if(charPosition == 2 && joinsNext == 0){
+				}else if(charPosition == 2 && next_is_letter == 0){
 					tmp_char = "J";
-				}else if(charPosition == 2 && joinsNext == 1){
+				}else if(charPosition == 2 && next_is_letter == 1){
 					tmp_char = "M";
 				}
 				charPosition = 1;
 				break;
 			case 'پ':
-				if(charPosition == 0 && joinsNext == 0){
+				if(charPosition == 0 && next_is_letter == 0){
 					tmp_char = "N";
-				}else if(charPosition == 0 && joinsNext == 1){
+				}else if(charPosition == 0 && next_is_letter == 1){
 					tmp_char = "Q";
-				}else if(charPosition == 1 && joinsNext == 0){
+				}else if(charPosition == 1 && next_is_letter == 0){
 					tmp_char = "O";
-				}else if(charPosition == 1 && joinsNext == 1){
+				}else if(charPosition == 1 && next_is_letter == 1){
 					tmp_char = "P";
-				}else if(charPosition == 2 && joinsNext == 0){
+				}else if(charPosition == 2 && next_is_letter == 0){
 					tmp_char = "N";
-				}else if(charPosition == 2 && joinsNext == 1){
+				}else if(charPosition == 2 && next_is_letter == 1){
 					tmp_char = "Q";
 				}
 				charPosition = 1;
 				break;
 			case 'ت':
-				if(charPosition == 0 && joinsNext == 0){
+				if(charPosition == 0 && next_is_letter == 0){
 					tmp_char = "R";
-				}else if(charPosition == 0 && joinsNext == 1){
+				}else if(charPosition == 0 && next_is_letter == 1){
 					tmp_char = "U";
-				}else if(charPosition == 1 && joinsNext == 0){
+				}else if(charPosition == 1 && next_is_letter == 0){
 					tmp_char = "S";
-				}else if(charPosition == 1 && joinsNext == 1){
+				}else if(charPosition == 1 && next_is_letter == 1){
 					tmp_char = "T";
-				}else if(charPosition == 2 && joinsNext == 0){
+				}else if(charPosition == 2 && next_is_letter == 0){
 					tmp_char = "R";
-				}else if(charPosition == 2 && joinsNext == 1){
+				}else if(charPosition == 2 && next_is_letter == 1){
 					tmp_char = "U";
 				}
 				charPosition = 1;
 				break;
 			case 'ث':
-				if(charPosition == 0 && joinsNext == 0){
+				if(charPosition == 0 && next_is_letter == 0){
 					tmp_char = "V";
-				}else if(charPosition == 0 && joinsNext == 1){
+				}else if(charPosition == 0 && next_is_letter == 1){
 					tmp_char = "Y";
-				}else if(charPosition == 1 && joinsNext == 0){
+				}else if(charPosition == 1 && next_is_letter == 0){
 					tmp_char = "W";
-				}else if(charPosition == 1 && joinsNext == 1){
+				}else if(charPosition == 1 && next_is_letter == 1){
 					tmp_char = "X";
-				}else if(charPosition == 2 && joinsNext == 0){
+				}else if(charPosition == 2 && next_is_letter == 0){
 					tmp_char = "V";
-				}else if(charPosition == 2 && joinsNext == 1){
+				}else if(charPosition == 2 && next_is_letter == 1){
 					tmp_char = "Y";
 				}
 				charPosition = 1;
 				break;
 			case 'ج':
-				if(charPosition == 0 && joinsNext == 0){
+				if(charPosition == 0 && next_is_letter == 0){
 					tmp_char = "Z";
-				}else if(charPosition == 0 && joinsNext == 1){
+				}else if(charPosition == 0 && next_is_letter == 1){
 					tmp_char = "]";
-				}else if(charPosition == 1 && joinsNext == 0){
+				}else if(charPosition == 1 && next_is_letter == 0){
 					tmp_char = "[";
-				}else if(charPosition == 1 && joinsNext == 1){
+				}else if(charPosition == 1 && next_is_letter == 1){
 					tmp_char = "\\";
-				}else if(charPosition == 2 && joinsNext == 0){
+				}else if(charPosition == 2 && next_is_letter == 0){
 					tmp_char = "Z";
-				}else if(charPosition == 2 && joinsNext == 1){
+				}else if(charPosition == 2 && next_is_letter == 1){
 					tmp_char = "]";
 				}
 				charPosition = 1;
 				break;
 			case 'چ':
-				if(charPosition == 0 && joinsNext == 0){
+				if(charPosition == 0 && next_is_letter == 0){
 					tmp_char = "^";
-				}else if(charPosition == 0 && joinsNext == 1){
+				}else if(charPosition == 0 && next_is_letter == 1){
 					tmp_char = "a";
-				}else if(charPosition == 1 && joinsNext == 0){
+				}else if(charPosition == 1 && next_is_letter == 0){
 					tmp_char = "_";
-				}else if(charPosition == 1 && joinsNext == 1){
+				}else if(charPosition == 1 && next_is_letter == 1){
 					tmp_char = "`";
-				}else if(charPosition == 2 && joinsNext == 0){
+				}else if(charPosition == 2 && next_is_letter == 0){
 					tmp_char = "^";
-				}else if(charPosition == 2 && joinsNext == 1){
+				}else if(charPosition == 2 && next_is_letter == 1){
 					tmp_char = "a";
 				}
 				charPosition = 1;
 				break;
 			case 'ح':
-				if(charPosition == 0 && joinsNext == 0){
+				if(charPosition == 0 && next_is_letter == 0){
 					tmp_char = "b";
-				}else if(charPosition == 0 && joinsNext == 1){
+				}else if(charPosition == 0 && next_is_letter == 1){
 					tmp_char = "e";
-				}else if(charPosition == 1 && joinsNext == 0){
+				}else if(charPosition == 1 && next_is_letter == 0){
 					tmp_char = "c";
-				}else if(charPosition == 1 && joinsNext == 1){
+				}else if(charPosition == 1 && next_is_letter == 1){
 					tmp_char = "d";
-				}else if(charPosition == 2 && joinsNext == 0){
+				}else if(charPosition == 2 && next_is_letter == 0){
 					tmp_char = "b";
-				}else if(charPosition == 2 && joinsNext == 1){
+				}else if(charPosition == 2 && next_is_letter == 1){
 					tmp_char = "e";
 				}
 				charPosition = 1;
 				break;
 			case 'خ':
-				if(charPosition == 0 && joinsNext == 0){
+				if(charPosition == 0 && next_is_letter == 0){
 					tmp_char = "f";
-				}else if(charPosition == 0 && joinsNext == 1){
+				}else if(charPosition == 0 && next_is_letter == 1){
 					tmp_char = "i";
-				}else if(charPosition == 1 && joinsNext == 0){
+				}else if(charPosition == 1 && next_is_letter == 0){
 					tmp_char = "g";
-				}else if(charPosition == 1 && joinsNext == 1){
+				}else if(charPosition == 1 && next_is_letter == 1){
 					tmp_char = "h";
-				}else if(charPosition == 2 && joinsNext == 0){
+				}else if(charPosition == 2 && next_is_letter == 0){
 					tmp_char = "f";
-				}else if(charPosition == 2 && joinsNext == 1){
+				}else if(charPosition == 2 && next_is_letter == 1){
 					tmp_char = "i";
 				}
 				charPosition = 1;
@@ -550,241 +550,241 @@ public class MapIconTouched : MonoBehaviour {
 				charPosition = 0;
 				break;
 			case 'س':
-				if(charPosition == 0 && joinsNext == 0){
+				if(charPosition == 0 && next_is_letter == 0){
 					tmp_char = "t";
-				}else if(charPosition == 0 && joinsNext == 1){
+				}else if(charPosition == 0 && next_is_letter == 1){
 					tmp_char = "w";
-				}else if(charPosition == 1 && joinsNext == 0){
+				}else if(charPosition == 1 && next_is_letter == 0){
 					tmp_char = "u";
-				}else if(charPosition == 1 && joinsNext == 1){
+				}else if(charPosition == 1 && next_is_letter == 1){
 					tmp_char = "v";
-				}else if(charPosition == 2 && joinsNext == 0){
+				}else if(charPosition == 2 && next_is_letter == 0){
 					tmp_char = "t";
-				}else if(charPosition == 2 && joinsNext == 1){
+				}else if(charPosition == 2 && next_is_letter == 1){
 					tmp_char = "w";
 				}
 				charPosition = 1;
 				break;
 			case 'ش':
-				if(charPosition == 0 && joinsNext == 0){
+				if(charPosition == 0 && next_is_letter == 0){
 					tmp_char = "x";
-				}else if(charPosition == 0 && joinsNext == 1){
+				}else if(charPosition == 0 && next_is_letter == 1){
 					tmp_char = "{";
-				}else if(charPosition == 1 && joinsNext == 0){
+				}else if(charPosition == 1 && next_is_letter == 0){
 					tmp_char = "y";
-				}else if(charPosition == 1 && joinsNext == 1){
+				}else if(charPosition == 1 && next_is_letter == 1){
 					tmp_char = "z";
-				}else if(charPosition == 2 && joinsNext == 0){
+				}else if(charPosition == 2 && next_is_letter == 0){
 					tmp_char = "x";
-				}else if(charPosition == 2 && joinsNext == 1){
+				}else if(charPosition == 2 && next_is_letter == 1){
 					tmp_char = "{";
 				}
 				charPosition = 1;
 				break;
 			case 'ص':
-				if(charPosition == 0 && joinsNext == 0){
+				if(charPosition == 0 && next_is_letter == 0){
 					tmp_char = "|";
-				}else if(charPosition == 0 && joinsNext == 1){
+				}else if(charPosition == 0 && next_is_letter == 1){
 					tmp_char = "‚";
-				}else if(charPosition == 1 && joinsNext == 0){
+				}else if(charPosition == 1 && next_is_letter == 0){
 					tmp_char = "}";
-				}else if(charPosition == 1 && joinsNext == 1){
+				}else if(charPosition == 1 && next_is_letter == 1){
 					tmp_char = "~";
-				}else if(charPosition == 2 && joinsNext == 0){
+				}else if(charPosition == 2 && next_is_letter == 0){
 					tmp_char = "|";
-				}else if(charPosition == 2 && joinsNext == 1){
+				}else if(charPosition == 2 && next_is_letter == 1){
 					tmp_char = "‚";
 				}
 				charPosition = 1;
 				break;
 			case 'ض':
-				if(charPosition == 0 && joinsNext == 0){
+				if(charPosition == 0 && next_is_letter == 0){
 					tmp_char = "ƒ";
-				}else if(charPosition == 0 && joinsNext == 1){
+				}else if(charPosition == 0 && next_is_letter == 1){
 					tmp_char = "†";
-				}else if(charPosition == 1 && joinsNext == 0){
+				}else if(charPosition == 1 && next_is_letter == 0){
 					tmp_char = "„";
-				}else if(charPosition == 1 && joinsNext == 1){
+				}else if(charPosition == 1 && next_is_letter == 1){
 					tmp_char = "…";
-				}else if(charPosition == 2 && joinsNext == 0){
+				}else if(charPosition == 2 && next_is_letter == 0){
 					tmp_char = "ƒ";
-				}else if(charPosition == 2 && joinsNext == 1){
+				}else if(charPosition == 2 && next_is_letter == 1){
 					tmp_char = "†";
 				}
 				charPosition = 1;
 				break;
 			case 'ط':
-				if(charPosition == 0 && joinsNext == 0){
+				if(charPosition == 0 && next_is_letter == 0){
 					tmp_char = "‡";
-				}else if(charPosition == 0 && joinsNext == 1){
+				}else if(charPosition == 0 && next_is_letter == 1){
 					tmp_char = "Š";
-				}else if(charPosition == 1 && joinsNext == 0){
+				}else if(charPosition == 1 && next_is_letter == 0){
 					tmp_char = "ˆ";
-				}else if(charPosition == 1 && joinsNext == 1){
+				}else if(charPosition == 1 && next_is_letter == 1){
 					tmp_char = "‰";
-				}else if(charPosition == 2 && joinsNext == 0){
+				}else if(charPosition == 2 && next_is_letter == 0){
 					tmp_char = "‡";
-				}else if(charPosition == 2 && joinsNext == 1){
+				}else if(charPosition == 2 && next_is_letter == 1){
 					tmp_char = "Š";
 				}
 				charPosition = 1;
 				break;
 			case 'ظ':
-				if(charPosition == 0 && joinsNext == 0){
+				if(charPosition == 0 && next_is_letter == 0){
 					tmp_char = "‹";
-				}else if(charPosition == 0 && joinsNext == 1){
+				}else if(charPosition == 0 && next_is_letter == 1){
 					tmp_char = "Ë";
-				}else if(charPosition == 1 && joinsNext == 0){
+				}else if(charPosition == 1 && next_is_letter == 0){
 					tmp_char = "Œ";
-				}else if(charPosition == 1 && joinsNext == 1){
+				}else if(charPosition == 1 && next_is_letter == 1){
 					tmp_char = "Ê";
-				}else if(charPosition == 2 && joinsNext == 0){
+				}else if(charPosition == 2 && next_is_letter == 0){
 					tmp_char = "‹";
-				}else if(charPosition == 2 && joinsNext == 1){
+				}else if(charPosition == 2 && next_is_letter == 1){
 					tmp_char = "Ë";
 				}
 				charPosition = 1;
 				break;
 			case 'ع':
-				if(charPosition == 0 && joinsNext == 0){
+				if(charPosition == 0 && next_is_letter == 0){
 					tmp_char = "“";
-				}else if(charPosition == 0 && joinsNext == 1){
+				}else if(charPosition == 0 && next_is_letter == 1){
 					tmp_char = "–";
-				}else if(charPosition == 1 && joinsNext == 0){
+				}else if(charPosition == 1 && next_is_letter == 0){
 					tmp_char = "”";
-				}else if(charPosition == 1 && joinsNext == 1){
+				}else if(charPosition == 1 && next_is_letter == 1){
 					tmp_char = "•";
-				}else if(charPosition == 2 && joinsNext == 0){
+				}else if(charPosition == 2 && next_is_letter == 0){
 					tmp_char = "“";
-				}else if(charPosition == 2 && joinsNext == 1){
+				}else if(charPosition == 2 && next_is_letter == 1){
 					tmp_char = "–";
 				}
 				charPosition = 1;
 				break;
 			case 'غ':
-				if(charPosition == 0 && joinsNext == 0){
+				if(charPosition == 0 && next_is_letter == 0){
 					tmp_char = "—";
-				}else if(charPosition == 0 && joinsNext == 1){
+				}else if(charPosition == 0 && next_is_letter == 1){
 					tmp_char = "š";
-				}else if(charPosition == 1 && joinsNext == 0){
+				}else if(charPosition == 1 && next_is_letter == 0){
 					tmp_char = "";
-				}else if(charPosition == 1 && joinsNext == 1){
+				}else if(charPosition == 1 && next_is_letter == 1){
 					tmp_char = "™";
-				}else if(charPosition == 2 && joinsNext == 0){
+				}else if(charPosition == 2 && next_is_letter == 0){
 					tmp_char = "—";
-				}else if(charPosition == 2 && joinsNext == 1){
+				}else if(charPosition == 2 && next_is_letter == 1){
 					tmp_char = "š";
 				}
 				charPosition = 1;
 				break;
 			case 'ف':
-				if(charPosition == 0 && joinsNext == 0){
+				if(charPosition == 0 && next_is_letter == 0){
 					tmp_char = "›";
-				}else if(charPosition == 0 && joinsNext == 1){
+				}else if(charPosition == 0 && next_is_letter == 1){
 					tmp_char = "Î";
-				}else if(charPosition == 1 && joinsNext == 0){
+				}else if(charPosition == 1 && next_is_letter == 0){
 					tmp_char = "œ";
-				}else if(charPosition == 1 && joinsNext == 1){
+				}else if(charPosition == 1 && next_is_letter == 1){
 					tmp_char = "Ÿ";
-				}else if(charPosition == 2 && joinsNext == 0){
+				}else if(charPosition == 2 && next_is_letter == 0){
 					tmp_char = "›";
-				}else if(charPosition == 2 && joinsNext == 1){
+				}else if(charPosition == 2 && next_is_letter == 1){
 					tmp_char = "Î";
 				}
 				charPosition = 1;
 				break;
 			case 'ق':
-				if(charPosition == 0 && joinsNext == 0){
+				if(charPosition == 0 && next_is_letter == 0){
 					tmp_char = "¡";
-				}else if(charPosition == 0 && joinsNext == 1){
+				}else if(charPosition == 0 && next_is_letter == 1){
 					tmp_char = "¤";
-				}else if(charPosition == 1 && joinsNext == 0){
+				}else if(charPosition == 1 && next_is_letter == 0){
 					tmp_char = "¢";
-				}else if(charPosition == 1 && joinsNext == 1){
+				}else if(charPosition == 1 && next_is_letter == 1){
 					tmp_char = "£";
-				}else if(charPosition == 2 && joinsNext == 0){
+				}else if(charPosition == 2 && next_is_letter == 0){
 					tmp_char = "¡";
-				}else if(charPosition == 2 && joinsNext == 1){
+				}else if(charPosition == 2 && next_is_letter == 1){
 					tmp_char = "¤";
 				}
 				charPosition = 1;
 				break;
 			case 'ک':
-				if(charPosition == 0 && joinsNext == 0){
+				if(charPosition == 0 && next_is_letter == 0){
 					tmp_char = "¥";
-				}else if(charPosition == 0 && joinsNext == 1){
+				}else if(charPosition == 0 && next_is_letter == 1){
 					tmp_char = "¨";
-				}else if(charPosition == 1 && joinsNext == 0){
+				}else if(charPosition == 1 && next_is_letter == 0){
 					tmp_char = "¦";
-				}else if(charPosition == 1 && joinsNext == 1){
+				}else if(charPosition == 1 && next_is_letter == 1){
 					tmp_char = "§";
-				}else if(charPosition == 2 && joinsNext == 0){
+				}else if(charPosition == 2 && next_is_letter == 0){
 					tmp_char = "¥";
-				}else if(charPosition == 2 && joinsNext == 1){
+				}else if(charPosition == 2 && next_is_letter == 1){
 					tmp_char = "¨";
 				}
 				charPosition = 1;
 				break;
 			case 'گ':
-				if(charPosition == 0 && joinsNext == 0){
+				if(charPosition == 0 && next_is_letter == 0){
 					tmp_char = "©";
-				}else if(charPosition == 0 && joinsNext == 1){
+				}else if(charPosition == 0 && next_is_letter == 1){
 					tmp_char = "¬";
-				}else if(charPosition == 1 && joinsNext == 0){
+				}else if(charPosition == 1 && next_is_letter == 0){
 					tmp_char = "ª";
-				}else if(charPosition == 1 && joinsNext == 1){
+				}else if(charPosition == 1 && next_is_letter == 1){
 					tmp_char = "«";
-				}else if(charPosition == 2 && joinsNext == 0){
+				}else if(charPosition == 2 && next_is_letter == 0){
 					tmp_char = "©";
-				}else if(charPosition == 2 && joinsNext == 1){
+				}else if(charPosition == 2 && next_is_letter == 1){
 					tmp_char = "¬";
 				}
 				charPosition = 1;
 				break;
 			case 'ل':
-				if(charPosition == 0 && joinsNext == 0){
+				if(charPosition == 0 && next_is_letter == 0){
 					tmp_char = "Ï";
-				}else if(charPosition == 0 && joinsNext == 1){
+				}else if(charPosition == 0 && next_is_letter == 1){
 					tmp_char = "²";
-				}else if(charPosition == 1 && joinsNext == 0){
+				}else if(charPosition == 1 && next_is_letter == 0){
 					tmp_char = "®";
-				}else if(charPosition == 1 && joinsNext == 1){
+				}else if(charPosition == 1 && next_is_letter == 1){
 					tmp_char = "±";
-				}else if(charPosition == 2 && joinsNext == 0){
+				}else if(charPosition == 2 && next_is_letter == 0){
 					tmp_char = "Ï";
-				}else if(charPosition == 2 && joinsNext == 1){
+				}else if(charPosition == 2 && next_is_letter == 1){
 					tmp_char = "²";
 				}
 				charPosition = 1;
 				break;
 			case 'م':
-				if(charPosition == 0 && joinsNext == 0){
+				if(charPosition == 0 && next_is_letter == 0){
 					tmp_char = "³";
-				}else if(charPosition == 0 && joinsNext == 1){
+				}else if(charPosition == 0 && next_is_letter == 1){
 					tmp_char = "¶";
-				}else if(charPosition == 1 && joinsNext == 0){
+				}else if(charPosition == 1 && next_is_letter == 0){
 					tmp_char = "´";
-				}else if(charPosition == 1 && joinsNext == 1){
+				}else if(charPosition == 1 && next_is_letter == 1){
 					tmp_char = "µ";
-				}else if(charPosition == 2 && joinsNext == 0){
+				}else if(charPosition == 2 && next_is_letter == 0){
 					tmp_char = "³";
-				}else if(charPosition == 2 && joinsNext == 1){
+				}else if(charPosition == 2 && next_is_letter == 1){
 					tmp_char = "¶";
 				}
 				charPosition = 1;
 				break;
 			case 'ن':
-				if(charPosition == 0 && joinsNext == 0){
+				if(charPosition == 0 && next_is_letter == 0){
 					tmp_char = "·";
-				}else if(charPosition == 0 && joinsNext == 1){
+				}else if(charPosition == 0 && next_is_letter == 1){
 					tmp_char = "º";
-				}else if(charPosition == 1 && joinsNext == 0){
+				}else if(charPosition == 1 && next_is_letter == 0){
 					tmp_char = "¸";
-				}else if(charPosition == 1 && joinsNext == 1){
+				}else if(charPosition == 1 && next_is_letter == 1){
 					tmp_char = "¹";
-				}else if(charPosition == 2 && joinsNext == 0){
+				}else if(charPosition == 2 && next_is_letter == 0){
 					tmp_char = "·";
-				}else if(charPosition == 2 && joinsNext == 1){
+				}else if(charPosition == 2 && next_is_letter == 1){
 					tmp_char = "º";
 				}
 				charPosition = 1;
@@ -800,49 +800,49 @@ public class MapIconTouched : MonoBehaviour {
 				charPosition = 0;
 				break;
 			case 'ه':
-				if(charPosition == 0 && joinsNext == 0){
+				if(charPosition == 0 && next_is_letter == 0){
 					tmp_char = "½";
-				}else if(charPosition == 0 && joinsNext == 1){
+				}else if(charPosition == 0 && next_is_letter == 1){
 					tmp_char = "À";
-				}else if(charPosition == 1 && joinsNext == 0){
+				}else if(charPosition == 1 && next_is_letter == 0){
 					tmp_char = "¾";
-				}else if(charPosition == 1 && joinsNext == 1){
+				}else if(charPosition == 1 && next_is_letter == 1){
 					tmp_char = "¿";
-				}else if(charPosition == 2 && joinsNext == 0){
+				}else if(charPosition == 2 && next_is_letter == 0){
 					tmp_char = "½";
-				}else if(charPosition == 2 && joinsNext == 1){
+				}else if(charPosition == 2 && next_is_letter == 1){
 					tmp_char = "À";
 				}
 				charPosition = 1;
 				break;
 			case 'ی':
-				if(charPosition == 0 && joinsNext == 0){
+				if(charPosition == 0 && next_is_letter == 0){
 					tmp_char = "Á";
-				}else if(charPosition == 0 && joinsNext == 1){
+				}else if(charPosition == 0 && next_is_letter == 1){
 					tmp_char = "Ä";
-				}else if(charPosition == 1 && joinsNext == 0){
+				}else if(charPosition == 1 && next_is_letter == 0){
 					tmp_char = "Â";
-				}else if(charPosition == 1 && joinsNext == 1){
+				}else if(charPosition == 1 && next_is_letter == 1){
 					tmp_char = "Ã";
-				}else if(charPosition == 2 && joinsNext == 0){
+				}else if(charPosition == 2 && next_is_letter == 0){
 					tmp_char = "Á";
-				}else if(charPosition == 2 && joinsNext == 1){
+				}else if(charPosition == 2 && next_is_letter == 1){
 					tmp_char = "Ä";
 				}
 				charPosition = 1;
 				break;
 			case 'ي':
-				if(charPosition == 0 && joinsNext == 0){
+				if(charPosition == 0 && next_is_letter == 0){
 					tmp_char = "Á";
-				}else if(charPosition == 0 && joinsNext == 1){
+				}else if(charPosition == 0 && next_is_letter == 1){
 					tmp_char = "Ä";
-				}else if(charPosition == 1 && joinsNext == 0){
+				}else if(charPosition == 1 && next_is_letter == 0){
 					tmp_char = "Â";
-				}else if(charPosition == 1 && joinsNext == 1){
+				}else if(charPosition == 1 && next_is_letter == 1){
 					tmp_char = "Ã";
-				}else if(charPosition == 2 && joinsNext == 0){
+				}else if(charPosition == 2 && next_is_letter == 0){
 					tmp_char = "Á";
-				}else if(charPosition == 2 && joinsNext == 1){
+				}else if(charPosition == 2 && next_is_letter == 1){
 					tmp_char = "Ä";
 				}
 				charPosition = 1;
