@@ -11,7 +11,7 @@ public class ArVideoTests
 		finally { app.StopAsync().Wait(); }
 	}
 
-	// J38: the page found starts the autoplay video; at its end the loop plays it again; the other script starts it itself.
+	// The page found starts the autoplay video; at its end the loop plays it again; the other script starts it itself.
 	[Fact]
 	public void VideoAutoplaysOnFoundAndLoops()
 	{
@@ -21,7 +21,7 @@ public class ArVideoTests
 		new Run("", "--script", "FENNERENVideoAutoPlay", "--seconds", "7").Has("[   1.03] video ", "mp4: PLAYING at 0\n[   1.03] f [21]: 333", "[   6.03] video ");
 	}
 
-	// J38: the prototypes fetch the video into the cache and put the prefab under the page; a file missing when opened, or not an MP4, gives ERROR.
+	// The prototypes fetch the video into the cache and put the prefab under the page; a file missing when opened, or not an MP4, gives ERROR.
 	[Fact]
 	public void PrototypesDownloadAndOpenVideo()
 	{
@@ -31,7 +31,7 @@ public class ArVideoTests
 		new Run("", "--script", "Video1", "--seconds", "1").Has("  new_video_prefab_2 pos(0.0, 0.0, 0.0) scale(0.1, 0.1, 0.1)", "10a604a233da1d8022aaed4964f6e976.mp4 ERROR]").Lacks("Exception");
 	}
 
-	// J38: a failed download is not cached, so the next start fetches the video again.
+	// A failed download is not cached, so the next start fetches the video again.
 	[Theory]
 	[InlineData("video_vofuria_test1")]
 	[InlineData("video_vofuria_test2")]
@@ -41,7 +41,7 @@ public class ArVideoTests
 		WithServer("", "--script", script, "--seconds", "1", "--data", data).Has("is NOT in cache", "3: 20");
 	}
 
-	// J33: the container keeps the AR camera's background and texture-buffer cameras.
+	// The container keeps the AR camera's background and texture-buffer cameras.
 	[Fact]
 	public void CameraContainerKeepsArCameras()
 	{

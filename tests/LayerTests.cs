@@ -17,7 +17,7 @@ public class LayerTests : IClassFixture<ServerFixture>
 	}
 	static string Log(Run r, params string[] starts) { return string.Join(",", r.Out.Split('\n').Where(l => starts.Any(s => l.Length > 10 && l.Substring(10).StartsWith(s))).Select(l => l.Substring(10))); }
 
-	// J12: the hidden sound starts after its 1 s delay and loops past its 0.5 s; the timebar GUI plays, pauses and seeks (with the page lost, as its 3D link box covers the screen).
+	// The hidden sound starts after its 1 s delay and loops past its 0.5 s; the timebar GUI plays, pauses and seeks (with the page lost, as its 3D link box covers the screen).
 	[Fact]
 	public void BackgroundSoundPlaysLateAndLoopsAndItsTimebarPlaysPausesAndSeeks()
 	{
@@ -30,7 +30,7 @@ public class LayerTests : IClassFixture<ServerFixture>
 		foreach (string s in new[] { "AudioSource [clip voice paused]", "(148,1870,374,7) progress_line_sound", "(522,1856,35,35) hand_sound", "(0,1826,148,94) play" }) Assert.Contains(s, t.At("6.20"));
 	}
 
-	// J13: a drag on the timebar seeks the stopped box without playing it; its button plays and pauses.
+	// A drag on the timebar seeks the stopped box without playing it; its button plays and pauses.
 	[Fact]
 	public void SoundBoxSeeksByDragAndItsButtonPlaysAndPauses()
 	{
@@ -43,7 +43,7 @@ public class LayerTests : IClassFixture<ServerFixture>
 		Assert.Contains("sound_box_0_hand pos(0.2, 0.0, 0.0)", r.At("6.00"));
 	}
 
-	// J13: a drag released off the box seeks nothing, and the hand still follows the sound that plays next.
+	// A drag released off the box seeks nothing, and the hand still follows the sound that plays next.
 	[Fact]
 	public void SoundBoxDragReleasedOffItLeavesTheHandFollowingTheSound()
 	{
@@ -51,7 +51,7 @@ public class LayerTests : IClassFixture<ServerFixture>
 		Assert.Contains("sound_box_0_hand pos(-0.2, 0.0, 0.0)", r.At("6.70"));
 	}
 
-	// J14: autoplay every 3 s, a right drag goes next, a left one previous, a tap pauses; each slot keeps its own picture.
+	// Autoplay every 3 s, a right drag goes next, a left one previous, a tap pauses; each slot keeps its own picture.
 	[Fact]
 	public void SlideshowAutoplaysSwipesAndPausesOnTap()
 	{
@@ -61,7 +61,7 @@ public class LayerTests : IClassFixture<ServerFixture>
 		Assert.Equal("s1(Clone),s3(Clone),s2(Clone)", string.Join(",", UnityEngine.Object.FindObjectOfType<OnTouchScript>().tmp_obj.Select(g => g.GetComponent<Renderer>().material.mainTexture.name)));
 	}
 
-	// J14: a fade-in set while the entry is off (page2b's slideshow changed in the cache) leaves the slides seen.
+	// A fade-in set while the entry is off (page2b's slideshow changed in the cache) leaves the slides seen.
 	[Fact]
 	public void SlideshowWithAFadeInButNoEntryIsSeen()
 	{
@@ -69,7 +69,7 @@ public class LayerTests : IClassFixture<ServerFixture>
 		Assert.Contains("SlideShow_0_current pos(0.0, 0.0, 12.0) scale(100.0, 60.0, 1.0): Sprite35, MeshFilter [mesh ], MeshRenderer [Custom/newTransparentDiffuse _Color=RGBA(1.000, 1.000, 1.000, 1.000) _MainTex=s1(Clone)]", r.Last);
 	}
 
-	// J15: the autoplay video hides its icon, plays and replays at its end; the chroma-key video gets the shader values, as the tuning panel does.
+	// The autoplay video hides its icon, plays and replays at its end; the chroma-key video gets the shader values, as the tuning panel does.
 	[Fact]
 	public void VideoAutoplaysWithoutIconLoopsAndSetsChromaKey()
 	{
@@ -83,7 +83,7 @@ public class LayerTests : IClassFixture<ServerFixture>
 		new Run("0.5 tap 100 200; 0.7 tap 100 1200", "--script", "VideoChromaSet", "--seconds", "1").Has("[Diffuse _MaskCol=RGBA(0.039, 0.000, 0.000, 0.000) _Sensitivity=0.05 _Smooth=0]");
 	}
 
-	// J16: the model from its bundle, textured and scaled, loop animation and an unseen link box, shown by its move-in and hidden after its move-out.
+	// The model from its bundle, textured and scaled, loop animation and an unseen link box, shown by its move-in and hidden after its move-out.
 	[Fact]
 	public void Model3DMovesInShownAndOutHidden()
 	{
@@ -94,7 +94,7 @@ public class LayerTests : IClassFixture<ServerFixture>
 		Assert.Contains("Robot(Clone) pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): MeshFilter, MeshRenderer [off], BoxCollider [off], Animation", r.At("8.00"));
 	}
 
-	// J16: a model with an entry but no move-in (stamp's, changed in the cache) stands at its place.
+	// A model with an entry but no move-in (stamp's, changed in the cache) stands at its place.
 	[Fact]
 	public void Model3DWithAnEntryButNoMoveInStandsAtItsPlace()
 	{
@@ -102,7 +102,7 @@ public class LayerTests : IClassFixture<ServerFixture>
 		Assert.Contains("model_3D_parent_0 pos(50.0, -40.0, 0.0)", r.At("4.00"));
 	}
 
-	// J18: the page on the box's texture takes taps; its button opens the full-screen view; a rebuilt page gives its views to the new touch manager.
+	// The page on the box's texture takes taps; its button opens the full-screen view; a rebuilt page gives its views to the new touch manager.
 	[Fact]
 	public void Html5BoxShowsThePageTakesTapsAndOpensFullScreen()
 	{

@@ -11,7 +11,7 @@ public class LinkTests : IClassFixture<ServerFixture>
 		return new Run("0.5 tap 169 1023; 2 tap 540 960; 2.5 found " + page + "; 3 touch tracker_touch_cube; " + input, "--scene", "main_test_1", "--seconds", seconds, "--server", host);
 	}
 
-	// J19: a URL link opens it; a panorama link shows the spinner while its scene loads.
+	// A URL link opens it; a panorama link shows the spinner while its scene loads.
 	[Fact]
 	public void UrlLinkOpensAndPanoramaLinkSpinsWhileItsSceneLoads()
 	{
@@ -20,7 +20,7 @@ public class LinkTests : IClassFixture<ServerFixture>
 		Assert.Contains("spinner_2", r.At("5.53"));
 	}
 
-	// J20: the six cached faces with the load progress, the gyro's look until its button stops it (its label while the tween runs), the help while its tween runs, the scrollbar's yaw, back (Escape) to the page kept in memory.
+	// The six cached faces with the load progress, the gyro's look until its button stops it (its label while the tween runs), the help while its tween runs, the scrollbar's yaw, back (Escape) to the page kept in memory.
 	[Fact]
 	public void PanoramaLoadsTheFacesTurnsWithTheGyroAndGoesBack()
 	{
@@ -40,7 +40,7 @@ public class LinkTests : IClassFixture<ServerFixture>
 		Assert.Contains("    pct_1 pos", back);
 	}
 
-	// J20 offline from the cache: a face the page leaves blank stays bare and the rest load; a face gone from the cache after the page loaded (as a cleaner may do) shows the load error until its OK goes back.
+	// Offline from the cache: a face the page leaves blank stays bare and the rest load; a face gone from the cache after the page loaded (as a cleaner may do) shows the load error until its OK goes back.
 	[Fact]
 	public void PanoramaLoadsWithABlankFaceAndAFaceGoneFromTheCacheShowsTheLoadError()
 	{
@@ -83,7 +83,7 @@ public class LinkTests : IClassFixture<ServerFixture>
 		Assert.Contains("Dive_Camera (inactive) pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): MyDiveGUI\n  Camera_left (inactive)", r.Last);
 	}
 
-	// J21: the stamp's 3D link loads the viewer, which copies the page's model (kept hidden in its container) with its renderers and colliders on.
+	// The stamp's 3D link loads the viewer, which copies the page's model (kept hidden in its container) with its renderers and colliders on.
 	[Fact]
 	public void ModelLinkOpensTheViewerWithACopyOfThePageModel()
 	{
@@ -93,7 +93,7 @@ public class LinkTests : IClassFixture<ServerFixture>
 		Assert.Contains("parent pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0)\n  Robot(Clone)(Clone) pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): MeshFilter, MeshRenderer, BoxCollider, Animation [stopped Default]\n    Arm pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): MeshFilter, MeshRenderer\n", v);
 	}
 
-	// J22: the map link's points with their icons; a touched one shows its title (glyph-mapped Persian) and the map takes no input until the next touch closes it. The page's other image links to a URL.
+	// The map link's points with their icons; a touched one shows its title (glyph-mapped Persian) and the map takes no input until the next touch closes it. The page's other image links to a URL.
 	[Fact]
 	public void MapLinkShowsThePointsAndATouchedOneItsTitle()
 	{
@@ -107,7 +107,7 @@ public class LinkTests : IClassFixture<ServerFixture>
 		r.Has("OpenURL http://assets.example/page2a\n").Lacks("LoadLevel rotate");
 	}
 
-	// J22 offline from the cache, a point's title with a Latin letter (page2a's, changed in the cache): the letter the glyph table lacks stays itself (as in Txt, test1 and test_Txt), not the glyph before it again.
+	// Offline from the cache, a point's title with a Latin letter (page2a's, changed in the cache): the letter the glyph table lacks stays itself (as in Txt, test1 and test_Txt), not the glyph before it again.
 	[Fact]
 	public void MapTitleKeepsALetterTheGlyphTableLacks()
 	{

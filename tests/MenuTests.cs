@@ -88,7 +88,7 @@ public class MenuTests : IClassFixture<ServerFixture>
 		Assert.Contains("savedSuccesfullyTex", r.At("14.10"));
 	}
 
-	// J28 off Android: the save component asks the Android plugin for no sd-card folder.
+	// Off Android: the save component asks the Android plugin for no sd-card folder.
 	[Fact]
 	public void SavesOffAndroidMakeNoSdCardFolder()
 	{

@@ -62,7 +62,7 @@ public class PageTests : IClassFixture<ServerFixture>
 		Assert.StartsWith("pct_1 pos(50.0, -120.0, 0.0) scale(100.0, 60.0, 1.0)", Line(r.Last, "pct_1").Trim());
 	}
 
-	// J9: a motion loop with both a move-out and a fade-out (cover2's first image, its fade-out turned on in the cache) runs each cycle alike on two tweens, not twice as many each cycle.
+	// A motion loop with both a move-out and a fade-out (cover2's first image, its fade-out turned on in the cache) runs each cycle alike on two tweens, not twice as many each cycle.
 	[Fact]
 	public void ImageLoopWithMoveOutAndFadeOutKeepsItsTweensOverALongRun()
 	{
@@ -86,7 +86,7 @@ public class PageTests : IClassFixture<ServerFixture>
 		Assert.Contains("TextMesh [\"³¼w#¸T¶\"", Line(page, "txt_2"));
 	}
 
-	// J10: a font name in neither list gets the Persian default; Latin letters in a Persian text stay themselves (cover2's text changed in the cache).
+	// A font name in neither list gets the Persian default; Latin letters in a Persian text stay themselves (cover2's text changed in the cache).
 	[Fact]
 	public void TextWithAnUnknownFontAndLatinLettersIsBuilt()
 	{
@@ -114,7 +114,7 @@ public class PageTests : IClassFixture<ServerFixture>
 		Assert.DoesNotContain(new Vector3(50, 30, 0), m.vertices);
 	}
 
-	// J17: a panel with an exit fade (badge's, turned on in the cache) is gone when the fade ends.
+	// A panel with an exit fade (badge's, turned on in the cache) is gone when the fade ends.
 	[Fact]
 	public void ColouredLayerWithAnExitIsDestroyedWhenItEnds()
 	{

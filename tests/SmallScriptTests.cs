@@ -33,7 +33,7 @@ public class SmallScriptTests
 		new Run("0.5 key UpArrow 1", "--script", "creat_circle", "--seconds", "2").Has("Circle pos(0.0, 0.0, 0.0) scale(2.0, 1.0, 2.0) rot(0.0, 177.0, 0.0)");
 	}
 
-	// J34/J35: typed Persian comes back joined and in visual order; the glyph prototypes build their text meshes.
+	// Typed Persian comes back joined and in visual order; the glyph prototypes build their text meshes.
 	[Fact]
 	public void PersianTextIsShaped()
 	{
@@ -44,7 +44,7 @@ public class SmallScriptTests
 		new Run("", "--script", "test_Txt", "--seconds", "1").Has("txt_0 pos(0.0, 0.0, 98.0)", "Back_Ground_txt_0");
 	}
 
-	// J35: a character the glyph table lacks (the default sentence's colon, a Latin letter) stays itself; test_Txt's text takes its red on its own material.
+	// A character the glyph table lacks (the default sentence's colon, a Latin letter) stays itself; test_Txt's text takes its red on its own material.
 	[Fact]
 	public void GlyphPrototypesKeepOtherCharactersAndColourTheirText()
 	{

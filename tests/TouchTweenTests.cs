@@ -5,7 +5,7 @@ public class TouchTweenTests
 {
 	static Run Script(string name, string seconds, string input = "") { return new Run(input, "--script", name, "--seconds", seconds); }
 
-	// J36: play, seek by touching the bar (the hand tweens there), pause; the bench's 7 s tween stops its sound and goes.
+	// Play, seek by touching the bar (the hand tweens there), pause; the bench's 7 s tween stops its sound and goes.
 	[Fact]
 	public void SoundBenchesPlaySeekPauseAndStop()
 	{
@@ -14,7 +14,7 @@ public class TouchTweenTests
 		Script("sound_test_bench", "8", "6.9 dump").Has("AudioSource [clip ac playing], iTween", "[   7.03] ttt", "sound_0 pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0): AudioSource [clip ac]\n");
 	}
 
-	// J37: next button, play (autoplay off), a swipe goes next, previous button, Home loads another level.
+	// Next button, play (autoplay off), a swipe goes next, previous button, Home loads another level.
 	[Fact]
 	public void CfxSlideshowStepsByButtonsAndSwipe()
 	{
@@ -29,7 +29,7 @@ public class TouchTweenTests
 		Script("CFX_Demo_RotateCamera", "4.5", "1 drag 200 500 800 500").Has("target2 pos(18.7, 10.0, 7.1)");
 	}
 
-	// J37: a tap on the touch area toggles autoplay off; a swipe goes back, autoplay repeats it until a tap.
+	// A tap on the touch area toggles autoplay off; a swipe goes back, autoplay repeats it until a tap.
 	[Theory]
 	[InlineData("SlideShowTest")]
 	[InlineData("SlideShowTest1")]
@@ -45,14 +45,13 @@ public class TouchTweenTests
 			.Has("SlideShow_0_next pos(0.0, 0.0, 98.0)", "[   5.03] False", "\nSlideShow_0_prev pos(0.0, 0.0, 98.0)", "\nSlideShow_0_current pos(40.0, 0.0, 98.0)");
 	}
 
-	// J37: a tap outside the slideshow leaves its autoplay on.
+	// A tap outside the slideshow leaves its autoplay on.
 	[Fact]
 	public void OnTouchScript1IgnoresTapsElsewhere()
 	{
 		Script("OnTouchScript1", "4", "1 tap 540 300").Lacks("] False").Has("SlideShow_0_current pos(40.0, 0.0, 98.0)");
 	}
 
-	// J39
 	[Fact]
 	public void TweenTestsFinishMoveDestroyAndRotate()
 	{
@@ -62,7 +61,7 @@ public class TouchTweenTests
 		Script("Rotate270Degree", "1").Has("Rotate270Degree pos(0.0, 0.0, 0.0) scale(1.0, 1.0, 1.0) rot(270.0, 0.0, 0.0): Rotate270Degree");
 	}
 
-	// J39: the cube moves its three seconds, then the move's end destroys it.
+	// The cube moves its three seconds, then the move's end destroys it.
 	[Fact]
 	public void DestroyANDitweenMovesThenDestroys()
 	{
@@ -71,7 +70,7 @@ public class TouchTweenTests
 		Assert.DoesNotContain("pct_cube", r.Last);
 	}
 
-	// J40: a touch start reaches every subscriber, the picked object only its own.
+	// A touch start reaches every subscriber, the picked object only its own.
 	[Fact]
 	public void TouchTestsReportThePickedObject()
 	{
@@ -80,7 +79,7 @@ public class TouchTweenTests
 		Script("printTouchedName", "2", "1 touch printTouchedName").Has("] *******  printTouchedName");
 	}
 
-	// J40: a touch released over nothing prints no name and throws nothing.
+	// A touch released over nothing prints no name and throws nothing.
 	[Fact]
 	public void PrintTouchedNameSkipsEmptySpace()
 	{
